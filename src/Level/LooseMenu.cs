@@ -1,0 +1,92 @@
+using JetBrains.Annotations;
+using Strategop.Common.Audio;
+using Strategop.Common.Events;
+using Strategop.Common.Localization;
+using Strategop.Game.Level;
+using Strategop.Game.LevelObject;
+using Strategop.Game.LevelObject.Components.AudioComponent;
+using Strategop.Game.LevelObject.Components.LifeComponent;
+using Strategop.Game.Resources;
+using Strategop.UI.Modals;
+using Strategop.UI.Widgets;
+using Strategop.Utils;
+using Strategop.Utils.Singleton;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Zenritix.Level
+{
+    /// <summary>
+    /// Window shown when the level is lost; header, description and image are picked by the loose
+    /// bar's current configuration index.
+    /// </summary>
+    public class LooseMenu : Zenritix.UI.Window
+    {
+        [SerializeField]
+        private LooseBar _looseBar;
+
+        /// <summary>
+        /// _sprites, _headers and _descriptions are indexed in parallel by
+        /// LooseBar.CurrentConfigurationIndex, so each needs an entry for every configuration
+        /// index.
+        /// </summary>
+        [SerializeField]
+        private Sprite[] _sprites;
+
+        [SerializeField]
+        private string[] _headers;
+
+        [SerializeField]
+        private string[] _descriptions;
+
+        [SerializeField]
+        private Image _image;
+
+        [SerializeField]
+        private Text _header;
+
+        [SerializeField]
+        private Text _description;
+
+        [SerializeField]
+        private AudioData _looseSound;
+
+        private void Awake()
+        {
+            SceneSingleton<EventManager>.Instance.AddEventListener<LevelEvent>((System.Action<LevelEvent>) this.OnLevelEvent);
+        }
+
+        private void OnDestroy()
+        {
+            // The event manager may already be gone during scene teardown, so removal is skipped
+            // when it is null.
+            EventManager instance = SceneSingleton<EventManager>.Instance;
+            if (instance == null)
+                return;
+            instance.RemoveEventListener<LevelEvent>((System.Action<LevelEvent>) this.OnLevelEvent);
+        }
+
+        private void OnLevelEvent(LevelEvent levelEvent)
+        {
+            if (levelEvent.EventSubtype != LevelEventType.Loosed)
+                return;
+            // Unsubscribes on the first Loosed event so the menu is shown and the loss sound
+            // played only once, even if further Loosed events arrive.
+            SceneSingleton<EventManager>.Instance.RemoveEventListener<LevelEvent>((System.Action<LevelEvent>) this.OnLevelEvent);
+            this.Show();
+        }
+
+        public override void Show()
+        {
+            base.Show();
+            // Passes a null AudioComponent, so the sound is not tied to any level object.
+            SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, this._looseSound);
+            this._header.text = SceneSingleton<LocalizationManager>.Instance.GetString(this._headers[this._looseBar.CurrentConfigurationIndex]);
+            this._description.text = SceneSingleton<LocalizationManager>.Instance.GetString(this._descriptions[this._looseBar.CurrentConfigurationIndex]);
+            this._image.sprite = this._sprites[this._looseBar.CurrentConfigurationIndex];
+            // Pausing comes after the texts and sprite are set, so the screen is filled in before
+            // the level stops.
+            SceneSingleton<Strategop.Game.Level.Level>.Instance.Paused = true;
+        }
+    }
+}
