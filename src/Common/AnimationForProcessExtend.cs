@@ -1,6 +1,4 @@
 using Belmera.Common.AnimationBehaviours;
-using Belmera.Game.LevelObject.Components.AnimationComponent;
-using Belmera.Utils.Tweening;
 
 namespace Zenritix.Common {
     /// <summary>

@@ -1,16 +1,13 @@
 using JetBrains.Annotations;
-using Strategop.Common.Audio;
-using Strategop.Common.Events;
-using Strategop.Common.Localization;
-using Strategop.Game.Level;
-using Strategop.Game.LevelObject;
-using Strategop.Game.LevelObject.Components.AudioComponent;
-using Strategop.Game.LevelObject.Components.LifeComponent;
-using Strategop.Game.Resources;
-using Strategop.UI.Modals;
-using Strategop.UI.Widgets;
-using Strategop.Utils;
-using Strategop.Utils.Singleton;
+using Belmera.Common.Audio;
+using Belmera.Common.Events;
+using Belmera.Common.Localization;
+using Belmera.Game.Level;
+using Belmera.Game.LevelObject;
+using Belmera.Game.LevelObject.Components.AudioComponent;
+using Belmera.Game.Resources;
+using Belmera.Utils;
+using Belmera.Utils.Singleton;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -86,7 +83,7 @@ namespace Zenritix.Level
             this._image.sprite = this._sprites[this._looseBar.CurrentConfigurationIndex];
             // Pausing comes after the texts and sprite are set, so the screen is filled in before
             // the level stops.
-            SceneSingleton<Strategop.Game.Level.Level>.Instance.Paused = true;
+            SceneSingleton<Belmera.Game.Level.Level>.Instance.Paused = true;
         }
     }
 }

@@ -1,7 +1,7 @@
-using Strategop.Common.Events;
-using Strategop.Game.Level;
-using Strategop.Game.Resources;
-using Strategop.Utils.Singleton;
+using Belmera.Common.Events;
+using Belmera.Game.Level;
+using Belmera.Game.Resources;
+using Belmera.Utils.Singleton;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,7 +13,7 @@ namespace Zenritix.Level
     /// </summary>
     public class ResourceIndicator : UnityEngine.MonoBehaviour
     {
-        private Strategop.Game.Resources.Resource _resource;
+        private Belmera.Game.Resources.Resource _resource;
 
         private Text _text;
 
@@ -24,7 +24,7 @@ namespace Zenritix.Level
             _text = GetComponent<Text>();
         }
 
-        public void SetResource(Strategop.Game.Resources.Resource resource)
+        public void SetResource(Belmera.Game.Resources.Resource resource)
         {
             _resource = resource;
             UpdateResources();
@@ -48,7 +48,7 @@ namespace Zenritix.Level
 
         private void UpdateResources()
         {
-            var currHp = SceneSingleton<Strategop.Game.Level.Level>.Instance.GetResourceCount(_resource);
+            var currHp = SceneSingleton<Belmera.Game.Level.Level>.Instance.GetResourceCount(_resource);
             _text.text = currHp.ToString();
         }
     }

@@ -1,7 +1,7 @@
-using Strategop.Game.Resources;
-using Strategop.Utils;
-using Strategop.Utils.Cache;
-using Strategop.Utils.Singleton;
+using Belmera.Game.Resources;
+using Belmera.Utils;
+using Belmera.Utils.Cache;
+using Belmera.Utils.Singleton;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +21,7 @@ namespace Zenritix.Level
             private Sprite _icon;
 
             [SerializeField]
-            private Strategop.Game.Resources.Resource _resource;
+            private Belmera.Game.Resources.Resource _resource;
 
             public Sprite Icon
             {
@@ -31,7 +31,7 @@ namespace Zenritix.Level
                 }
             }
 
-            public Strategop.Game.Resources.Resource Resource
+            public Belmera.Game.Resources.Resource Resource
             {
                 get
                 {
@@ -48,7 +48,7 @@ namespace Zenritix.Level
         {
             var cachablePrefab = _resourceIconPrefab.GetComponent<CachablePrefab>();
 
-            foreach (var resourceValue in SceneSingleton<Strategop.Game.Level.Level>.Instance.LevelConfig.OnLevelResources)
+            foreach (var resourceValue in SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig.OnLevelResources)
             {
                 Sprite icon = null;
                 // First matching description wins; resources with no matching description get no

@@ -1,10 +1,9 @@
 using DG.Tweening;
-using Strategop.Game.Level;
-using Strategop.Game.LevelObject.Components.TransformComponent;
-using Strategop.Game.LevelObject.Components.Tween;
-using Strategop.Game.Road;
-using Strategop.Utils;
-using Strategop.Utils.Singleton;
+using Belmera.Game.Level;
+using Belmera.Game.LevelObject.Components.Tween;
+using Belmera.Game.Road;
+using Belmera.Utils;
+using Belmera.Utils.Singleton;
 using UnityEngine;
 
 namespace Zenritix.Level
@@ -17,11 +16,11 @@ namespace Zenritix.Level
     public class ResourceTween : ScriptableTween
     {
         [SerializeField]
-        private Strategop.Utils.Tags.TagCollection _nearestWaypointTags;
+        private Belmera.Utils.Tags.TagCollection _nearestWaypointTags;
 
         public override Sequence GetTweenSequenceFor(TweenComponent tweenComponent)
         {
-            IWaypoint nearestWaypoint = SceneSingleton<Strategop.Game.Road.Road>.Instance.GetNearestWaypoint(tweenComponent.transform.position,
+            IWaypoint nearestWaypoint = SceneSingleton<Belmera.Game.Road.Road>.Instance.GetNearestWaypoint(tweenComponent.transform.position,
                 _nearestWaypointTags.Count > 0 ? _nearestWaypointTags : null);
 
             var sequence = DOTween.Sequence();

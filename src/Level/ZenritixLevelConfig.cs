@@ -1,14 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Strategop.Common.Game;
-using Strategop.Common.Localization;
-using Strategop.Common.Profiles;
-using Strategop.Game.Level;
-using Strategop.Game.LevelObject;
-using Strategop.Game.Resources;
-using Strategop.Utils;
-using Strategop.Utils.Singleton;
-using Logger = Strategop.Utils.Logger;
+using Belmera.Common.Game;
+using Belmera.Common.Localization;
+using Belmera.Common.Profiles;
+using Belmera.Game.Level;
+using Belmera.Game.LevelObject;
+using Belmera.Game.Resources;
+using Belmera.Utils;
+using Belmera.Utils.Singleton;
 using Zenritix.Level.Dialogs;
 using Zenritix.UI;
 using UnityEngine.Assertions;
@@ -75,7 +74,7 @@ namespace Zenritix.Level
         private ComicsFrame[] _endComicsFrames;
 
         [SerializeField]
-        private Strategop.Utils.SceneField _nextScene;
+        private Belmera.Utils.SceneField _nextScene;
 
         /// <summary>
         /// Resource names offered by the debug cheat list; they must match resource names used
@@ -215,7 +214,7 @@ namespace Zenritix.Level
             }
         }
 
-        public Strategop.Utils.SceneField NextScene
+        public Belmera.Utils.SceneField NextScene
         {
             get { return _nextScene; }
         }

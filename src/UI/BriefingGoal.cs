@@ -1,3 +1,4 @@
+using Zenritix.Level;
 using Belmera.Common.Localization;
 using Belmera.Game.Level;
 using Belmera.Utils.Singleton;

@@ -1,5 +1,4 @@
 using Belmera.Common.Profiles;
-using Belmera.Game.LevelObject.Views;
 using Belmera.Game.Resources;
 using Belmera.Utils.Cache;
 using Belmera.Utils.Singleton;

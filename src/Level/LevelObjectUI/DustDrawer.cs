@@ -1,17 +1,12 @@
 using System.Collections.Generic;
-using Zenritix.Level.Configs;
 using Belmera.Common.Events;
-using Belmera.Game.Gameplay;
 using Belmera.Game.LevelObject;
-using Belmera.Game.LevelObject.Components.LevelObjectSize;
 using Belmera.Game.LevelObject.Components.UIElementsPositions;
 using Belmera.Game.LevelObject.Components.Work.Waypoint;
 using Belmera.Game.Resources;
 using Belmera.Game.Road;
 using Belmera.Game.TaskManagement;
 using Belmera.Utils.Cache;
-using Belmera.Utils.Config;
-using Belmera.Utils.Load;
 using Belmera.Utils.Singleton;
 using UnityEngine;
 using UnityEngine.UI;

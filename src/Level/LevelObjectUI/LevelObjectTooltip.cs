@@ -1,18 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Strategop.Common.Events;
-using Strategop.Common.Localization;
-using Strategop.Game.Level;
-using Strategop.Game.LevelObject;
-using Strategop.Game.LevelObject.Components.Producer.ObjectProducer;
-using Strategop.Game.LevelObject.Components.Tooltip;
-using Strategop.Game.LevelObject.Components.Work;
-using Strategop.Game.LevelObject.Components.Work.Waypoint;
-using Strategop.Game.Resources;
-using Strategop.Game.TaskManagement;
-using Strategop.Utils;
-using Strategop.Utils.Singleton;
+using Belmera.Common.Events;
+using Belmera.Common.Localization;
+using Belmera.Game.Level;
+using Belmera.Game.LevelObject;
+using Belmera.Game.LevelObject.Components.Producer.ObjectProducer;
+using Belmera.Game.LevelObject.Components.Tooltip;
+using Belmera.Game.LevelObject.Components.Work;
+using Belmera.Game.LevelObject.Components.Work.Waypoint;
+using Belmera.Game.Resources;
+using Belmera.Game.TaskManagement;
+using Belmera.Utils;
+using Belmera.Utils.Singleton;
 using Zenritix.Level.LevelObjectUI.ContextMenu;
 using UnityEngine;
 using UnityEngine.UI;
@@ -573,7 +573,7 @@ namespace Zenritix.Level.LevelObjectUI {
 					if(_levelObject?.CurrentState?.Tasks != null) {
 						// Tasks restricted by the level config get no cost tooltip, and the
 						// tooltip keeps its previous content.
-						if(!((ZenritixLevelConfig)Strategop.Game.Level.Level.Instance.LevelConfig).RestrictedTasks.Contains(_levelObject.CurrentState.Tasks[0])) {
+						if(!((ZenritixLevelConfig)Belmera.Game.Level.Level.Instance.LevelConfig).RestrictedTasks.Contains(_levelObject.CurrentState.Tasks[0])) {
 							ShowSingleTaskInfo(_levelObject, _levelObject.CurrentState.Tasks[0], _tooltipComponent.GetCurrentState().TooltipText);
 						}
 					}

@@ -1,5 +1,5 @@
 using System;
-using Strategop.Game.Level;
+using Belmera.Game.Level;
 
 namespace Zenritix.Level.Tutorial
 {
@@ -11,11 +11,11 @@ namespace Zenritix.Level.Tutorial
     public class Tutorial : LevelCondition
     {
         [UnityEngine.SerializeField]
-        [Strategop.Common.Localization.LocalizationKey]
+        [Belmera.Common.Localization.LocalizationKey]
         private string _text;
 
         [UnityEngine.SerializeField]
-        private Strategop.Utils.Tags.TagCollection _tagCollection;
+        private Belmera.Utils.Tags.TagCollection _tagCollection;
 
         public string Text
         {
@@ -25,7 +25,7 @@ namespace Zenritix.Level.Tutorial
             }
         }
 
-        public Strategop.Utils.Tags.TagCollection TagCollection
+        public Belmera.Utils.Tags.TagCollection TagCollection
         {
             get
             {

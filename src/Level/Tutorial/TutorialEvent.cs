@@ -1,4 +1,4 @@
-using Strategop.Common.Events;
+using Belmera.Common.Events;
 
 namespace Zenritix.Level.Tutorial
 {

@@ -1,4 +1,4 @@
-using Strategop.Common.Triggers;
+using Belmera.Common.Triggers;
 using UnityEngine;
 
 namespace Zenritix.Level.Tutorial

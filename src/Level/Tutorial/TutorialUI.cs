@@ -1,10 +1,10 @@
-using Strategop.Common.Events;
-using Strategop.Common.Localization;
-using Strategop.Common.Profiles;
-using Strategop.Game.Level;
-using Strategop.Game.LevelObject;
-using Strategop.Utils;
-using Strategop.Utils.Singleton;
+using Belmera.Common.Events;
+using Belmera.Common.Localization;
+using Belmera.Common.Profiles;
+using Belmera.Game.Level;
+using Belmera.Game.LevelObject;
+using Belmera.Utils;
+using Belmera.Utils.Singleton;
 using System.Collections.Generic;
 using Zenritix.Level.LevelObjectUI;
 using Zenritix.Level.LevelObjectUI.ContextMenu;
@@ -43,15 +43,15 @@ namespace Zenritix.Level.Tutorial
 
         private Tutorial _currentTutorial;
 
-        private List<Strategop.Game.LevelObject.LevelObject> _levelObjects;
+        private List<Belmera.Game.LevelObject.LevelObject> _levelObjects;
 
         private void Awake()
         {
-            _levelObjects = new List<Strategop.Game.LevelObject.LevelObject>();
+            _levelObjects = new List<Belmera.Game.LevelObject.LevelObject>();
             HideContent();
             SceneSingleton<EventManager>.Instance.AddEventListener<LevelConditionEvent>(OnLevelConditionEvent);
 
-            foreach (Tutorial tutorial in SceneSingleton<Strategop.Game.Level.Level>.Instance.LevelConfig.Tutorials)
+            foreach (Tutorial tutorial in SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig.Tutorials)
             {
                 // Tutorials are condition assets; they listen only while this UI exists and stop
                 // in OnDestroy.
@@ -61,7 +61,7 @@ namespace Zenritix.Level.Tutorial
 
         private void OnLevelConditionEvent(LevelConditionEvent levelConditionEvent)
         {
-            foreach (Tutorial tutorial in SceneSingleton<Strategop.Game.Level.Level>.Instance.LevelConfig.Tutorials)
+            foreach (Tutorial tutorial in SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig.Tutorials)
             {
                 if (levelConditionEvent.Target != tutorial)
                     continue;
@@ -82,7 +82,7 @@ namespace Zenritix.Level.Tutorial
             int index = -1;
             // The index is the tutorial's position in the config list and matches what
             // TutorialTrigger compares against; if not found it ends at the last index.
-            foreach (Tutorial t in SceneSingleton<Strategop.Game.Level.Level>.Instance.LevelConfig.Tutorials)
+            foreach (Tutorial t in SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig.Tutorials)
             {
                 ++index;
                 if (t == tutorial)
@@ -164,7 +164,7 @@ namespace Zenritix.Level.Tutorial
             {
                 // One arrow per found object, so there must be at least as many arrows as matching
                 // objects.
-                SceneSingleton<Strategop.Game.Level.Level>.Instance.GetLevelObjectsByTags(tutorial.TagCollection, ref _levelObjects);
+                SceneSingleton<Belmera.Game.Level.Level>.Instance.GetLevelObjectsByTags(tutorial.TagCollection, ref _levelObjects);
 
                 if (_levelObjects.Count > 0)
                 {
@@ -211,7 +211,7 @@ namespace Zenritix.Level.Tutorial
 
             int index = -1;
 
-            foreach (Tutorial t in SceneSingleton<Strategop.Game.Level.Level>.Instance.LevelConfig.Tutorials)
+            foreach (Tutorial t in SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig.Tutorials)
             {
                 ++index;
                 if (t == tutorial)
@@ -226,10 +226,10 @@ namespace Zenritix.Level.Tutorial
             if (instance != null)
                 instance.RemoveEventListener<LevelConditionEvent>(OnLevelConditionEvent);
 
-            if (SceneSingleton<Strategop.Game.Level.Level>.Instance == null)
+            if (SceneSingleton<Belmera.Game.Level.Level>.Instance == null)
                 return;
 
-            foreach (Tutorial tutorial in SceneSingleton<Strategop.Game.Level.Level>.Instance.LevelConfig.Tutorials)
+            foreach (Tutorial tutorial in SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig.Tutorials)
             {
                 tutorial.StopListen();
             }

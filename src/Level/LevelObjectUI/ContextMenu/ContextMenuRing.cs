@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Belmera.Game.Level;
 using Belmera.Game.LevelObject;
-using Belmera.Game.LevelObject.Components.Job;
 using Belmera.Game.LevelObject.Components.UIElementsPositions;
 using Belmera.Game.TaskManagement;
 using Belmera.Utils.Cache;

@@ -4,7 +4,6 @@ using Belmera.Common.Events;
 using Belmera.Game.Level;
 using Belmera.Game.LevelObject;
 using Belmera.Game.LevelObject.Components.Common.Waypoints;
-using Belmera.Game.LevelObject.Components.Transporting;
 using Belmera.Game.LevelObject.Components.UIElementsPositions;
 using Belmera.Game.LevelObject.Components.Work;
 using Belmera.Game.LevelObject.Components.Work.Waypoint;

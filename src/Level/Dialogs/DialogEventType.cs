@@ -1,0 +1,8 @@
+namespace Zenritix.Level.Dialogs
+{
+    public enum DialogEventType
+    {
+        Show,
+        Hide
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenritix.Level.GameCursor
+{
+    public enum CursorButtonEventType
+    {
+        MouseOver,
+        MouseOut
+    }
+}

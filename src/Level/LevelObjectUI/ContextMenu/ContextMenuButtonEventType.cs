@@ -1,0 +1,8 @@
+namespace Zenritix.Level.LevelObjectUI.ContextMenu
+{
+    public enum ContextMenuButtonEventType
+    {
+        ShowAvailable,
+        ShowUnavailable
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenritix.Level.Tutorial
+{
+    public enum TutorialEventType
+    {
+        Show,
+        Hide
+    }
+}

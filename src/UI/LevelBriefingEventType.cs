@@ -1,0 +1,7 @@
+namespace Zenritix.UI
+{
+    public enum LevelBriefingEventType
+    {
+        Close
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenritix.UI.Map
+{
+    public enum LevelUnlockEventType
+    {
+        Unlocked
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenritix.UI.Shop
+{
+    public enum ShopEventType
+    {
+        UpgradeBought
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenritix.UI
+{
+    public enum TextPosition
+    {
+        Wide,
+        Left,
+        Right
+    }
+}
