@@ -1,0 +1,8 @@
+namespace Belmera.Game.LevelObject.Components.Common.Waypoints
+{
+    public enum WaypointsComponentEventType
+    {
+        Blocked,
+        Unblocked
+    }
+}
