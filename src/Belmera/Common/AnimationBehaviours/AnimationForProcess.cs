@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Belmera.Common.AnimationBehaviours
 {
     /// <summary>
-    /// Animator state behaviour played while a level object works a process; game code extends it.
+    /// Base of the game's process animation behaviours; it adds nothing to MonoBehaviour.
     /// </summary>
-    public class AnimationForProcess : StateMachineBehaviour
+    public class AnimationForProcess : MonoBehaviour
     {
     }
 }

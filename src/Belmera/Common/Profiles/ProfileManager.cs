@@ -21,18 +21,12 @@ namespace Belmera.Common.Profiles
     {
         private const string Extension = ".xml";
 
-        private static string _profilesPath;
-
         private PlayerProfile _activeProfile;
 
         /// <summary>
-        /// The folder of the saved profiles; Application.persistentDataPath until it is set.
+        /// The folder of the saved profiles; set before the first profile is used.
         /// </summary>
-        public static string ProfilesPath
-        {
-            get { return _profilesPath ?? Application.persistentDataPath; }
-            set { _profilesPath = value; }
-        }
+        public static string ProfilesPath { get; set; }
 
         protected override void Init()
         {
