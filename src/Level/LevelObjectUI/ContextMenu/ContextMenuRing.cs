@@ -154,9 +154,9 @@ namespace Zenritix.Level.LevelObjectUI.ContextMenu
 
         private void ClearTasks()
         {
-            // Freed children are assumed to be reparented out of the ring. Otherwise, stepping i
-            // forward over a shrinking child list would skip some.
-            for (var i = 0; i < transform.childCount; i++)
+            // Freed children are reparented out of the ring, so the child list shrinks; stepping
+            // backwards frees every one.
+            for (var i = transform.childCount - 1; i >= 0; i--)
             {
                 SceneSingleton<PrefabsCache>.Instance.FreeCachedInstance(transform.GetChild(i).GetComponent<CachablePrefab>());
             }
