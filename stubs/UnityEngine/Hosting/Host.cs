@@ -64,8 +64,8 @@ namespace UnityEngine.Hosting
         /// <summary>go becomes an asset: out of any scene, never awakened or updated, found by nothing.</summary>
         public static GameObject MakePrefab(GameObject go)
         {
-            go.tr.SetParent(null, false);
             Runtime.SetScene(go, Runtime.AssetScene);
+            go.tr.SetParent(null, false);
             return go;
         }
 
@@ -227,7 +227,7 @@ namespace UnityEngine.Hosting
                     return "\"" + t.text.Replace("\n", "\\n") + "\"";
                 case Image i:
                     Sprite sp = i.sprite;
-                    string name = sp == null ? "-" : sp.name != "" ? sp.name : sp.texture != null ? sp.texture.name : "?";
+                    string name = sp == null ? "-" : sp.name != "" ? sp.name : sp.texture != null && sp.texture.name != "" ? sp.texture.name : "(unnamed)";
                     return "image " + name + (i.fillAmount != 1 ? " fill " + Num(i.fillAmount) : "") + (i.color.a != 1 ? " alpha " + Num(i.color.a) : "");
                 case Button _:
                     return "button" + off;

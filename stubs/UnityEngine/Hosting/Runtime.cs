@@ -60,11 +60,15 @@ namespace UnityEngine.Hosting
 
         // ---- lifecycle
 
-        /// <summary>Awake for what became active (parents first, components in add order), then OnEnable/OnDisable to match.</summary>
         internal static void Refresh(GameObject root)
         {
-            if (_building || root.scene == AssetScene || root.destroyed) return;
-            List<GameObject> list = Subtree(root);
+            if (!root.destroyed) Refresh(Subtree(root));
+        }
+
+        /// <summary>Awake for what became active (parents first, components in add order), then OnEnable/OnDisable to match.</summary>
+        private static void Refresh(List<GameObject> list)
+        {
+            if (_building || list.Count == 0 || list[0].scene == AssetScene) return;
             foreach (GameObject g in list)
                 foreach (Component c in g.comps.ToArray())
                     if (!c.awoken && !c.destroyed && g.activeInHierarchy)
@@ -216,8 +220,7 @@ namespace UnityEngine.Hosting
             {
                 _building = false;
             }
-            foreach (GameObject g in LiveObjects())
-                if (g.tr.parentT == null) Refresh(g);
+            Refresh(LiveObjects());
             if (op != null)
             {
                 op.progress = 1;
