@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using Belmera.Common.Profiles;
+using Belmera.Utils.Singleton;
+using Example;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Zenritix.UI;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Each test starts the host afresh with the example's scenes, and keeps profiles and documents in a
+    /// temporary folder of its own.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string Home = Path.Combine(Path.GetTempPath(), "zenritix-tests", Guid.NewGuid().ToString("N"));
+
+        protected GameTest()
+        {
+            Host.Reset();
+            Program.UseHome(Home);
+            ProfileManager.ProfilesPath = Path.Combine(Home, "profiles");
+            Host.DebugBuild = false;
+            Time.timeScale = 1;
+            Scenes.RegisterAll();
+        }
+
+        protected static ZenritixPlayerProfile Profile
+        {
+            get { return SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>(); }
+        }
+
+        /// <summary>
+        /// Starts as the splash scene would leave the game: the application-wide managers up and the
+        /// player's profile active (none for a null name), then loads the scene.
+        /// </summary>
+        protected static void Start(string scene, string player = "Tester")
+        {
+            Host.RegisterScene("Managers", SplashScene.BuildManagers);
+            Load("Managers");
+            if (player != null)
+            {
+                SceneSingleton<ProfileManager>.Instance.SetActiveProfile<ZenritixPlayerProfile>(player);
+            }
+            Load(scene);
+        }
+
+        /// <summary>
+        /// Loads the scene and runs its first frames (Awake, OnEnable, Start).
+        /// </summary>
+        protected static void Load(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            Host.Frame();
+            Host.Frame();
+        }
+
+        protected static T Get<T>(string nameOrPath)
+        {
+            return Host.Find(nameOrPath).GetComponent<T>();
+        }
+
+        protected static void Click(string nameOrPath)
+        {
+            Host.Click(Host.Find(nameOrPath));
+            Host.Frame();
+        }
+
+        public void Dispose()
+        {
+            Host.Reset();
+            if (Directory.Exists(Home))
+            {
+                Directory.Delete(Home, true);
+            }
+        }
+    }
+}
