@@ -1,0 +1,10 @@
+namespace Example
+{
+    public static class CasketScene
+    {
+        public static void Build()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Example
+{
+    public static class LevelScene
+    {
+        public static void Build()
+        {
+        }
+
+    }
+}

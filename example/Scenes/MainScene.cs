@@ -1,0 +1,10 @@
+namespace Example
+{
+    public static class MainScene
+    {
+        public static void Build()
+        {
+        }
+
+    }
+}

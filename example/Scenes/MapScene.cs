@@ -1,0 +1,10 @@
+namespace Example
+{
+    public static class MapScene
+    {
+        public static void Build()
+        {
+        }
+
+    }
+}
