@@ -97,7 +97,7 @@ namespace UnityEngine
         private static float Deg(double rad)
         {
             double d = rad * 180 / Math.PI % 360;
-            if (d < 0) d += 360;
+            if (d <= 0) d += 360;
             if (d > 359.9999) d = 0;
             return (float)d;
         }

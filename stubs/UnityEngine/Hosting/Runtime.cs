@@ -96,11 +96,11 @@ namespace UnityEngine.Hosting
         internal static void Send(object target, string message, params object[] args)
         {
             var key = (target.GetType(), message);
-            if (!_messages.TryGetValue(key, out MethodInfo m)) _messages[key] = m = FindMessage(key.Item1, message);
+            if (!_messages.TryGetValue(key, out MethodInfo m)) _messages[key] = m = FindMessage(key.Item1, message, args.Length);
             if (m == null) return;
             try
             {
-                m.Invoke(target, m.GetParameters().Length == 0 ? null : args);
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
@@ -108,12 +108,12 @@ namespace UnityEngine.Hosting
             }
         }
 
-        private static MethodInfo FindMessage(Type t, string name)
+        private static MethodInfo FindMessage(Type t, string name, int argCount)
         {
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(all))
-                    if (m.Name == name && !m.IsAbstract && !m.ContainsGenericParameters && m.GetParameters().Length <= 1) return m;
+                    if (m.Name == name && !m.IsAbstract && !m.ContainsGenericParameters && m.GetParameters().Length == argCount) return m;
             return null;
         }
 
