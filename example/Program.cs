@@ -56,7 +56,8 @@ namespace Example
         /// </summary>
         public static void UseHome(string home)
         {
-            Directory.CreateDirectory(home);
+            // GetFolderPath gives an empty path for a folder that does not exist.
+            Directory.CreateDirectory(Path.Combine(home, ".config"));
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
         }

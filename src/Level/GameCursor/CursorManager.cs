@@ -102,7 +102,8 @@ namespace Zenritix.Level.GameCursor
         /// </summary>
         public void UpdateSystemCursor()
         {
-            bool systemCursor = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().SystemCursor;
+            // No profile is active yet while the splash scene's managers wake up.
+            bool systemCursor = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>()?.SystemCursor == true;
             if (systemCursor)
             {
                 Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
