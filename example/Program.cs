@@ -58,6 +58,7 @@ namespace Example
         {
             // GetFolderPath gives an empty path for a folder that does not exist.
             Directory.CreateDirectory(Path.Combine(home, ".config"));
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
         }

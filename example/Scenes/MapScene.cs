@@ -53,8 +53,8 @@ namespace Example
             Kit.Add<Animator>(effect);
             Kit.Add<CachablePrefab>(effect);
             AudioData sound = Kit.Sound("Purchase");
-            ShopItem woolly = ShopItem("Woolly", shop, "", buyButton, effect, sound, 3, 5);
-            ShopItem needle = ShopItem("Needle", shop, Scenes.Level, buyButton, effect, sound, 4);
+            ShopItem woolly = ShopItem("Woolly", shop, -150, "", buyButton, effect, sound, 3, 5);
+            ShopItem needle = ShopItem("Needle", shop, 350, Scenes.Level, buyButton, effect, sound, 4);
             Kit.Add<Shop>(shop.gameObject, "_shopItems", new[] { woolly, needle }, "_wollyItem", woolly,
                 "_shopTutorial1", Tutorial("ShopTutorial1", shop, "Hover an item to see what it costs."),
                 "_shopTutorial2", Tutorial("ShopTutorial2", shop, "Each upgrade helps in every level."));
@@ -95,10 +95,11 @@ namespace Example
         /// <summary>
         /// An item with one upgrade level per cost; each level shows its own look once bought.
         /// </summary>
-        private static ShopItem ShopItem(string name, Transform shop, string afterLevel, GameObject buyButton, GameObject effect,
+        private static ShopItem ShopItem(string name, Transform shop, float x, string afterLevel, GameObject buyButton, GameObject effect,
             AudioData sound, params int[] costs)
         {
             GameObject item = Kit.Ui(name, shop);
+            item.transform.localPosition = new Vector3(x, 0, 0);
             Type type = typeof(ShopItem).GetNestedType("ShopItemDescription", BindingFlags.NonPublic);
             var descriptions = new object[costs.Length];
             for (int i = 0; i < costs.Length; i++)

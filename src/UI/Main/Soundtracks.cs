@@ -38,6 +38,7 @@ namespace Zenritix.UI.Main
         {
             base.Close();
             _currentPlaying = -1;
+            UpdateIcons();
             SceneSingleton<AudioManager>.Instance.PlayMusic(_mainTrack, MusicSwitchType.SimpleSwitch, 1);
         }
 

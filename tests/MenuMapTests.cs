@@ -1,0 +1,98 @@
+using Example;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The map, the intro comics and the shop.
+    /// </summary>
+    public class MenuMapTests : GameTest
+    {
+        [Fact]
+        public void J18_MapUnlocksLevelsInTurnAndPlaysTheSelectedOne()
+        {
+            Start(Scenes.Map);
+            Assert.True(Get<Button>("Level1Button").interactable);
+            Assert.False(Get<Button>("Level2Button").interactable);
+            Host.DebugBuild = true;
+            Host.PressGuiButton("Unlock next level");
+            Host.Frame();
+            Assert.True(Get<Button>("Level2Button").interactable);
+            Assert.False(Get<Button>("BonusButton").interactable);
+
+            Profile.GetLevelResult(Scenes.Level).StarsCount = 2;
+            Profile.GetLevelResult("FakeLevel").StarsCount = 3;
+            Load(Scenes.Map);
+            Assert.Equal("Flag2", Get<Image>("Level1Button").sprite.name);
+            Assert.Equal(Host.Find("Level2Button").transform.position, Host.Find("SelectedLevel").transform.position);
+            Assert.True(Host.Find("ShopTutorial").activeSelf);
+            Click("ShopTutorialCloseButton");
+            Click("BonusButton");
+            Assert.Equal(Host.Find("Level2Button").transform.position, Host.Find("SelectedLevel").transform.position);
+            Click("Level1Button");
+            Click("PlayLevelButton");
+            Host.Wait(0.5f);
+            Assert.Equal(Scenes.Level, SceneManager.GetActiveScene().name);
+            Load(Scenes.Map);
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("ShopTutorial"));
+        }
+
+        [Fact]
+        public void J19_ShopSellsUpgradesForTheStarsLeft()
+        {
+            Start(Scenes.Map);
+            Profile.GetLevelResult(Scenes.Level).Complete = true;
+            Profile.GetLevelResult(Scenes.Level).StarsCount = 3;
+            Profile.GetLevelResult("FakeLevel").StarsCount = 7;
+            Load(Scenes.Map);
+            Assert.Equal("10", Get<Text>("ShopStars").text);
+            Assert.True(Host.Find("ShopTutorial1").activeSelf);
+            Click("Shop/Woolly/BuyButton(Clone)");
+            Assert.Equal("7", Get<Text>("ShopStars").text);
+            Assert.True(Host.Find("Woolly1").activeSelf);
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("Woolly0"));
+            Assert.True(Host.Find("ShopTutorial2").activeSelf);
+            Assert.Equal("First Purchase", Get<Text>("NewAchievementTitle").text);
+            Click("Shop/Woolly/BuyButton(Clone)");
+            Assert.Equal("2", Get<Text>("ShopStars").text);
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("Shop/Woolly/BuyButton(Clone)"));
+            Assert.Equal("Woolly Upgrade", Get<Text>("NewAchievementTitle").text);
+
+            Button needle = Get<Button>("Shop/Needle/BuyButton(Clone)");
+            Assert.False(needle.interactable);
+            Click("Shop/Needle/BuyButton(Clone)");
+            Assert.Equal(0, Profile.GetPersistentResourceCount("Needle"));
+            Host.Hover(Host.Find("Shop/Needle"));
+            Assert.Equal("Needle", Get<Text>("TooltipTitle").text);
+            Assert.Equal("4", Get<Text>("TooltipCost").text);
+            Assert.Equal(200, Host.Find("ShopTooltip").transform.localPosition.x);
+            Host.Leave(Host.Find("Shop/Needle"));
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("ShopTooltip"));
+
+            Host.DebugBuild = true;
+            Host.PressGuiButton("Add 100 stars");
+            Host.Frame();
+            Assert.Equal("102", Get<Text>("ShopStars").text);
+            Assert.True(needle.interactable);
+        }
+
+        [Fact]
+        public void J20_ComicsShowFrameByFrameThenClose()
+        {
+            Start(Scenes.Map);
+            Assert.Equal("Intro1", Get<Image>("Comics").sprite.name);
+            Assert.Equal("Long ago, under the great rug...", Get<Text>("WideText").text);
+            Click("NextFrameButton");
+            Assert.Equal("The bugs lost their home.", Get<Text>("LeftText").text);
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("WideText"));
+            Click("NextFrameButton");
+            Assert.Equal("Let us build a new one!", Get<Text>("RightText").text);
+            Click("NextFrameButton");
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("Comics"));
+        }
+    }
+}
