@@ -62,22 +62,25 @@ namespace Tests
             Assert.Throws<System.InvalidOperationException>(() => Host.Find("Shop/Woolly/BuyButton(Clone)"));
             Assert.Equal("Woolly Upgrade", Get<Text>("NewAchievementTitle").text);
 
-            Button needle = Get<Button>("Shop/Needle/BuyButton(Clone)");
-            Assert.False(needle.interactable);
-            Click("Shop/Needle/BuyButton(Clone)");
-            Assert.Equal(0, Profile.GetPersistentResourceCount("Needle"));
-            Host.Hover(Host.Find("Shop/Needle"));
-            Assert.Equal("Needle", Get<Text>("TooltipTitle").text);
+            Click("Shop/Feast/BuyButton(Clone)");
+            Assert.Equal("0", Get<Text>("ShopStars").text);
+            Assert.Equal(1, Profile.GetPersistentResourceCount(LevelScene.FeastUpgrade.name));
+            Button pantry = Get<Button>("Shop/Pantry/BuyButton(Clone)");
+            Assert.False(pantry.interactable);
+            Click("Shop/Pantry/BuyButton(Clone)");
+            Assert.Equal(0, Profile.GetPersistentResourceCount(LevelScene.PantryUpgrade.name));
+            Host.Hover(Host.Find("Shop/Pantry"));
+            Assert.Equal("Pantry", Get<Text>("TooltipTitle").text);
             Assert.Equal("4", Get<Text>("TooltipCost").text);
             Assert.Equal(200, Host.Find("ShopTooltip").transform.localPosition.x);
-            Host.Leave(Host.Find("Shop/Needle"));
+            Host.Leave(Host.Find("Shop/Pantry"));
             Assert.Throws<System.InvalidOperationException>(() => Host.Find("ShopTooltip"));
 
             Host.DebugBuild = true;
             Host.PressGuiButton("Add 100 stars");
             Host.Frame();
-            Assert.Equal("102", Get<Text>("ShopStars").text);
-            Assert.True(needle.interactable);
+            Assert.Equal("100", Get<Text>("ShopStars").text);
+            Assert.True(pantry.interactable);
         }
 
         [Fact]

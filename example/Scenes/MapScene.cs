@@ -53,9 +53,11 @@ namespace Example
             Kit.Add<Animator>(effect);
             Kit.Add<CachablePrefab>(effect);
             AudioData sound = Kit.Sound("Purchase");
-            ShopItem woolly = ShopItem("Woolly", shop, -150, "", buyButton, effect, sound, 3, 5);
-            ShopItem needle = ShopItem("Needle", shop, 350, Scenes.Level, buyButton, effect, sound, 4);
-            Kit.Add<Shop>(shop.gameObject, "_shopItems", new[] { woolly, needle }, "_wollyItem", woolly,
+            // The feast and the pantry are the bonuses the level offers once bought.
+            ShopItem woolly = ShopItem("Woolly", Kit.Asset<Resource>("Woolly"), shop, -300, "", buyButton, effect, sound, 3, 5);
+            ShopItem feast = ShopItem("Feast", LevelScene.FeastUpgrade, shop, 0, "", buyButton, effect, sound, 2);
+            ShopItem pantry = ShopItem("Pantry", LevelScene.PantryUpgrade, shop, 350, Scenes.Level, buyButton, effect, sound, 4);
+            Kit.Add<Shop>(shop.gameObject, "_shopItems", new[] { woolly, feast, pantry }, "_wollyItem", woolly,
                 "_shopTutorial1", Tutorial("ShopTutorial1", shop, "Hover an item to see what it costs."),
                 "_shopTutorial2", Tutorial("ShopTutorial2", shop, "Each upgrade helps in every level."));
             Kit.Add<ShopStars>(Kit.Text("ShopStars", shop).gameObject);
@@ -95,7 +97,7 @@ namespace Example
         /// <summary>
         /// An item with one upgrade level per cost; each level shows its own look once bought.
         /// </summary>
-        private static ShopItem ShopItem(string name, Transform shop, float x, string afterLevel, GameObject buyButton, GameObject effect,
+        private static ShopItem ShopItem(string name, Resource resource, Transform shop, float x, string afterLevel, GameObject buyButton, GameObject effect,
             AudioData sound, params int[] costs)
         {
             GameObject item = Kit.Ui(name, shop);
@@ -111,7 +113,7 @@ namespace Example
                     "_title", "shop_" + name.ToLower(), "_description", "shop_" + name.ToLower() + "_" + (i + 1));
             }
             return Kit.Add<ShopItem>(item, "_buyButtonPrefab", buyButton, "_effectPrefab", effect, "_buyButtonPosition", new Vector3(0, -40, 0),
-                "_itemResource", Kit.Asset<Resource>(name), "_descriptions", descriptions, "_sound", sound,
+                "_itemResource", resource, "_descriptions", descriptions, "_sound", sound,
                 "_initialItemGameObject", Kit.Image(name + "0", item.transform, Kit.Sprite(name + "0")).gameObject,
                 "_activeAfterLevel", Kit.Scene(afterLevel));
         }

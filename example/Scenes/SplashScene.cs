@@ -3,7 +3,6 @@ using Belmera.Common.Events;
 using Belmera.Common.Localization;
 using Belmera.Common.Profiles;
 using Belmera.Common.SceneManagement;
-using Belmera.Game.TaskManagement;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Zenritix.Level.GameCursor;
@@ -41,7 +40,9 @@ namespace Example
                 "_normalCursor", Cursor("NormalCursor"), "_activeCursor", Cursor("ActiveCursor"),
                 "_questResourceCursor", Cursor("QuestResourceCursor"), "_workshopCursor", Cursor("WorkshopCursor"),
                 "_distractorCursor", Cursor("DistractorCursor"),
-                "_questResourceTasks", new Task[0], "_workshopTasks", new Task[0], "_distractorTasks", new Task[0]);
+                "_questResourceTasks", new[] { LevelScene.GatherCorn },
+                "_workshopTasks", new[] { LevelScene.BuildFarm, LevelScene.BuildFence, LevelScene.BuildMill },
+                "_distractorTasks", new[] { LevelScene.PlayRadio });
 
             GameObject preloader = Kit.Ui("Preloader", null, 800, 600);
             GameObject insects = Kit.Ui("Insects", preloader.transform);
