@@ -93,6 +93,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ProfilesAreSavedOnceNamedUnderAnyNameAndApplyTheirSettings()
+        {
+            Start(Scenes.Main, "");
+            SceneSwitcher.Instance.SwitchScene(Scenes.Map);
+            Host.Wait(0.5f);
+            Assert.False(Directory.Exists(ProfileManager.ProfilesPath));
+            ProfileManager.Instance.RenameActiveProfile("A/B: *C*");
+            Assert.Equal(new[] { "A/B: *C*" }, ProfileManager.Instance.GetProfileNames());
+            ProfileManager.Instance.RenameActiveProfile("Ann");
+            Assert.Single(Directory.GetFiles(ProfileManager.ProfilesPath));
+            Profile.MusicVolume = 0.4f;
+            Profile.Fullscreen = false;
+            SceneSwitcher.Instance.SwitchScene(Scenes.Main);
+
+            Host.Reset();
+            Start(Scenes.Main, "Ann");
+            Assert.Equal(0.4f, Get<AudioSource>("AudioManager").volume);
+            Assert.False(Screen.fullScreen);
+        }
+
+        [Fact]
         public void RestartThroughTheSplashActivatesThePlayerSavedLast()
         {
             Load(Scenes.Splash);
