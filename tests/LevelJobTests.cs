@@ -298,7 +298,8 @@ namespace Tests
             Kit.Asset<TutorialTrigger>("FarmHint", "_tutorialIndex", 1).Listen(() => hidden++);
             Down("FarmSite");
             Assert.Equal("tutorial_farm", Get<Text>("TutorialText").text);
-            Assert.Equal(Host.Find("BuildFarmButton(Clone)").transform.position + new Vector3(-1.1f, 1.2f, 0), Host.Find("Arrow1").transform.position);
+            Vector3 button = Host.Find("BuildFarmButton(Clone)").transform.position;
+            Assert.Equal(button + new Vector3(-1.1f, 1.2f, 0), Host.Find("Arrow1").transform.position);
             Click("TutorialBack");
             Assert.False(Shows("TutorialWindow"));
             Assert.Equal(2, hidden);

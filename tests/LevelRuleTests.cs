@@ -38,7 +38,8 @@ namespace Tests
             Down("FarmSite");
             Click("BuildFarmButton(Clone)");
             Host.Wait(4.2f);
-            Assert.Equal(new[] { TaskManagerEventType.ADD, TaskManagerEventType.ACCEPT, TaskManagerEventType.Completed, TaskManagerEventType.REMOVE }, events);
+            Assert.Equal(new[] { TaskManagerEventType.ADD, TaskManagerEventType.ACCEPT, TaskManagerEventType.Completed, TaskManagerEventType.REMOVE },
+                events);
             Assert.Equal("Farm", farm.GetComponent<LevelObject>().CurrentStateName);
             Assert.Equal(1, Count(LevelScene.Hero));
         }

@@ -70,7 +70,8 @@ namespace Example
             Tip(cockroach, "Alive", "description", "cockroach_tooltip");
             GameObject bars = Kit.Obj("CockroachHealth", cockroach.transform);
             Kit.Add<CockroachHealth>(bars, "_healthComponent", cockroach.GetComponent<HealthComponent>(), "_kickSound", Kit.Sound("kick"),
-                "_deathSound", Kit.Sound("death"), "_healthBars", new[] { Kit.Obj("Bar1", bars.transform), Kit.Obj("Bar2", bars.transform), Kit.Obj("Bar3", bars.transform) });
+                "_deathSound", Kit.Sound("death"),
+                "_healthBars", new[] { Kit.Obj("Bar1", bars.transform), Kit.Obj("Bar2", bars.transform), Kit.Obj("Bar3", bars.transform) });
 
             GameObject hero = Thing("Hero", -6, -1, "Hero", State("Idle"), State("Busy"));
             Kit.Add<RunnerComponent>(hero, "_worker", Hero, "_busyState", "Busy");
@@ -83,7 +84,8 @@ namespace Example
             GameObject ant = Thing("Ant", 0, 0, "Ant", State("Idle", new[] { GatherCorn }));
             Work(ant, 3, "Idle", new ResourceValue(Corn, 5));
             GameObject anthill = Thing("Anthill", -1, 3, "Anthill", State("Idle"));
-            Kit.Add<ObjectProducerComponent>(anthill, "_producedObjects", new[] { Kit.Value<ProducedObjectDescription>("_producedObject", Host.MakePrefab(ant)) });
+            Kit.Add<ObjectProducerComponent>(anthill,
+                "_producedObjects", new[] { Kit.Value<ProducedObjectDescription>("_producedObject", Host.MakePrefab(ant)) });
             Tip(anthill, "Idle", "produce", "tooltip_anthill");
 
             GameObject pickup = Kit.Obj("Pickup");
@@ -96,7 +98,10 @@ namespace Example
         private static ZenritixLevelConfig Config()
         {
             return Kit.Asset<ZenritixLevelConfig>("Level1Config",
-                "_onLevelResources", new[] { Has(Food, 10), Has(Garbage, 0), Has(Thread, 0), Has(Cheese, 0), Has(Corn, 0), Has(Noise, 0), Has(Hero, 1), Has(Dragonfly, 1) },
+                "_onLevelResources", new[]
+                {
+                    Has(Food, 10), Has(Garbage, 0), Has(Thread, 0), Has(Cheese, 0), Has(Corn, 0), Has(Noise, 0), Has(Hero, 1), Has(Dragonfly, 1)
+                },
                 "_restrictedTasks", new[] { BuildMill },
                 "_levelPrefixKey", "level_prefix", "_levelNum", "1", "_levelNameKey", "level_1_name", "_levelBriefingKey", "level_1_briefing",
                 "_heroDustColors", Kit.Asset<HeroDustColors>("Level1Dust", "_cloudsColor1", Color.white, "_cloudsColor2", new Color(0.8f, 0.8f, 0.8f),
@@ -110,18 +115,24 @@ namespace Example
                 "_looseConditions", new[] { Kit.Value<LevelCondition>("_trigger", NoiseLimit) },
                 "_dialogs", new[]
                 {
-                    Kit.Value<Dialog>("_text", "dialog_start", "_image", Kit.Sprite("a_1"), "_trigger", Kit.Asset<LevelBriefingTrigger>("BriefingClosed")),
+                    Kit.Value<Dialog>("_text", "dialog_start", "_image", Kit.Sprite("a_1"),
+                        "_trigger", Kit.Asset<LevelBriefingTrigger>("BriefingClosed")),
                     Kit.Value<Dialog>("_text", "dialog_corn", "_image", Kit.Sprite("b_1"), "_trigger", Reaches(Corn, 5))
                 },
                 "_tutorials", new[]
                 {
-                    Hint("tutorial_corn", "CornField", Kit.Asset<DialogTrigger>("StartDialogClosed", "_dialogIndex", 0, "_eventSubtypes", new[] { DialogEventType.Hide })),
+                    Hint("tutorial_corn", "CornField",
+                        Kit.Asset<DialogTrigger>("StartDialogClosed", "_dialogIndex", 0, "_eventSubtypes", new[] { DialogEventType.Hide })),
                     Hint("tutorial_farm", "BuildFarm", Kit.Asset<ContextMenuButtonTrigger>("FarmButtonShown", "_targetTask", BuildFarm)),
-                    Hint("tutorial_noise", "NoiseBar", Kit.Asset<TutorialTrigger>("CornHintClosed", "_tutorialIndex", 0, "_eventSubtypes", new[] { TutorialEventType.Hide })),
+                    Hint("tutorial_noise", "NoiseBar",
+                        Kit.Asset<TutorialTrigger>("CornHintClosed", "_tutorialIndex", 0, "_eventSubtypes", new[] { TutorialEventType.Hide })),
                     Hint("tutorial_thread", "AdditionalResource", Reaches(Thread, 1))
                 },
                 "_startComicsFrames", new[] { Kit.Value<ComicsFrame>("_sprite", Kit.Sprite("comic_start"), "_localizationKey", "comic_start") },
-                "_endComicsFrames", new[] { Kit.Value<ComicsFrame>("_sprite", Kit.Sprite("comic_end"), "_localizationKey", "comic_end", "_textPosition", TextPosition.Left) },
+                "_endComicsFrames", new[]
+                {
+                    Kit.Value<ComicsFrame>("_sprite", Kit.Sprite("comic_end"), "_localizationKey", "comic_end", "_textPosition", TextPosition.Left)
+                },
                 "_nextScene", Kit.Scene(Scenes.Map));
         }
 
@@ -178,7 +189,8 @@ namespace Example
         /// </summary>
         private static void Work(GameObject go, float time, string state, ResourceValue reward)
         {
-            Kit.Add<WorkComponent>(go, "_workTime", time, "_rewards", new[] { Private(typeof(WorkComponent), "StateRewards", "_stateName", state, "_resources", new[] { reward }) });
+            Kit.Add<WorkComponent>(go, "_workTime", time,
+                "_rewards", new[] { Private(typeof(WorkComponent), "StateRewards", "_stateName", state, "_resources", new[] { reward }) });
             go.AddComponent<WorkWaypointComponent>();
             Kit.Add<UIElementsPositionsComponent>(go, "_positions", new[]
             {
@@ -189,7 +201,8 @@ namespace Example
 
         private static void Tip(GameObject go, string state, string tag, string text)
         {
-            Kit.Add<TooltipComponent>(go, "_states", new[] { Kit.Value<TooltipState>("_stateName", state, "_tags", Kit.Tags(tag), "_tooltipText", text) });
+            Kit.Add<TooltipComponent>(go,
+                "_states", new[] { Kit.Value<TooltipState>("_stateName", state, "_tags", Kit.Tags(tag), "_tooltipText", text) });
         }
 
         /// <summary>

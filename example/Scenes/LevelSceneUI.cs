@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using Belmera.Game.Bonuses;
+using Belmera.Game.Resources;
 using Belmera.Game.TaskManagement;
 using Belmera.Utils.Cache;
 using UnityEngine;
@@ -37,22 +39,35 @@ namespace Example
         {
             GameObject canvas = Kit.Ui("LevelUI", null, 1920, 1080);
             canvas.AddComponent<Canvas>();
-            Transform ui = canvas.transform;
-            Image dim = Kit.Image("BlackRect", ui);
+            Image dim = Kit.Image("BlackRect", canvas.transform);
             dim.rectTransform.sizeDelta = new Vector2(1920, 1080);
             Wire(dim.gameObject, dim.gameObject.AddComponent<BlackRect>().Click);
+            GameObject extras;
+            LooseBar noise = BuildHud(canvas.transform, out extras);
+            BuildWindows(canvas.transform, noise, extras, BuildObjectUi(canvas.transform));
+            return Host.MakePrefab(canvas);
+        }
 
+        /// <summary>
+        /// Counters, goals, timer, noise bar and bonus buttons.
+        /// </summary>
+        private static LooseBar BuildHud(Transform ui, out GameObject extras)
+        {
             GameObject icon = Prefab("ResourceIcon");
             Kit.Image("ResourceImage", icon.transform);
             Kit.Text("ResourceCount", icon.transform).gameObject.AddComponent<ResourceIndicator>();
             Kit.Add<ResourcePanel>(Kit.Ui("ResourcePanel", ui), "_resourceIconPrefab", icon, "_resourceDescriptions",
-                System.Array.ConvertAll(new[] { Food, Garbage, Cheese, Corn },
+                Array.ConvertAll(new[] { Food, Garbage, Cheese, Corn },
                     r => Kit.Value<ResourcePanel.ResourceDescription>("_resource", r, "_icon", Kit.Sprite(r.name.ToLowerInvariant()))));
             GameObject extra = Prefab("ExtraResource");
-            Kit.Add<AdditionalResource>(extra, "_resourceImage", Kit.Image("ExtraImage", extra.transform), "_resourceCount", Kit.Text("ExtraCount", extra.transform));
-            GameObject extras = Kit.Ui("AdditionalResources", ui);
+            Kit.Add<AdditionalResource>(extra, "_resourceImage", Kit.Image("ExtraImage", extra.transform),
+                "_resourceCount", Kit.Text("ExtraCount", extra.transform));
+            extras = Kit.Ui("AdditionalResources", ui);
             Kit.Add<AdditionalResourcesPanel>(extras, "_additionalResourcePrefab", extra, "_sound", Kit.Sound("extra_resource"),
-                "_additionalResources", new[] { Private(typeof(AdditionalResourcesPanel), "AdditionalResourceIcon", "_resource", Thread, "_icon", Kit.Sprite("thread")) });
+                "_additionalResources", new[]
+                {
+                    Private(typeof(AdditionalResourcesPanel), "AdditionalResourceIcon", "_resource", Thread, "_icon", Kit.Sprite("thread"))
+                });
 
             GameObject number = Kit.Ui("LevelNumber", ui);
             Kit.Add<LevelNumberText>(number, "_prefix", Kit.Text("LevelPrefix", number.transform), "_number", Kit.Text("LevelNum", number.transform));
@@ -62,37 +77,50 @@ namespace Example
             GameObject goals = Kit.Ui("Goals", ui);
             Kit.Add<LevelGoalsContainer>(goals, "_levelGoal", row, "_container", goals.transform);
 
-            GameObject timerStar = Prefab("TimerStar", "star");
-            timerStar.AddComponent<Animator>();
+            GameObject star = Prefab("TimerStar", "star");
+            star.AddComponent<Animator>();
             GameObject timer = Kit.Ui("Timer", ui, 300, 20);
-            Kit.Add<LevelTimer>(timer, "_progressBar", Kit.Image("TimerBar", timer.transform, Kit.Sprite("timer")), "_particles", Kit.Ui("TimerParticles", timer.transform).transform,
-                "_starPrefab", timerStar, "_timeIsUpSound", Kit.Sound("time_is_up"), "_starOffSound", Kit.Sound("star_off"));
-            GameObject noise = Kit.Ui("NoiseBar", ui, 300, 20);
-            LooseBar looseBar = Kit.Add<LooseBar>(noise, "_icon", Kit.Image("NoiseIcon", noise.transform), "_bar", Kit.Image("NoiseFill", noise.transform),
-                "_particleSystem", Kit.Ui("NoiseParticles", noise.transform).AddComponent<ParticleSystem>(),
-                "_configurations", new[] { Kit.Value<LooseBar.LooseBarConfiguration>("_looseTriggers", new[] { NoiseLimit }, "_barSprite", Kit.Sprite("noise_bar"),
-                    "_barIcon", Kit.Sprite("noise_icon"), "_particleColor", new Color(1, 0, 0)) });
+            Kit.Add<LevelTimer>(timer, "_progressBar", Kit.Image("TimerBar", timer.transform, Kit.Sprite("timer")),
+                "_particles", Kit.Ui("TimerParticles", timer.transform).transform, "_starPrefab", star,
+                "_timeIsUpSound", Kit.Sound("time_is_up"), "_starOffSound", Kit.Sound("star_off"));
+            GameObject bar = Kit.Ui("NoiseBar", ui, 300, 20);
+            LooseBar noise = Kit.Add<LooseBar>(bar, "_icon", Kit.Image("NoiseIcon", bar.transform), "_bar", Kit.Image("NoiseFill", bar.transform),
+                "_particleSystem", Kit.Ui("NoiseParticles", bar.transform).AddComponent<ParticleSystem>(),
+                "_configurations", new[] { Kit.Value<LooseBar.LooseBarConfiguration>("_looseTriggers", new[] { NoiseLimit },
+                    "_barSprite", Kit.Sprite("noise_bar"), "_barIcon", Kit.Sprite("noise_icon"), "_particleColor", new Color(1, 0, 0)) });
 
             GameObject bonus = Prefab("BonusButton");
             bonus.AddComponent<Animator>();
-            BonusButton bonusButton = Kit.Add<BonusButton>(bonus, "_backgroundImage", bonus.AddComponent<Image>(), "_image", Kit.Image("BonusFill", bonus.transform),
-                "_activateSound", Kit.Sound("bonus_on"), "_deactivateSound", Kit.Sound("bonus_off"));
-            Kit.Set(bonusButton, "_button", Wire(bonus, bonusButton.Activate));
+            BonusButton button = Kit.Add<BonusButton>(bonus, "_backgroundImage", bonus.AddComponent<Image>(),
+                "_image", Kit.Image("BonusFill", bonus.transform), "_activateSound", Kit.Sound("bonus_on"),
+                "_deactivateSound", Kit.Sound("bonus_off"));
+            Kit.Set(button, "_button", Wire(bonus, button.Activate));
             GameObject bonuses = Kit.Ui("Bonuses", ui);
-            Kit.Add<OnLevelBonuses>(bonuses, "_buttonPrefab", bonus, "_buttonsContainer", bonuses.transform, "_looseBar", noise, "_bonusDecriptions", new[]
-            {
-                Private(typeof(OnLevelBonuses), "BonusDescription", "_bonus", Kit.Asset<Bonus>("Feast", "_type", BonusType.Active, "_duration", 10, "_resources", new[] { Has(Food, 5) }),
-                    "_resource", FeastUpgrade, "_resourceCount", 1, "_normalSprite", Kit.Sprite("bonus_feast"), "_disabledSprite", Kit.Sprite("bonus_feast_off"), "_cooldown", 5),
-                Private(typeof(OnLevelBonuses), "BonusDescription", "_bonus", Kit.Asset<Bonus>("Pantry", "_resources", new[] { Has(Food, 5) }),
-                    "_resource", PantryUpgrade, "_resourceCount", 1)
-            });
+            Kit.Add<OnLevelBonuses>(bonuses, "_buttonPrefab", bonus, "_buttonsContainer", bonuses.transform, "_looseBar", bar,
+                "_bonusDecriptions", new[]
+                {
+                    Private(typeof(OnLevelBonuses), "BonusDescription", "_resource", FeastUpgrade, "_resourceCount", 1, "_cooldown", 5,
+                        "_bonus", Kit.Asset<Bonus>("Feast", "_type", BonusType.Active, "_duration", 10, "_resources", new[] { Has(Food, 5) }),
+                        "_normalSprite", Kit.Sprite("bonus_feast"), "_disabledSprite", Kit.Sprite("bonus_feast_off")),
+                    Private(typeof(OnLevelBonuses), "BonusDescription", "_resource", PantryUpgrade, "_resourceCount", 1,
+                        "_bonus", Kit.Asset<Bonus>("Pantry", "_resources", new[] { Has(Food, 5) }))
+                });
+            return noise;
+        }
 
+        /// <summary>
+        /// What the player's hover and clicks on level objects bring up, and the task feedback over them.
+        /// </summary>
+        private static LevelObjectSelector BuildObjectUi(Transform ui)
+        {
             GameObject ring = Prefab("ContextMenuRing");
             ring.AddComponent<ContextMenuRing>();
-            Kit.Add<LevelContextMenu>(Kit.Ui("ContextMenu", ui, 1920, 1080), "_contextMenuRingPrefab", ring, "_iconsForTasks", new[] { TaskIcon(BuildFarm), TaskIcon(BuildFence) });
+            Kit.Add<LevelContextMenu>(Kit.Ui("ContextMenu", ui, 1920, 1080), "_contextMenuRingPrefab", ring,
+                "_iconsForTasks", new[] { TaskIcon(BuildFarm), TaskIcon(BuildFence) });
             GameObject selector = Kit.Ui("Selector", ui);
             LevelObjectSelector levelObjectSelector = Kit.Add<LevelObjectSelector>(selector, "_container", selector.transform,
-                "_greenSelectors", new[] { Prefab("GreenSelector", "selector_green") }, "_redSelectors", new[] { Prefab("RedSelector", "selector_red") });
+                "_greenSelectors", new[] { Prefab("GreenSelector", "selector_green") },
+                "_redSelectors", new[] { Prefab("RedSelector", "selector_red") });
             Kit.Add<TaskMarkDrawer>(Kit.Ui("TaskMarks", ui), "_checkIcon", Prefab("CheckMark", "check"));
             Kit.Add<DustDrawer>(Kit.Ui("Dusts", ui), "_dustPrefabs", new[] { _dust });
             GameObject progress = Prefab("WorkProgress");
@@ -107,20 +135,35 @@ namespace Example
             Kit.Add<TaskWarning>(Kit.Ui("TaskWarning", ui), "_warningPrefab", warning, "_restrictedTasks", new[] { PlayRadio });
 
             GameObject tooltip = Kit.Ui("Tooltip", ui, 300, 150);
-            System.Type tip = typeof(LevelObjectTooltip);
+            Type tip = typeof(LevelObjectTooltip);
             Kit.Add<LevelObjectTooltip>(tooltip, "_background", tooltip.AddComponent<Image>(), "_infoBackground", Kit.Sprite("tooltip_info"),
-                "_alertBackground", Kit.Sprite("tooltip_alert"), "_header", Kit.Text("TooltipHeader", tooltip.transform), "_body", Kit.Text("TooltipBody", tooltip.transform),
+                "_alertBackground", Kit.Sprite("tooltip_alert"), "_header", Kit.Text("TooltipHeader", tooltip.transform),
+                "_body", Kit.Text("TooltipBody", tooltip.transform), "_normalColor", Color.white, "_alertColor", new Color(1, 0, 0),
                 "_workerImages", new[] { Kit.Image("WorkerImage", Kit.Ui("WorkerSlot", tooltip.transform).transform) },
-                "_normalColor", Color.white, "_alertColor", new Color(1, 0, 0),
-                "_workerResourceSprites", new[] { Private(tip, "WorkerResourceSprite", "_resource", Hero, "_sprite", Kit.Sprite("worker_hero")),
-                    Private(tip, "WorkerResourceSprite", "_resource", Dragonfly, "_sprite", Kit.Sprite("worker_dragonfly")) },
+                "_workerResourceSprites", new[]
+                {
+                    Private(tip, "WorkerResourceSprite", "_resource", Hero, "_sprite", Kit.Sprite("worker_hero")),
+                    Private(tip, "WorkerResourceSprite", "_resource", Dragonfly, "_sprite", Kit.Sprite("worker_dragonfly"))
+                },
                 "_resourcesChars", new[] { Glyph(Food, '♥'), Glyph(Corn, '♦'), Glyph(Cheese, '♠') },
                 "_resourcesNames", new[] { Private(tip, "ResourceLocalizedName", "_resource", Thread, "_localeKey", "resource_thread") },
-                "_taskNames", new[] { Private(tip, "TaskName", "_task", BuildFarm, "_nameKey", "task_farm"), Private(tip, "TaskName", "_task", BuildFence, "_nameKey", "task_fence"),
-                    Private(tip, "TaskName", "_task", PlayRadio, "_nameKey", "task_radio") },
-                "_givesStringLocaleKey", "tooltip_gives", "_produceStringLocaleKey", "tooltip_produces", "_requiresStringLocaleKey", "tooltip_requires",
-                "_blockedStringLocaleKey", "tooltip_blocked");
+                "_taskNames", new[]
+                {
+                    Private(tip, "TaskName", "_task", BuildFarm, "_nameKey", "task_farm"),
+                    Private(tip, "TaskName", "_task", BuildFence, "_nameKey", "task_fence"),
+                    Private(tip, "TaskName", "_task", GatherCorn, "_nameKey", "task_corn"),
+                    Private(tip, "TaskName", "_task", PlayRadio, "_nameKey", "task_radio")
+                },
+                "_givesStringLocaleKey", "tooltip_gives", "_produceStringLocaleKey", "tooltip_produces",
+                "_requiresStringLocaleKey", "tooltip_requires", "_blockedStringLocaleKey", "tooltip_blocked");
+            return levelObjectSelector;
+        }
 
+        /// <summary>
+        /// The level menu with its options, dialogs, comics, briefing, hints, and the win and loose windows.
+        /// </summary>
+        private static void BuildWindows(Transform ui, LooseBar noise, GameObject extras, LevelObjectSelector selector)
+        {
             LevelMenu menu = Kit.Ui("LevelMenu", ui).AddComponent<LevelMenu>();
             Transform panel = Window(menu, "LevelMenuWindow");
             Wire(Kit.Ui("MenuButton", ui), menu.Show);
@@ -130,15 +173,16 @@ namespace Example
             Options options = Kit.Ui("Options", ui).AddComponent<Options>();
             panel = Window(options, "OptionsWindow");
             Kit.Set(menu, "_optionsWindow", options);
-            Kit.Set(options, "_soundSlider", Slide("SoundSlider", panel, options.OnSoundChange), "_musicSlider", Slide("MusicSlider", panel, options.OnMusicChange),
-                "_fullscreenToggle", Switch("FullscreenToggle", panel, options.FullscreenChanged), "_tutorialToggle", Switch("TutorialToggle", panel, options.TutorialChanged),
+            Kit.Set(options, "_soundSlider", Slide("SoundSlider", panel, options.OnSoundChange),
+                "_musicSlider", Slide("MusicSlider", panel, options.OnMusicChange),
+                "_fullscreenToggle", Switch("FullscreenToggle", panel, options.FullscreenChanged),
+                "_tutorialToggle", Switch("TutorialToggle", panel, options.TutorialChanged),
                 "_cursorToggle", Switch("SystemCursorToggle", panel, options.CursorChanged));
             Wire(Kit.Ui("OptionsOkButton", panel), options.Close);
             Wire(Kit.Ui("OptionsDiscardButton", panel), options.Discard);
 
-            GameObject dialogsObject = Kit.Ui("Dialogs", ui);
-            DialogsUI dialogs = dialogsObject.AddComponent<DialogsUI>();
-            panel = Kit.Ui("DialogWindow", dialogsObject.transform, 800, 300).transform;
+            DialogsUI dialogs = Kit.Ui("Dialogs", ui).AddComponent<DialogsUI>();
+            panel = Kit.Ui("DialogWindow", dialogs.transform, 800, 300).transform;
             var portraits = new List<Image>();
             var papers = new List<Transform>();
             var texts = new List<Text>();
@@ -150,32 +194,38 @@ namespace Example
             }
             Kit.Set(dialogs, "_window", panel.gameObject, "_dialogImages", portraits, "_dialogPapers", papers, "_dialogTexts", texts);
 
-            GameObject comicsObject = Kit.Ui("Comics", ui, 1920, 1080);
-            Comics comics = Kit.Add<Comics>(comicsObject, "_comicsImage", Kit.Image("ComicsImage", comicsObject.transform), "_wideText", Kit.Text("ComicsWideText", comicsObject.transform),
-                "_leftText", Kit.Text("ComicsLeftText", comicsObject.transform), "_righText", Kit.Text("ComicsRightText", comicsObject.transform));
-            Wire(Kit.Ui("ComicsNextButton", comicsObject.transform), comics.NextComicsFrame);
-            comicsObject.SetActive(false);
-
-            GameObject briefingGoal = Prefab("BriefingGoal");
-            Kit.Add<BriefingGoal>(briefingGoal, "_description", Kit.Text("BriefingGoalText", briefingGoal.transform));
+            Comics comics = Kit.Ui("Comics", ui, 1920, 1080).AddComponent<Comics>();
+            Transform page = comics.transform;
+            Kit.Set(comics, "_comicsImage", Kit.Image("ComicsImage", page), "_wideText", Kit.Text("ComicsWideText", page),
+                "_leftText", Kit.Text("ComicsLeftText", page), "_righText", Kit.Text("ComicsRightText", page));
+            Wire(Kit.Ui("ComicsNextButton", page), comics.NextComicsFrame);
+            page.gameObject.SetActive(false);
+            GameObject goal = Prefab("BriefingGoal");
+            Kit.Add<BriefingGoal>(goal, "_description", Kit.Text("BriefingGoalText", goal.transform));
             LevelBriefing briefing = Kit.Ui("Briefing", ui).AddComponent<LevelBriefing>();
             panel = Window(briefing, "BriefingWindow");
-            Kit.Set(briefing, "_briefingGoal", briefingGoal, "_levelNumber", Kit.Text("BriefingNumber", panel), "_levelName", Kit.Text("BriefingName", panel),
+            Kit.Set(briefing, "_briefingGoal", goal, "_levelNumber", Kit.Text("BriefingNumber", panel), "_levelName", Kit.Text("BriefingName", panel),
                 "_description", Kit.Text("BriefingText", panel), "_goalsContainer", Kit.Ui("BriefingGoals", panel).transform, "_comics", comics);
             Wire(Kit.Ui("BriefingCloseButton", panel), briefing.Close);
 
             TutorialUI tutorial = Kit.Ui("Tutorial", ui).AddComponent<TutorialUI>();
             panel = Kit.Ui("TutorialWindow", tutorial.transform, 400, 200).transform;
-            Kit.Set(tutorial, "_back", Wire(Kit.Ui("TutorialBack", tutorial.transform, 1920, 1080), tutorial.HideTutorial).gameObject, "_window", panel,
-                "_text", Kit.Text("TutorialText", panel), "_arrows", new[] { Kit.Image("Arrow1", tutorial.transform).transform, Kit.Image("Arrow2", tutorial.transform).transform },
-                "_noiseBar", noise.transform, "_additionalResources", extras.transform, "_levelObjectSelector", levelObjectSelector);
+            Kit.Set(tutorial, "_back", Wire(Kit.Ui("TutorialBack", tutorial.transform, 1920, 1080), tutorial.HideTutorial).gameObject,
+                "_window", panel, "_text", Kit.Text("TutorialText", panel), "_noiseBar", noise.transform, "_additionalResources", extras.transform,
+                "_arrows", new[]
+                {
+                    Kit.Image("Arrow1", tutorial.transform, Kit.Sprite("arrow")).transform,
+                    Kit.Image("Arrow2", tutorial.transform, Kit.Sprite("arrow")).transform
+                },
+                "_levelObjectSelector", selector);
 
             WinMenu win = Kit.Ui("WinMenu", ui).AddComponent<WinMenu>();
             win.gameObject.AddComponent<Animator>();
             panel = Window(win, "WinWindow");
             Kit.Set(win, "_star1", Kit.Image("Star1", panel, Kit.Sprite("star")), "_star2", Kit.Image("Star2", panel, Kit.Sprite("star")),
-                "_star3", Kit.Image("Star3", panel, Kit.Sprite("star")), "_evacuationTag", Kit.Tags("Evacuation"), "_heroTag", Kit.Tags("Hero"),
-                "_mouseTag", Kit.Tags("Mouse"), "_friendTag", Kit.Tags("Friend"), "_girlTag", Kit.Tags("Girl"), "_axminsterTag", Kit.Tags("Axminster"),
+                "_star3", Kit.Image("Star3", panel, Kit.Sprite("star")), "_evacuationTag", Kit.Tags("Evacuation"),
+                "_heroTag", Kit.Tags("Hero"), "_mouseTag", Kit.Tags("Mouse"),
+                "_friendTag", Kit.Tags("Friend"), "_girlTag", Kit.Tags("Girl"), "_axminsterTag", Kit.Tags("Axminster"),
                 "_comics", comics, "_winSound", Kit.Sound("win"), "_dialogs", dialogs);
             Wire(Kit.Ui("ToMapButton", panel), win.GoToTheMap);
             GameObject fireworks = Kit.Ui("Fireworks", ui);
@@ -183,12 +233,11 @@ namespace Example
             Kit.Add<Fireworks>(fireworks, "_fireworksSound", Kit.Sound("fireworks", true), "_dialogs", dialogs);
             LooseMenu loose = Kit.Ui("LooseMenu", ui).AddComponent<LooseMenu>();
             panel = Window(loose, "LooseWindow");
-            Kit.Set(loose, "_looseBar", looseBar, "_sprites", new[] { Kit.Sprite("loose_noise") }, "_headers", new[] { "loose_noise_header" },
+            Kit.Set(loose, "_looseBar", noise, "_sprites", new[] { Kit.Sprite("loose_noise") }, "_headers", new[] { "loose_noise_header" },
                 "_descriptions", new[] { "loose_noise" }, "_image", Kit.Image("LooseImage", panel), "_header", Kit.Text("LooseHeader", panel),
                 "_description", Kit.Text("LooseText", panel), "_looseSound", Kit.Sound("loose"));
             Wire(Kit.Ui("LooseRestartButton", panel), menu.Restart);
-            comicsObject.transform.SetAsLastSibling();
-            return Host.MakePrefab(canvas);
+            page.SetAsLastSibling();
         }
 
         /// <summary>
@@ -230,10 +279,11 @@ namespace Example
             ContextMenuButton button = go.AddComponent<ContextMenuButton>();
             Kit.Set(button, "_iconImage", Kit.Image("Icon", go.transform), "_button", Wire(go, button.StartTask));
             string icon = task.name.ToLowerInvariant();
-            return Kit.Value<IconForTask>("_task", task, "_activeIcon", Kit.Sprite(icon), "_inactiveIcon", Kit.Sprite(icon + "_off"), "_buttonPrefab", go);
+            return Kit.Value<IconForTask>("_task", task, "_activeIcon", Kit.Sprite(icon), "_inactiveIcon", Kit.Sprite(icon + "_off"),
+                "_buttonPrefab", go);
         }
 
-        private static LevelObjectTooltip.ResourceChar Glyph(Belmera.Game.Resources.Resource resource, char glyph)
+        private static LevelObjectTooltip.ResourceChar Glyph(Resource resource, char glyph)
         {
             return Kit.Value<LevelObjectTooltip.ResourceChar>("_resource", resource, "_charCode", (int)glyph);
         }
