@@ -44,7 +44,7 @@ namespace Example
         public static readonly Task BuildFarm = NewTask("BuildFarm", Food, 5, Hero, 1), BuildFence = NewTask("BuildFence", Thread, 10),
             BuildMill = NewTask("BuildMill"), GatherCorn = NewTask("GatherCorn", Dragonfly, 1), PlayRadio = NewTask("PlayRadio", Food, 6);
 
-        public static readonly ResourceValueTrigger NoiseLimit = Reaches(Noise, 10);
+        private static readonly ResourceValueTrigger NoiseLimit = Reaches(Noise, 10);
 
         public static void Build()
         {
@@ -57,12 +57,12 @@ namespace Example
             Kit.Add<Road>(level, "_waypoints", new[] { Point(8, 0, "Evacuation"), Point(-5, 2, "Storage") });
 
             GameObject farm = Thing("FarmSite", -3, 1, "FarmSite", State("Empty", new[] { BuildFarm, BuildFence, BuildMill }, "Farm"), State("Farm"));
-            Work(farm, 4, "Farm", new ResourceValue(Cheese, 1));
+            Work(farm, 4, "Farm", Has(Cheese, 1));
             Tip(farm, "Empty", "task", "tooltip_farm");
             GameObject field = Thing("CornField", 3, 1, "CornField", State("Ripe", new[] { GatherCorn }));
-            Work(field, 3, "Ripe", new ResourceValue(Corn, 5));
+            Work(field, 3, "Ripe", Has(Corn, 5));
             Tip(field, "Ripe", "give", "tooltip_corn");
-            Work(Thing("Radio", 0, -2, "Radio", State("Off", new[] { PlayRadio })), 1, "Off", new ResourceValue(Noise, 5));
+            Work(Thing("Radio", 0, -2, "Radio", State("Off", new[] { PlayRadio })), 1, "Off", Has(Noise, 5));
 
             GameObject cockroach = Thing("Cockroach", 5, -2, "Cockroach", State("Alive"));
             Kit.Add<HealthComponent>(cockroach, "_health", 30, "_clickDamage", 10);
@@ -82,7 +82,7 @@ namespace Example
             Kit.Add<RunnerComponent>(Thing("Dragonfly", 4, 3, "Dragonfly", State("Idle"), State("Busy")), "_worker", Dragonfly, "_busyState", "Busy");
 
             GameObject ant = Thing("Ant", 0, 0, "Ant", State("Idle", new[] { GatherCorn }));
-            Work(ant, 3, "Idle", new ResourceValue(Corn, 5));
+            Work(ant, 3, "Idle", Has(Corn, 5));
             GameObject anthill = Thing("Anthill", -1, 3, "Anthill", State("Idle"));
             Kit.Add<ObjectProducerComponent>(anthill,
                 "_producedObjects", new[] { Kit.Value<ProducedObjectDescription>("_producedObject", Host.MakePrefab(ant)) });
