@@ -25,7 +25,6 @@ namespace Tests
         {
             Host.Reset();
             Program.UseHome(Home);
-            ProfileManager.ProfilesPath = Path.Combine(Home, "profiles");
             Host.DebugBuild = false;
             Time.timeScale = 1;
             Scenes.RegisterAll();
@@ -37,17 +36,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts as the splash scene would leave the game: the application-wide managers up and the
-        /// player's profile active (none for a null name), then loads the scene.
+        /// Boots through the splash scene (the application-wide managers, a profile active), makes the
+        /// player's profile active, then loads the scene.
         /// </summary>
         protected static void Start(string scene, string player = "Tester")
         {
-            Host.RegisterScene("Managers", SplashScene.BuildManagers);
-            Load("Managers");
-            if (player != null)
-            {
-                SceneSingleton<ProfileManager>.Instance.SetActiveProfile<ZenritixPlayerProfile>(player);
-            }
+            Load(Scenes.Splash);
+            SceneSingleton<ProfileManager>.Instance.SetActiveProfile<ZenritixPlayerProfile>(player);
             Load(scene);
         }
 

@@ -11,7 +11,7 @@ using Zenritix.UI;
 namespace Example
 {
     /// <summary>
-    /// The first scene: the application-wide managers, then the splash logos that lead to the main menu.
+    /// The first scene: the application-wide managers, and the splash logos that lead to the main menu.
     /// </summary>
     public static class SplashScene
     {
@@ -20,22 +20,23 @@ namespace Example
         /// </summary>
         public static readonly AudioClip MainTheme = Kit.Clip("MainTheme");
 
+        /// <summary>
+        /// The application-wide managers, then the splash (it makes a profile active), then what reads the
+        /// profile as it wakes: the cursor manager; last the loading screen.
+        /// </summary>
         public static void Build()
-        {
-            BuildManagers();
-            GameObject splash = Kit.Ui("Splash", null, 800, 600);
-            UnityEngine.UI.Image logo = Kit.Image("Logo", splash.transform);
-            logo.color = new Color(1, 1, 1, 0);
-            Kit.Add<Splash>(splash, "_mainScene", Kit.Scene(Scenes.Main), "_logo", logo);
-        }
-
-        public static void BuildManagers()
         {
             Kit.Add<EventManager>(Kit.Obj("EventManager"));
             Kit.Add<ProfileManager>(Kit.Obj("ProfileManager"));
             Kit.Add<AudioManager>(Kit.Obj("AudioManager"), "_music", MainTheme);
             Kit.Add<LocalizationManager>(Kit.Obj("LocalizationManager"));
             Kit.Add<SceneSwitcher>(Kit.Obj("SceneSwitcher"), "_defaultScene", Kit.Scene(Scenes.Map));
+
+            GameObject splash = Kit.Ui("Splash", null, 800, 600);
+            UnityEngine.UI.Image logo = Kit.Image("Logo", splash.transform);
+            logo.color = new Color(1, 1, 1, 0);
+            Kit.Add<Splash>(splash, "_mainScene", Kit.Scene(Scenes.Main), "_logo", logo);
+
             Kit.Add<CursorManager>(Kit.Obj("CursorManager"),
                 "_normalCursor", Cursor("NormalCursor"), "_activeCursor", Cursor("ActiveCursor"),
                 "_questResourceCursor", Cursor("QuestResourceCursor"), "_workshopCursor", Cursor("WorkshopCursor"),

@@ -102,8 +102,7 @@ namespace Zenritix.Level.GameCursor
         /// </summary>
         public void UpdateSystemCursor()
         {
-            // No profile is active yet while the splash scene's managers wake up.
-            bool systemCursor = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>()?.SystemCursor == true;
+            bool systemCursor = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().SystemCursor;
             if (systemCursor)
             {
                 Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);

@@ -65,19 +65,21 @@ namespace UnityEngine.Hosting
             if (!root.destroyed) Refresh(Subtree(root));
         }
 
-        /// <summary>Awake for what became active (parents first, components in add order), then OnEnable/OnDisable to match.</summary>
+        /// <summary>For each component of what became active (parents first, components in add order): Awake, then
+        /// OnEnable/OnDisable to match, paired per component as Unity does.</summary>
         private static void Refresh(List<GameObject> list)
         {
             if (_building || list.Count == 0 || list[0].scene == AssetScene) return;
             foreach (GameObject g in list)
                 foreach (Component c in g.comps.ToArray())
+                {
                     if (!c.awoken && !c.destroyed && g.activeInHierarchy)
                     {
                         c.awoken = true;
                         Send(c, "Awake");
                     }
-            foreach (GameObject g in list)
-                foreach (Component c in g.comps.ToArray()) Sync(c);
+                    Sync(c);
+                }
         }
 
         internal static void Sync(Component c)
