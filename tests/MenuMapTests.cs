@@ -88,7 +88,7 @@ namespace Tests
         {
             Start(Scenes.Map);
             Assert.Equal("Intro1", Get<Image>("Comics").sprite.name);
-            Assert.Equal("Long ago, under the great rug...", Get<Text>("WideText").text);
+            Assert.Equal("Long ago, under the old house...", Get<Text>("WideText").text);
             Click("NextFrameButton");
             Assert.Equal("The bugs lost their home.", Get<Text>("LeftText").text);
             Assert.Throws<System.InvalidOperationException>(() => Host.Find("WideText"));

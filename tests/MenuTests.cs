@@ -173,14 +173,14 @@ namespace Tests
             Start(Scenes.Main);
             Click("SoundtracksButton");
             Click("PlayTrackButton");
-            Assert.Equal("RugTales", Music.clip.name);
-            Assert.Equal("PauseIcon", Get<Image>("RugTalesIcon").sprite.name);
+            Assert.Equal("Meadows", Music.clip.name);
+            Assert.Equal("PauseIcon", Get<Image>("MeadowsIcon").sprite.name);
             Click("PlayTrackButton");
             Assert.Equal("MainTheme", Music.clip.name);
-            Assert.Equal("PlayIcon", Get<Image>("RugTalesIcon").sprite.name);
+            Assert.Equal("PlayIcon", Get<Image>("MeadowsIcon").sprite.name);
             Click("PlayTrackButton");
             Click("SaveTrackButton");
-            Assert.True(File.Exists(Path.Combine(Home, "Documents", Application.productName, "RugTales.wav")));
+            Assert.True(File.Exists(Path.Combine(Home, "Documents", Application.productName, "Meadows.wav")));
             Host.Wait(0.2f);
             Assert.True(Open("Confirmation"));
             Click("ConfirmationOkButton");
@@ -188,7 +188,7 @@ namespace Tests
             Assert.Equal("MainTheme", Music.clip.name);
             Assert.True(Music.isPlaying);
             Click("SoundtracksButton");
-            Assert.Equal("PlayIcon", Get<Image>("RugTalesIcon").sprite.name);
+            Assert.Equal("PlayIcon", Get<Image>("MeadowsIcon").sprite.name);
         }
 
         [Fact]
@@ -218,7 +218,7 @@ namespace Tests
             Assert.Equal("Level 1", Get<Text>("WalkthroughLevel1Label").text);
             Assert.True(Get<Toggle>("WalkthroughLevel1").isOn);
             Assert.False(Get<Toggle>("WalkthroughLevel2").interactable);
-            Assert.Equal("Clear the rug for the first camp.\nTip: build the farm first.", Get<Text>("LevelDescription").text);
+            Assert.Equal("Clear the yard for the first camp.\nTip: build the farm first.", Get<Text>("LevelDescription").text);
             Click("WalkthroughLevel2");
             Assert.True(Get<Toggle>("WalkthroughLevel1").isOn);
             Click("WalkthroughCloseButton");

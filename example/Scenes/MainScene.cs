@@ -109,8 +109,8 @@ namespace Example
 
             Soundtracks soundtracks = Window<Soundtracks>("Soundtracks", canvas, out panel);
             Sprite play = Kit.Sprite("PlayIcon");
-            Kit.Set(soundtracks, "_mainTrack", SplashScene.MainTheme, "_tracks", new[] { Kit.Clip("RugTales") },
-                "_trackNames", new[] { "RugTales.wav" }, "_playPauseIcons", new[] { Kit.Image("RugTalesIcon", panel, play) },
+            Kit.Set(soundtracks, "_mainTrack", SplashScene.MainTheme, "_tracks", new[] { Kit.Clip("Meadows") },
+                "_trackNames", new[] { "Meadows.wav" }, "_playPauseIcons", new[] { Kit.Image("MeadowsIcon", panel, play) },
                 "_playIcon", play, "_pauseIcon", Kit.Sprite("PauseIcon"), "_confirmationWindow", confirmation);
             Button("PlayTrackButton", panel, () => soundtracks.PlayPause(0));
             Button("SaveTrackButton", panel, () => soundtracks.SaveTrack(0));
