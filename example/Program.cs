@@ -49,6 +49,7 @@ namespace Example
                 }
                 Console.WriteLine(Host.PrintScreen());
             }
+            Host.Quit();
         }
 
         /// <summary>

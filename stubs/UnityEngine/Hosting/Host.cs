@@ -50,6 +50,15 @@ namespace UnityEngine.Hosting
                 Frame(Math.Min(step, left));
         }
 
+        /// <summary>The application ends: OnApplicationQuit to every live component, then every object is destroyed.</summary>
+        public static void Quit()
+        {
+            foreach (GameObject g in Runtime.LiveObjects())
+                foreach (Component c in g.comps.ToArray())
+                    Runtime.Send(c, "OnApplicationQuit");
+            Reset();
+        }
+
         /// <summary>Destroys every object (prefabs too), forgets the loaded scene, time back to 0, clears the
         /// cursor, screen, GUI presses and quit flag, then raises Resetting.</summary>
         public static void Reset()

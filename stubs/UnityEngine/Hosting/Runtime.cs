@@ -193,6 +193,12 @@ namespace UnityEngine.Hosting
         {
             if (name == null || !scenes.ContainsKey(name))
                 throw new InvalidOperationException("Scene '" + name + "' is not registered with Host.RegisterScene.");
+            // A load replaced by a later one ends with it.
+            if (_loadOp != null)
+            {
+                _loadOp.progress = 1;
+                _loadOp.isDone = true;
+            }
             _load = name;
             _loadOp = op;
         }

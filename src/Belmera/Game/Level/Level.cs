@@ -37,7 +37,7 @@ namespace Belmera.Game.Level
         public bool IgnoreMouse { get; set; }
 
         /// <summary>
-        /// Level seconds: they pass while the level has started, is not paused and has not ended.
+        /// Level seconds: they pass while the level has started and is not paused.
         /// </summary>
         public float CurrentLevelTime { get; private set; }
 
@@ -114,7 +114,7 @@ namespace Belmera.Game.Level
 
         private void Update()
         {
-            if (Started && !Paused && !_ended)
+            if (Started && !Paused)
             {
                 CurrentLevelTime += Time.deltaTime;
             }
