@@ -8,8 +8,9 @@ using UnityEngine.SceneManagement;
 namespace Example
 {
     /// <summary>
-    /// The host's part that Unity plays: registers the game's scenes, loads the splash scene and runs the
-    /// frame loop, taking the player's commands from stdin and printing the screen after each.
+    /// The host's part that Unity plays: registers the game's scenes, loads the splash scene (or the scene
+    /// named by the first argument) and runs the frame loop, taking the player's commands from stdin and
+    /// printing the screen after each.
     /// </summary>
     public static class Program
     {
@@ -17,14 +18,14 @@ namespace Example
             "commands: click|hover|leave <object>, enter|exit|down <level object> (mouse), type <field> <text>,\n" +
             "          gui <label>, trigger|untrigger <object> <other object>, wait <seconds>, show, quit";
 
-        public static void Main()
+        public static void Main(string[] args)
         {
             // Profiles (application data) and saved documents go to a folder of this program's own.
             string home = Environment.GetEnvironmentVariable("ZENRITIX_HOME") ?? Path.Combine(Path.GetTempPath(), "zenritix-example");
             UseHome(home);
             Host.DebugBuild = true;
             Scenes.RegisterAll();
-            SceneManager.LoadScene(Scenes.Splash);
+            SceneManager.LoadScene(args.Length > 0 ? args[0] : Scenes.Splash);
             Host.Frame();
             Console.WriteLine(Help);
             Console.WriteLine(Host.PrintScreen());

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Example
 {
     /// <summary>
@@ -8,13 +10,21 @@ namespace Example
         public static void BuildBasics()
         {
             Basics basics = Kit.Add<Basics>(Kit.Obj("Basics"));
-            basics.cubeA = Kit.Obj("CubeA").transform;
-            basics.cubeB = Kit.Obj("CubeB").transform;
+            basics.cubeA = Cube("CubeA");
+            basics.cubeB = Cube("CubeB");
         }
 
         public static void BuildSequences()
         {
-            Kit.Add<Sequences>(Kit.Obj("Sequences")).target = Kit.Obj("Cube").transform;
+            Kit.Add<Sequences>(Kit.Obj("Sequences")).target = Cube("Cube");
+        }
+
+        /// <summary>
+        /// A cube as Unity makes one: with its collider, so it shows on the screen.
+        /// </summary>
+        private static Transform Cube(string name)
+        {
+            return Kit.Add<Collider>(Kit.Obj(name)).transform;
         }
     }
 }

@@ -246,6 +246,9 @@ namespace UnityEngine.Hosting
                     return "input \"" + f.text + "\"" + off;
                 case Slider sl:
                     return "slider " + Num(sl.value) + off;
+                case Collider _:
+                    Vector3 p = c.transform.position;
+                    return "at (" + Num(p.x) + ", " + Num(p.y) + ", " + Num(p.z) + ")";
                 default:
                     return null;
             }
