@@ -20,9 +20,6 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
-            new ValueTweener<float>(getter, setter, endValue, duration, Lerp, (a, b) => a + b);
-
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
             new ValueTweener<Vector3>(getter, setter, endValue, duration, Lerp, (a, b) => a + b);
 

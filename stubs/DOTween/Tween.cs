@@ -8,8 +8,8 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LoopType { Restart, Yoyo }
+    public enum LogBehaviour { ErrorsOnly }
     public enum RotateMode { Fast }
 
     public abstract class Tween
@@ -26,7 +26,7 @@ namespace DG.Tweening
         internal Tween() => DOTween.Add(this);
 
         /// <summary>The length built so far, times the loops (infinite loops: infinity).</summary>
-        public float Duration(bool includeLoops = true) => !includeLoops ? duration : loops < 0 ? float.PositiveInfinity : duration * loops;
+        public float Duration() => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         /// <summary>True once the target object is destroyed: the tween is then killed.</summary>
         internal virtual bool Dead => false;
@@ -35,7 +35,7 @@ namespace DG.Tweening
         internal virtual void Startup() { }
 
         /// <summary>Renders the tween at a time inside one loop.</summary>
-        internal abstract void Render(float time, int loop);
+        internal abstract void Render(float time);
 
         /// <summary>A root tween's step: autoplayed, killed after completing.</summary>
         internal void Tick(float deltaTime)
@@ -65,7 +65,7 @@ namespace DG.Tweening
                 local = Math.Min(t - loop * duration, duration);
             }
             if (loopType == LoopType.Yoyo && loop % 2 == 1) local = duration - local;
-            Render(local, loop);
+            Render(local);
             if (t >= full && !completed)
             {
                 completed = true;
@@ -110,12 +110,10 @@ namespace DG.Tweening
             if (_fixEnd != null) _end = _fixEnd(_start, _end);
         }
 
-        internal override void Render(float time, int loop)
+        internal override void Render(float time)
         {
             if (Dead) return;
-            float k = duration > 0 ? time / duration : 1;
-            if (loopType == LoopType.Incremental) k += loop;
-            _set(_lerp(_start, _end, k));
+            _set(_lerp(_start, _end, duration > 0 ? time / duration : 1));
         }
     }
 
@@ -152,7 +150,7 @@ namespace DG.Tweening
 
         /// <summary>Items reached by the playhead are rendered at their own time (in reverse order when going back);
         /// a nested tween reads its start values when first reached.</summary>
-        internal override void Render(float time, int loop)
+        internal override void Render(float time)
         {
             bool back = time < _last;
             float prev = _last;

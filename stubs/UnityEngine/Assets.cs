@@ -25,25 +25,18 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         private Sprite() { }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot };
+            new Sprite { texture = texture, rect = rect };
     }
 
     public sealed class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
         private AudioClip() { }
 
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip
-        {
-            name = name, samples = lengthSamples, channels = channels, frequency = frequency,
-            length = frequency > 0 ? (float)lengthSamples / frequency : 0
-        };
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
     }
 }

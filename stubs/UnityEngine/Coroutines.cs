@@ -100,7 +100,6 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting => false;
-        public bool isDone => true;
         public Texture2D texture => _texture ?? (_texture = new Texture2D(_width, _height) { name = _name });
 
         public void LoadImageIntoTexture(Texture2D texture)

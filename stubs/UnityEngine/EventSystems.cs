@@ -1,10 +1,7 @@
 // Stand-in for Unity's EventSystems pointer interfaces and UIBehaviour: Host.Click/Hover/Leave deliver the events, only what this project calls.
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
-    {
-        public PointerEventData() { }
-    }
+    public class PointerEventData { }
 
     public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }

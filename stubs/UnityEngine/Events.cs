@@ -12,14 +12,11 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> persistent = new List<Delegate>();
         internal readonly List<Delegate> runtime = new List<Delegate>();
-
-        public void RemoveAllListeners() => runtime.Clear();
     }
 
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => runtime.Add(call);
-        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         public void Invoke()
         {
             foreach (Delegate d in persistent.ToArray()) ((UnityAction)d)();
@@ -30,7 +27,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
         public void Invoke(T0 arg0)
         {
             foreach (Delegate d in persistent.ToArray()) ((UnityAction<T0>)d)(arg0);

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal virtual string GetName() => _name;
         internal virtual void SetName(string value) => _name = value ?? "";
 
-        public int GetInstanceID() => _id;
         public override bool Equals(object other) => other is Object o && o._id == _id;
         public override int GetHashCode() => _id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -31,7 +30,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
-        public static GameObject Instantiate(GameObject original, Transform parent) => (GameObject)Cloner.Clone(original, parent);
 
         /// <summary>Deferred to the end of the frame, as in Unity.</summary>
         public static void Destroy(Object obj)

@@ -20,10 +20,8 @@ namespace UnityEngine
     {
         private static System.Random _random = new System.Random();
 
-        public static void InitState(int seed) => _random = new System.Random(seed);
         /// <summary>max is exclusive.</summary>
         public static int Range(int minInclusive, int maxExclusive) => minInclusive >= maxExclusive ? minInclusive : _random.Next(minInclusive, maxExclusive);
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive);
         [Obsolete("Use Random.Range instead")]
         public static int RandomRange(int min, int max) => Range(min, max);
     }
@@ -44,14 +42,13 @@ namespace UnityEngine
         internal GUILayoutOption() { }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, LinuxPlayer }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, LinuxPlayer }
 
     public static class Application
     {
         /// <summary>Sets Host.QuitRequested.</summary>
         public static void Quit() => Host.QuitRequested = true;
-        /// <summary>LinuxPlayer unless a test sets another.</summary>
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string productName => Host.ProductName;
         public static string streamingAssetsPath => Host.StreamingAssetsPath;
     }
@@ -61,7 +58,7 @@ namespace UnityEngine
         public static bool fullScreen { get; set; } = true;
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
         public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 
@@ -108,15 +107,13 @@ namespace UnityEngine
         public enum Axis { Horizontal, Vertical }
 
         [SerializeField] private Vector2 m_SizeDelta = new Vector2(100, 100);
-        [SerializeField] private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
-        public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
 
-        /// <summary>In local space, around the pivot (anchors are taken as centred, so the size is sizeDelta).</summary>
-        public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
+        /// <summary>In local space, around the centred pivot (anchors are taken as centred, so the size is sizeDelta).</summary>
+        public Rect rect => new Rect(-m_SizeDelta.x / 2, -m_SizeDelta.y / 2, m_SizeDelta.x, m_SizeDelta.y);
 
         /// <summary>With centred anchors this is the local x and y.</summary>
         public Vector2 anchoredPosition

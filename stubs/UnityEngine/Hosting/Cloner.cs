@@ -24,13 +24,6 @@ namespace UnityEngine.Hosting
                 case Component c:
                     CloneTree(c.go, parent, map);
                     return map[c];
-                case ScriptableObject so:
-                    var copy = (ScriptableObject)CreatePlain(so.GetType());
-                    CopyFields(so, copy, map, 0);
-                    copy.name = so.name + "(Clone)";
-                    Runtime.Send(copy, "Awake");
-                    Runtime.Send(copy, "OnEnable");
-                    return copy;
                 default:
                     throw new NotSupportedException("The stand-in does not instantiate " + original.GetType().Name);
             }

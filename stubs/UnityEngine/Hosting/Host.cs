@@ -22,10 +22,10 @@ namespace UnityEngine.Hosting
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; set; }
         /// <summary>Application.streamingAssetsPath.</summary>
-        public static string StreamingAssetsPath { get; set; } =
+        public static string StreamingAssetsPath { get; } =
             Environment.GetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH") ?? Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         /// <summary>Application.productName.</summary>
-        public static string ProductName { get; set; } = "Zenritix";
+        public static string ProductName => "Zenritix";
 
         // ---- scenes and loop
 
@@ -163,13 +163,11 @@ namespace UnityEngine.Hosting
             foreach (Component c in go.comps.ToArray()) Runtime.Send(c, message, args);
         }
 
-        /// <summary>Sets the InputField's text (onValueChanged), then raises onEndEdit.</summary>
+        /// <summary>Sets the InputField's text (onValueChanged).</summary>
         public static void Type(GameObject go, string text)
         {
             InputField field = go.GetComponent<InputField>() ?? throw new InvalidOperationException("'" + go.name + "' has no InputField.");
-            if (!field.Usable) return;
-            field.text = text;
-            field.onEndEdit.Invoke(field.text);
+            if (field.Usable) field.text = text;
         }
 
         /// <summary>During the next OnGUI pass, GUILayout.Button(label) returns true once.</summary>

@@ -308,7 +308,6 @@ namespace UnityEngine.Hosting
             Time.timeScale = 1;
             Cursor.texture = null;
             Screen.fullScreen = true;
-            Application.platform = RuntimePlatform.LinuxPlayer;
             UnityEditor.AssetDatabase.assets.Clear();
             UnityEditor.Selection.activeObject = null;
         }

@@ -57,14 +57,14 @@ namespace UnityEngine.UI
         }
 
         /// <summary>A change raises onValueChanged; switching on switches the rest of the group off; the last one on
-        /// in a group without allowSwitchOff stays on.</summary>
+        /// in a group stays on.</summary>
         public bool isOn
         {
             get => m_IsOn;
             set
             {
                 if (m_IsOn == value) return;
-                if (!value && m_Group != null && !m_Group.allowSwitchOff && !m_Group.AnyOtherOn(this)) return;
+                if (!value && m_Group != null && !m_Group.AnyOtherOn(this)) return;
                 m_IsOn = value;
                 if (value) m_Group?.SwitchOthersOff(this);
                 m_OnValueChanged.Invoke(value);
@@ -79,9 +79,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] private bool m_AllowSwitchOff;
-        public bool allowSwitchOff { get => m_AllowSwitchOff; set => m_AllowSwitchOff = value; }
-
         /// <summary>The toggles of this group that are on (active ones only).</summary>
         public IEnumerable<Toggle> ActiveToggles()
         {
@@ -116,22 +113,18 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] private float m_MinValue;
-        [SerializeField] private float m_MaxValue = 1;
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public SliderEvent onValueChanged => m_OnValueChanged;
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
 
-        /// <summary>Clamped to minValue..maxValue; a change raises onValueChanged.</summary>
+        /// <summary>Clamped to 0..1; a change raises onValueChanged.</summary>
         public float value
         {
             get => m_Value;
             set
             {
-                float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == m_Value) return;
                 m_Value = v;
                 m_OnValueChanged.Invoke(v);
@@ -142,14 +135,11 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
 
         [SerializeField] private string m_Text = "";
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         public OnChangeEvent onValueChanged => m_OnValueChanged;
-        public SubmitEvent onEndEdit => m_OnEndEdit;
 
         /// <summary>A change raises onValueChanged.</summary>
         public string text
