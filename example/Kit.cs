@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using Belmera.Common.Audio;
 using Belmera.Utils;
 using Belmera.Utils.Tags;
@@ -5,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
+using Zenritix.UI;
 
 namespace Example
 {
@@ -80,23 +83,44 @@ namespace Example
         }
 
         /// <summary>
-        /// A button wired in the scene to onClick, with a label child.
+        /// A value of a private serializable class nested in a game component, as its inspector would set it.
         /// </summary>
-        public static Button Button(string name, Transform parent, UnityAction onClick = null, string label = null)
+        public static object Private(Type owner, string type, params object[] fields)
+        {
+            object value = Activator.CreateInstance(owner.GetNestedType(type, BindingFlags.NonPublic), true);
+            Set(value, fields);
+            return value;
+        }
+
+        /// <summary>
+        /// A window as UI/Window expects it: the component on an object, its content in the inactive _window child
+        /// (named panelName, or name + "Window").
+        /// </summary>
+        public static T Window<T>(string name, Transform parent, out Transform panel, string panelName = null) where T : Window
+        {
+            GameObject window = Ui(name, parent, 400, 300);
+            panel = Ui(panelName ?? name + "Window", window.transform, 400, 300).transform;
+            panel.gameObject.SetActive(false);
+            return Add<T>(window, "_window", panel.gameObject);
+        }
+
+        /// <summary>
+        /// A button wired in the scene to onClick.
+        /// </summary>
+        public static Button Button(string name, Transform parent, UnityAction onClick = null)
         {
             var button = Add<Button>(Ui(name, parent));
             if (onClick != null)
             {
                 Host.AddPersistentListener(button.onClick, onClick);
             }
-            if (label != null)
-            {
-                Text(name + "Label", button.transform, label);
-            }
             return button;
         }
 
-        public static Toggle Toggle(string name, Transform parent, ToggleGroup group = null, string label = null)
+        /// <summary>
+        /// A toggle in a group, with a label child, wired in the scene to onChange.
+        /// </summary>
+        public static Toggle Toggle(string name, Transform parent, ToggleGroup group = null, string label = null, UnityAction<bool> onChange = null)
         {
             var toggle = Add<Toggle>(Ui(name, parent));
             toggle.group = group;
@@ -104,7 +128,18 @@ namespace Example
             {
                 Text(name + "Label", toggle.transform, label);
             }
+            if (onChange != null)
+            {
+                Host.AddPersistentListener(toggle.onValueChanged, onChange);
+            }
             return toggle;
+        }
+
+        public static Slider Slider(string name, Transform parent, UnityAction<float> onChange)
+        {
+            var slider = Add<Slider>(Ui(name, parent));
+            Host.AddPersistentListener(slider.onValueChanged, onChange);
+            return slider;
         }
 
         public static Sprite Sprite(string name, int width = 64, int height = 64)

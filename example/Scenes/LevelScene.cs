@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Belmera.Common.Triggers;
 using Belmera.Game.Level;
 using Belmera.Game.LevelObject;
@@ -190,7 +188,7 @@ namespace Example
         private static void Work(GameObject go, float time, string state, ResourceValue reward)
         {
             Kit.Add<WorkComponent>(go, "_workTime", time,
-                "_rewards", new[] { Private(typeof(WorkComponent), "StateRewards", "_stateName", state, "_resources", new[] { reward }) });
+                "_rewards", new[] { Kit.Private(typeof(WorkComponent), "StateRewards", "_stateName", state, "_resources", new[] { reward }) });
             go.AddComponent<WorkWaypointComponent>();
             Kit.Add<UIElementsPositionsComponent>(go, "_positions", new[]
             {
@@ -203,16 +201,6 @@ namespace Example
         {
             Kit.Add<TooltipComponent>(go,
                 "_states", new[] { Kit.Value<TooltipState>("_stateName", state, "_tags", Kit.Tags(tag), "_tooltipText", text) });
-        }
-
-        /// <summary>
-        /// A value of a private serializable class nested in a game component, as its inspector would set it.
-        /// </summary>
-        private static object Private(Type owner, string type, params object[] fields)
-        {
-            object value = Activator.CreateInstance(owner.GetNestedType(type, BindingFlags.NonPublic), true);
-            Kit.Set(value, fields);
-            return value;
         }
     }
 }

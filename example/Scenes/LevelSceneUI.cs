@@ -66,7 +66,7 @@ namespace Example
             Kit.Add<AdditionalResourcesPanel>(extras, "_additionalResourcePrefab", extra, "_sound", Kit.Sound("extra_resource"),
                 "_additionalResources", new[]
                 {
-                    Private(typeof(AdditionalResourcesPanel), "AdditionalResourceIcon", "_resource", Thread, "_icon", Kit.Sprite("thread"))
+                    Kit.Private(typeof(AdditionalResourcesPanel), "AdditionalResourceIcon", "_resource", Thread, "_icon", Kit.Sprite("thread"))
                 });
 
             GameObject number = Kit.Ui("LevelNumber", ui);
@@ -99,10 +99,10 @@ namespace Example
             Kit.Add<OnLevelBonuses>(bonuses, "_buttonPrefab", bonus, "_buttonsContainer", bonuses.transform, "_looseBar", bar,
                 "_bonusDecriptions", new[]
                 {
-                    Private(typeof(OnLevelBonuses), "BonusDescription", "_resource", FeastUpgrade, "_resourceCount", 1, "_cooldown", 5,
+                    Kit.Private(typeof(OnLevelBonuses), "BonusDescription", "_resource", FeastUpgrade, "_resourceCount", 1, "_cooldown", 5,
                         "_bonus", Kit.Asset<Bonus>("Feast", "_type", BonusType.Active, "_duration", 10, "_resources", new[] { Has(Food, 5) }),
                         "_normalSprite", Kit.Sprite("bonus_feast"), "_disabledSprite", Kit.Sprite("bonus_feast_off")),
-                    Private(typeof(OnLevelBonuses), "BonusDescription", "_resource", PantryUpgrade, "_resourceCount", 1,
+                    Kit.Private(typeof(OnLevelBonuses), "BonusDescription", "_resource", PantryUpgrade, "_resourceCount", 1,
                         "_bonus", Kit.Asset<Bonus>("Pantry", "_resources", new[] { Has(Food, 5) }))
                 });
             return noise;
@@ -142,17 +142,17 @@ namespace Example
                 "_workerImages", new[] { Kit.Image("WorkerImage", Kit.Ui("WorkerSlot", tooltip.transform).transform) },
                 "_workerResourceSprites", new[]
                 {
-                    Private(tip, "WorkerResourceSprite", "_resource", Hero, "_sprite", Kit.Sprite("worker_hero")),
-                    Private(tip, "WorkerResourceSprite", "_resource", Dragonfly, "_sprite", Kit.Sprite("worker_dragonfly"))
+                    Kit.Private(tip, "WorkerResourceSprite", "_resource", Hero, "_sprite", Kit.Sprite("worker_hero")),
+                    Kit.Private(tip, "WorkerResourceSprite", "_resource", Dragonfly, "_sprite", Kit.Sprite("worker_dragonfly"))
                 },
                 "_resourcesChars", new[] { Glyph(Food, '♥'), Glyph(Corn, '♦'), Glyph(Cheese, '♠') },
-                "_resourcesNames", new[] { Private(tip, "ResourceLocalizedName", "_resource", Thread, "_localeKey", "resource_thread") },
+                "_resourcesNames", new[] { Kit.Private(tip, "ResourceLocalizedName", "_resource", Thread, "_localeKey", "resource_thread") },
                 "_taskNames", new[]
                 {
-                    Private(tip, "TaskName", "_task", BuildFarm, "_nameKey", "task_farm"),
-                    Private(tip, "TaskName", "_task", BuildFence, "_nameKey", "task_fence"),
-                    Private(tip, "TaskName", "_task", GatherCorn, "_nameKey", "task_corn"),
-                    Private(tip, "TaskName", "_task", PlayRadio, "_nameKey", "task_radio")
+                    Kit.Private(tip, "TaskName", "_task", BuildFarm, "_nameKey", "task_farm"),
+                    Kit.Private(tip, "TaskName", "_task", BuildFence, "_nameKey", "task_fence"),
+                    Kit.Private(tip, "TaskName", "_task", GatherCorn, "_nameKey", "task_corn"),
+                    Kit.Private(tip, "TaskName", "_task", PlayRadio, "_nameKey", "task_radio")
                 },
                 "_givesStringLocaleKey", "tooltip_gives", "_produceStringLocaleKey", "tooltip_produces",
                 "_requiresStringLocaleKey", "tooltip_requires", "_blockedStringLocaleKey", "tooltip_blocked");
@@ -164,20 +164,18 @@ namespace Example
         /// </summary>
         private static void BuildWindows(Transform ui, LooseBar noise, GameObject extras, LevelObjectSelector selector)
         {
-            LevelMenu menu = Kit.Ui("LevelMenu", ui).AddComponent<LevelMenu>();
-            Transform panel = Window(menu, "LevelMenuWindow");
+            LevelMenu menu = Kit.Window<LevelMenu>("LevelMenu", ui, out Transform panel);
             Wire(Kit.Ui("MenuButton", ui), menu.Show);
             Wire(Kit.Ui("ResumeButton", panel), menu.Close);
             Wire(Kit.Ui("OptionsButton", panel), menu.Options);
             Wire(Kit.Ui("RestartButton", panel), menu.Restart);
-            Options options = Kit.Ui("Options", ui).AddComponent<Options>();
-            panel = Window(options, "OptionsWindow");
+            Options options = Kit.Window<Options>("Options", ui, out panel);
             Kit.Set(menu, "_optionsWindow", options);
-            Kit.Set(options, "_soundSlider", Slide("SoundSlider", panel, options.OnSoundChange),
-                "_musicSlider", Slide("MusicSlider", panel, options.OnMusicChange),
-                "_fullscreenToggle", Switch("FullscreenToggle", panel, options.FullscreenChanged),
-                "_tutorialToggle", Switch("TutorialToggle", panel, options.TutorialChanged),
-                "_cursorToggle", Switch("SystemCursorToggle", panel, options.CursorChanged));
+            Kit.Set(options, "_soundSlider", Kit.Slider("SoundSlider", panel, options.OnSoundChange),
+                "_musicSlider", Kit.Slider("MusicSlider", panel, options.OnMusicChange),
+                "_fullscreenToggle", Kit.Toggle("FullscreenToggle", panel, onChange: options.FullscreenChanged),
+                "_tutorialToggle", Kit.Toggle("TutorialToggle", panel, onChange: options.TutorialChanged),
+                "_cursorToggle", Kit.Toggle("SystemCursorToggle", panel, onChange: options.CursorChanged));
             Wire(Kit.Ui("OptionsOkButton", panel), options.Close);
             Wire(Kit.Ui("OptionsDiscardButton", panel), options.Discard);
 
@@ -202,8 +200,7 @@ namespace Example
             page.gameObject.SetActive(false);
             GameObject goal = Prefab("BriefingGoal");
             Kit.Add<BriefingGoal>(goal, "_description", Kit.Text("BriefingGoalText", goal.transform));
-            LevelBriefing briefing = Kit.Ui("Briefing", ui).AddComponent<LevelBriefing>();
-            panel = Window(briefing, "BriefingWindow");
+            LevelBriefing briefing = Kit.Window<LevelBriefing>("Briefing", ui, out panel);
             Kit.Set(briefing, "_briefingGoal", goal, "_levelNumber", Kit.Text("BriefingNumber", panel), "_levelName", Kit.Text("BriefingName", panel),
                 "_description", Kit.Text("BriefingText", panel), "_goalsContainer", Kit.Ui("BriefingGoals", panel).transform, "_comics", comics);
             Wire(Kit.Ui("BriefingCloseButton", panel), briefing.Close);
@@ -219,9 +216,8 @@ namespace Example
                 },
                 "_levelObjectSelector", selector);
 
-            WinMenu win = Kit.Ui("WinMenu", ui).AddComponent<WinMenu>();
+            WinMenu win = Kit.Window<WinMenu>("WinMenu", ui, out panel, "WinWindow");
             win.gameObject.AddComponent<Animator>();
-            panel = Window(win, "WinWindow");
             Kit.Set(win, "_star1", Kit.Image("Star1", panel, Kit.Sprite("star")), "_star2", Kit.Image("Star2", panel, Kit.Sprite("star")),
                 "_star3", Kit.Image("Star3", panel, Kit.Sprite("star")), "_evacuationTag", Kit.Tags("Evacuation"),
                 "_heroTag", Kit.Tags("Hero"), "_mouseTag", Kit.Tags("Mouse"),
@@ -231,8 +227,7 @@ namespace Example
             GameObject fireworks = Kit.Ui("Fireworks", ui);
             Kit.Image("Firework", fireworks.transform, Kit.Sprite("firework"));
             Kit.Add<Fireworks>(fireworks, "_fireworksSound", Kit.Sound("fireworks", true), "_dialogs", dialogs);
-            LooseMenu loose = Kit.Ui("LooseMenu", ui).AddComponent<LooseMenu>();
-            panel = Window(loose, "LooseWindow");
+            LooseMenu loose = Kit.Window<LooseMenu>("LooseMenu", ui, out panel, "LooseWindow");
             Kit.Set(loose, "_looseBar", noise, "_sprites", new[] { Kit.Sprite("loose_noise") }, "_headers", new[] { "loose_noise_header" },
                 "_descriptions", new[] { "loose_noise" }, "_image", Kit.Image("LooseImage", panel), "_header", Kit.Text("LooseHeader", panel),
                 "_description", Kit.Text("LooseText", panel), "_looseSound", Kit.Sound("loose"));
@@ -265,14 +260,6 @@ namespace Example
             return button;
         }
 
-        private static Transform Window(Window window, string name)
-        {
-            GameObject panel = Kit.Ui(name, window.transform, 600, 400);
-            panel.SetActive(false);
-            Kit.Set(window, "_window", panel);
-            return panel.transform;
-        }
-
         private static IconForTask TaskIcon(Task task)
         {
             GameObject go = Prefab(task.name + "Button");
@@ -286,20 +273,6 @@ namespace Example
         private static LevelObjectTooltip.ResourceChar Glyph(Resource resource, char glyph)
         {
             return Kit.Value<LevelObjectTooltip.ResourceChar>("_resource", resource, "_charCode", (int)glyph);
-        }
-
-        private static Slider Slide(string name, Transform parent, UnityAction<float> onChange)
-        {
-            Slider slider = Kit.Add<Slider>(Kit.Ui(name, parent));
-            Host.AddPersistentListener(slider.onValueChanged, onChange);
-            return slider;
-        }
-
-        private static Toggle Switch(string name, Transform parent, UnityAction<bool> onChange)
-        {
-            Toggle toggle = Kit.Toggle(name, parent);
-            Host.AddPersistentListener(toggle.onValueChanged, onChange);
-            return toggle;
         }
 
         // The toggles call the options' handlers without the value, as the scene's persistent calls do; as extension

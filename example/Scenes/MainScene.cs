@@ -42,24 +42,24 @@ namespace Example
             MainMenu mainMenu = Kit.Add<MainMenu>(menu.gameObject);
             Button("PlayButton", menu, () => SceneSingleton<SceneSwitcher>.Instance.SwitchScene(Scenes.Map));
 
-            Window confirmation = Window<Window>("Confirmation", canvas, out Transform panel);
+            Window confirmation = Kit.Window<Window>("Confirmation", canvas, out Transform panel);
             Kit.Text("ConfirmationText", panel, "Saved to your documents folder.");
             Button("ConfirmationOkButton", panel, confirmation.Close);
 
-            Difficulty difficulty = Window<Difficulty>("Difficulty", canvas, out panel);
+            Difficulty difficulty = Kit.Window<Difficulty>("Difficulty", canvas, out panel);
             ToggleGroup modes = Kit.Add<ToggleGroup>(panel.gameObject);
             Kit.Set(difficulty, "_easyTogggle", Kit.Toggle("EasyToggle", panel, modes, "Easy"),
                 "_normalTogggle", Kit.Toggle("NormalToggle", panel, modes, "Normal"), "_hardTogggle", Kit.Toggle("HardToggle", panel, modes, "Hard"));
             Button("ApplyButton", panel, difficulty.Apply);
             Button("DifficultyButton", menu, difficulty.Show);
 
-            NewPlayerWindow newPlayer = Window<NewPlayerWindow>("NewPlayer", canvas, out panel);
+            NewPlayerWindow newPlayer = Kit.Window<NewPlayerWindow>("NewPlayer", canvas, out panel);
             InputField input = Kit.Add<InputField>(Kit.Ui("NameInput", panel));
             Host.AddPersistentListener(input.onValueChanged, text => newPlayer.OnInputChange());
             Kit.Set(newPlayer, "_inputField", input, "_difficultWIndow", difficulty,
                 "_cancelButton", Button("CancelButton", panel, newPlayer.Close), "_okButton", Button("OkButton", panel, newPlayer.CreatePlayer));
 
-            Profiles profiles = Window<Profiles>("Players", canvas, out panel);
+            Profiles profiles = Kit.Window<Profiles>("Players", canvas, out panel);
             ToggleGroup rows = Kit.Add<ToggleGroup>(panel.gameObject);
             var players = new GameObject[4];
             for (int i = 0; i < players.Length; i++)
@@ -73,27 +73,24 @@ namespace Example
             Button("PlayersCloseButton", panel, profiles.Close);
             Button("PlayersButton", menu, profiles.Show);
 
-            Options options = Window<Options>("Options", canvas, out panel);
-            Slider sound = Kit.Add<Slider>(Kit.Ui("SoundSlider", panel));
-            Host.AddPersistentListener(sound.onValueChanged, options.OnSoundChange);
-            Slider music = Kit.Add<Slider>(Kit.Ui("MusicSlider", panel));
-            Host.AddPersistentListener(music.onValueChanged, options.OnMusicChange);
-            Kit.Set(options, "_soundSlider", sound, "_musicSlider", music,
-                "_fullscreenToggle", Toggle("FullscreenToggle", panel, null, options.OnFullscreenChange),
-                "_tutorialToggle", Toggle("TutorialToggle", panel, null, options.OnTutorialChange),
-                "_cursorToggle", Toggle("SystemCursorToggle", panel, null, options.OnCursorChange));
+            Options options = Kit.Window<Options>("Options", canvas, out panel);
+            Kit.Set(options, "_soundSlider", Kit.Slider("SoundSlider", panel, options.OnSoundChange),
+                "_musicSlider", Kit.Slider("MusicSlider", panel, options.OnMusicChange),
+                "_fullscreenToggle", Kit.Toggle("FullscreenToggle", panel, onChange: on => options.OnFullscreenChange()),
+                "_tutorialToggle", Kit.Toggle("TutorialToggle", panel, onChange: on => options.OnTutorialChange()),
+                "_cursorToggle", Kit.Toggle("SystemCursorToggle", panel, onChange: on => options.OnCursorChange()));
             Button("OptionsOkButton", panel, options.Close);
             Button("DiscardButton", panel, options.Discard);
             Button("OptionsButton", menu, options.Show);
 
-            Credits credits = Window<Credits>("Credits", canvas, out panel);
+            Credits credits = Kit.Window<Credits>("Credits", canvas, out panel);
             Kit.Set(credits, "_localeKeys", new[] { "credits_1", "credits_2", "credits_3", "credits_4", "credits_5" },
                 "_gearResources", Gears, "_casket", Kit.Scene(Scenes.Casket),
                 "_text1", Kit.Text("CreditsColumn1", panel), "_text2", Kit.Text("CreditsColumn2", panel));
             Button("CreditsCloseButton", panel, credits.Close);
             Button("CreditsButton", menu, credits.Show);
 
-            PersonalData personalData = Window<PersonalData>("PersonalData", canvas, out panel);
+            PersonalData personalData = Kit.Window<PersonalData>("PersonalData", canvas, out panel);
             var persons = new Person[3];
             for (int i = 0; i < persons.Length; i++)
             {
@@ -107,7 +104,7 @@ namespace Example
             Button("PersonalDataCloseButton", panel, personalData.Close);
             Button("PersonalDataButton", menu, personalData.Show);
 
-            Soundtracks soundtracks = Window<Soundtracks>("Soundtracks", canvas, out panel);
+            Soundtracks soundtracks = Kit.Window<Soundtracks>("Soundtracks", canvas, out panel);
             Sprite play = Kit.Sprite("PlayIcon");
             Kit.Set(soundtracks, "_mainTrack", SplashScene.MainTheme, "_tracks", new[] { Kit.Clip("Meadows") },
                 "_trackNames", new[] { "Meadows.wav" }, "_playPauseIcons", new[] { Kit.Image("MeadowsIcon", panel, play) },
@@ -117,7 +114,7 @@ namespace Example
             Button("SoundtracksCloseButton", panel, soundtracks.Close);
             Button("SoundtracksButton", menu, soundtracks.Show);
 
-            Wallpapers wallpapers = Window<Wallpapers>("Wallpapers", canvas, out panel);
+            Wallpapers wallpapers = Kit.Window<Wallpapers>("Wallpapers", canvas, out panel);
             Kit.Set(wallpapers, "_image", Kit.Image("Wallpaper", panel), "_confirmationWindow", confirmation);
             Button("PreviousWallpaperButton", panel, () => wallpapers.Scroll(-1));
             Button("NextWallpaperButton", panel, () => wallpapers.Scroll(1));
@@ -125,7 +122,7 @@ namespace Example
             Button("WallpapersCloseButton", panel, wallpapers.Close);
             Button("WallpapersButton", menu, wallpapers.Show);
 
-            Walkthrough walkthrough = Window<Walkthrough>("Walkthrough", canvas, out panel);
+            Walkthrough walkthrough = Kit.Window<Walkthrough>("Walkthrough", canvas, out panel);
             ToggleGroup levels = Kit.Add<ToggleGroup>(panel.gameObject);
             Kit.Set(walkthrough, "_levelImage", Kit.Image("LevelScreenshot", panel), "_levelDescription", Kit.Text("LevelDescription", panel),
                 "_walkthroughLevels", new[]
@@ -136,7 +133,7 @@ namespace Example
             Button("WalkthroughCloseButton", panel, walkthrough.Close);
             Button("WalkthroughButton", menu, walkthrough.Show);
 
-            Window achievements = Window<Window>("Achievements", canvas, out panel);
+            Window achievements = Kit.Window<Window>("Achievements", canvas, out panel);
             GameObject view = Kit.Ui("AchievementsView", panel);
             Sprite complete = Kit.Sprite("AchievementComplete");
             Sprite incomplete = Kit.Sprite("AchievementIncomplete");
@@ -185,29 +182,11 @@ namespace Example
             return button;
         }
 
-        /// <summary>
-        /// A window as UI/Window expects it: the component on an object, its content in the inactive _window child.
-        /// </summary>
-        private static T Window<T>(string name, Transform parent, out Transform panel) where T : Window
-        {
-            GameObject window = Kit.Ui(name, parent, 400, 300);
-            panel = Kit.Ui(name + "Window", window.transform, 400, 300).transform;
-            panel.gameObject.SetActive(false);
-            return Kit.Add<T>(window, "_window", panel.gameObject);
-        }
-
-        private static Toggle Toggle(string name, Transform parent, ToggleGroup group, UnityAction onChange)
-        {
-            Toggle toggle = Kit.Toggle(name, parent, group, group != null ? "" : null);
-            Host.AddPersistentListener(toggle.onValueChanged, on => onChange());
-            return toggle;
-        }
-
         private static WalkthroughLevel WalkthroughLevel(int number, string afterLevel, Transform parent, ToggleGroup group, Walkthrough walkthrough)
         {
             ZenritixLevelConfig config = Kit.Asset<ZenritixLevelConfig>("Level" + number + "Config", "_levelPrefixKey", "level_prefix",
                 "_levelNum", number.ToString(), "_threeStarsTime", 60, "_twoStarsTime", 90, "_oneStarTime", 120);
-            return Kit.Add<WalkthroughLevel>(Toggle("WalkthroughLevel" + number, parent, group, walkthrough.ShowSelectedLevel).gameObject,
+            return Kit.Add<WalkthroughLevel>(Kit.Toggle("WalkthroughLevel" + number, parent, group, "", on => walkthrough.ShowSelectedLevel()).gameObject,
                 "_levelConfig", config, "_activateAfterLevel", Kit.Scene(afterLevel),
                 "_screenshot", Kit.Sprite("Level" + number + "Screenshot"), "_description", "walkthrough_level_" + number);
         }

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using Belmera.Common.Audio;
 using Belmera.Common.SceneManagement;
 using Belmera.Game.Resources;
@@ -102,14 +100,12 @@ namespace Example
         {
             GameObject item = Kit.Ui(name, shop);
             item.transform.localPosition = new Vector3(x, 0, 0);
-            Type type = typeof(ShopItem).GetNestedType("ShopItemDescription", BindingFlags.NonPublic);
             var descriptions = new object[costs.Length];
             for (int i = 0; i < costs.Length; i++)
             {
                 GameObject look = Kit.Image(name + (i + 1), item.transform, Kit.Sprite(name + (i + 1))).gameObject;
                 look.SetActive(false);
-                descriptions[i] = Activator.CreateInstance(type);
-                Kit.Set(descriptions[i], "_itemGameObject", look, "_cost", costs[i],
+                descriptions[i] = Kit.Private(typeof(ShopItem), "ShopItemDescription", "_itemGameObject", look, "_cost", costs[i],
                     "_title", "shop_" + name.ToLower(), "_description", "shop_" + name.ToLower() + "_" + (i + 1));
             }
             return Kit.Add<ShopItem>(item, "_buyButtonPrefab", buyButton, "_effectPrefab", effect, "_buyButtonPosition", new Vector3(0, -40, 0),
