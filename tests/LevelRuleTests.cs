@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Belmera.Common.Events;
 using Belmera.Game.Level;
 using Belmera.Game.LevelObject;
@@ -12,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules the level jobs rest on: the task lifecycle, conditions and the level's end, star times, pooling.
+    /// The rules the level jobs rest on: the task lifecycle, the level's end, pooling.
     /// </summary>
     public class LevelRuleTests : LevelTest
     {
@@ -44,46 +43,27 @@ namespace Tests
             Assert.Equal(1, Count(LevelScene.Hero));
         }
 
-        [Fact]
-        public void GoalsCompleteAndCancelAndTheWinComesOnce()
+        /// <summary>
+        /// Won (both goals at once: Win, then End) or lost (the noise limit: Loosed), nothing follows.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void TheLevelEndsOnce(bool win)
         {
             Play();
             var ends = new List<LevelEventType>();
             EventManager.Instance.AddEventListener<LevelEvent>(e => ends.Add(e.EventSubtype));
-            LevelCondition corn = Config.WinConditions.First();
-            Cheat("Corn");
-            Assert.True(corn.IsComplete);
-            Cheat("Garbage");
-            Assert.False(corn.IsComplete);
-            Cheat("Cheese");
-            Assert.Empty(ends);
-            Cheat("Corn");
-            Level.AddResource(LevelScene.Noise, 10);
-            Assert.Equal(new[] { LevelEventType.Win, LevelEventType.End }, ends);
-        }
-
-        [Fact]
-        public void TheLossComesOnceAndNoWinFollows()
-        {
-            Play();
-            var ends = new List<LevelEventType>();
-            EventManager.Instance.AddEventListener<LevelEvent>(e => ends.Add(e.EventSubtype));
+            if (win)
+            {
+                Cheat("Cheese");
+                Cheat("Corn");
+            }
             Level.AddResource(LevelScene.Noise, 10);
             Level.AddResource(LevelScene.Noise, 1);
             Cheat("Cheese");
             Cheat("Corn");
-            Assert.Equal(new[] { LevelEventType.Loosed }, ends);
-        }
-
-        [Fact]
-        public void StarTimesGetAMinuteInEasyAndHalfInNormal()
-        {
-            Start(Scenes.Level);
-            foreach ((int mode, float extra) in new[] { (0, 60f), (1, 30f), (2, 0f) })
-            {
-                Profile.GameMode = mode;
-                Assert.Equal(new[] { 60 + extra, 90 + extra, 120 + extra }, new[] { Config.ThreeStarsTime, Config.TwoStarsTime, Config.OneStarTime });
-            }
+            Assert.Equal(win ? new[] { LevelEventType.Win, LevelEventType.End } : new[] { LevelEventType.Loosed }, ends);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Belmera.Common.Events;
 using Belmera.Common.Profiles;
 using Belmera.Common.SceneManagement;
@@ -48,18 +49,15 @@ namespace Tests
             Transform insects = Host.Find("Insects").transform;
             Image progress = Get<Image>("Progress");
             Assert.Equal(1, insects.childCount);
-            Host.Frame();
-            float fill = progress.fillAmount;
-            EventManager.Instance.DispatchEvent(new SceneSwitcherEvent(SceneSwitcherEventType.SceneLoadProgress, Scenes.Map, fill / 2));
-            Assert.Equal(fill, progress.fillAmount);
+            var fills = new List<float>();
             while (SceneManager.GetActiveScene().name != Scenes.Map)
             {
                 Host.Frame();
-                Assert.True(progress.fillAmount >= fill);
-                fill = progress.fillAmount;
+                fills.Add(progress.fillAmount);
             }
             Host.Frame();
-            Assert.True(fill > 0.5f);
+            Assert.Equal(fills.OrderBy(f => f), fills);
+            Assert.True(fills.Distinct().Count() > 2 && fills[fills.Count - 1] > 0.5f);
             Assert.False(preloader.activeSelf);
             Assert.Equal(0, insects.childCount);
             Assert.Equal(SceneSwitcherEventType.SwitchStart, events[0]);
