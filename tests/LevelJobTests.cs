@@ -24,20 +24,20 @@ namespace Tests
         public void J21_BriefingAfterTheComicHoldsTheMouseUntilClosed()
         {
             Start(Scenes.Level);
-            Assert.Equal("comic_start", Get<Text>("ComicsWideText").text);
+            Assert.Equal("Winter is coming to the yard...", Get<Text>("ComicsWideText").text);
             Assert.False(Shows("BriefingWindow"));
             Click("ComicsNextButton");
             Host.Wait(0.2f);
             Assert.Equal(LocalizationManager.Instance.GetString("level_prefix") + " 1", Get<Text>("BriefingNumber").text);
-            Assert.Equal("level_1_name", Get<Text>("BriefingName").text);
-            Assert.Equal("level_1_briefing", Get<Text>("BriefingText").text);
-            Assert.Equal(new[] { "goal_corn", "goal_farm" }, Host.Find("BriefingGoals").GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Equal("The Yard", Get<Text>("BriefingName").text);
+            Assert.Equal("Build the cheese farm and gather corn, but keep the noise down.", Get<Text>("BriefingText").text);
+            Assert.Equal(new[] { "Gather 10 corn.", "Build the cheese farm." }, Host.Find("BriefingGoals").GetComponentsInChildren<Text>().Select(t => t.text));
             Down("FarmSite");
             Assert.False(Shows("ContextMenuRing(Clone)"));
             Click("BriefingCloseButton");
             Assert.False(Level.IgnoreMouse);
             Host.Wait(0.3f);
-            Assert.Equal("dialog_start", Get<Text>("DialogTextA").text);
+            Assert.Equal("What a mess! Let us build a farm before winter.", Get<Text>("DialogTextA").text);
         }
 
         [Fact]
@@ -101,15 +101,17 @@ namespace Tests
             Play();
             Down("Radio");
             Host.MouseEnter(Host.Find("FarmSite"));
-            Assert.Equal("tooltip_farm", Get<Text>("TooltipHeader").text);
+            Assert.Equal("Farm site", Get<Text>("TooltipHeader").text);
             Assert.Contains("<color=#FF0000FF>5</color>♥", Get<Text>("TooltipBody").text);
             Assert.Equal("worker_hero", Get<Image>("WorkerImage").sprite.name);
             Cheat("Food");
             Assert.Contains("<color=#FFFFFFFF>5</color>♥", Get<Text>("TooltipBody").text);
             Host.MouseEnter(Host.Find("CornField"));
-            Assert.Equal("<color=#FFFFFFFF>tooltip_gives</color>\n<color=#FFFFFFFF>5</color>♦", Get<Text>("TooltipBody").text);
+            Assert.Equal("<color=#FFFFFFFF>Gives:</color>\n<color=#FFFFFFFF>5</color>♦", Get<Text>("TooltipBody").text);
             Host.MouseEnter(Host.Find("Anthill"));
-            Assert.Equal("<color=#FFFFFFFF>tooltip_produces</color>\n <color=#FFFFFFFF>5</color> ♦", Get<Text>("TooltipBody").text);
+            Assert.Equal("<color=#FFFFFFFF>Produces:</color>\n <color=#FFFFFFFF>5</color> ♦", Get<Text>("TooltipBody").text);
+            Host.MouseEnter(Host.Find("Cockroach"));
+            Assert.Equal("Cockroach", Get<Text>("TooltipHeader").text);
             Host.MouseExit(Host.Find("Anthill"));
             Assert.False(Shows("Tooltip"));
         }
@@ -225,7 +227,7 @@ namespace Tests
             Assert.True(Profile.GetLevelResult(Scenes.Level).Complete);
             Assert.Equal(3, Profile.GetLevelResult(Scenes.Level).StarsCount);
             Click("ToMapButton");
-            Assert.Equal("comic_end", Get<Text>("ComicsLeftText").text);
+            Assert.Equal("The farm stands and the camp is safe.", Get<Text>("ComicsLeftText").text);
             Click("ComicsNextButton");
             Host.Wait(0.2f);
             Assert.Equal(Scenes.Map, SceneManager.GetActiveScene().name);
@@ -242,7 +244,7 @@ namespace Tests
             Cheat("Food");
             Down("Radio");
             Host.Wait(1.5f);
-            Assert.Equal("loose_noise_header", Get<Text>("LooseHeader").text);
+            Assert.Equal("Too loud!", Get<Text>("LooseHeader").text);
             Assert.Equal("loose_noise", Get<Image>("LooseImage").sprite.name);
             Assert.True(Level.Paused);
         }
@@ -297,14 +299,14 @@ namespace Tests
             int hidden = 0;
             Kit.Asset<TutorialTrigger>("FarmHint", "_tutorialIndex", 1).Listen(() => hidden++);
             Down("FarmSite");
-            Assert.Equal("tutorial_farm", Get<Text>("TutorialText").text);
+            Assert.Equal("Build the farm here.", Get<Text>("TutorialText").text);
             Vector3 button = Host.Find("BuildFarmButton(Clone)").transform.position;
             Assert.Equal(button + new Vector3(-1.1f, 1.2f, 0), Host.Find("Arrow1").transform.position);
             Click("TutorialBack");
             Assert.False(Shows("TutorialWindow"));
             Assert.Equal(2, hidden);
             Cheat("Thread");
-            Assert.Equal("tutorial_thread", Get<Text>("TutorialText").text);
+            Assert.Equal("Thread! Extra resources show up here.", Get<Text>("TutorialText").text);
             Assert.Equal(90f, Host.Find("Arrow1").transform.localEulerAngles.z, 3);
         }
 
