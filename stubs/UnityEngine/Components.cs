@@ -39,10 +39,10 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
 
-        [Obsolete("enableEmission property is deprecated. Use emission.enabled instead.")]
+        [Obsolete]
         public bool enableEmission { get => m_Emission; set => m_Emission = value; }
 
-        [Obsolete("startColor property is deprecated. Use main.startColor instead.")]
+        [Obsolete]
         public Color startColor { get => m_StartColor.colorMin; set => m_StartColor = new MinMaxGradient(value, value); }
 
         /// <summary>A handle: writing through a copy changes the system.</summary>

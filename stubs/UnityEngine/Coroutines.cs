@@ -80,7 +80,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads file:// URLs at once; a PNG's IHDR header gives the texture size (anything else: 8x8).</summary>
-    [Obsolete("Use UnityWebRequest, a fully featured replacement which is more efficient and has additional features")]
+    [Obsolete]
     public class WWW : CustomYieldInstruction
     {
         private readonly int _width = 8, _height = 8;

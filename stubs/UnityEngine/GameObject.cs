@@ -32,7 +32,7 @@ namespace UnityEngine
         public Transform transform => tr;
         public bool activeSelf => self;
         public bool activeInHierarchy => !destroyed && self && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
-        [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
+        [Obsolete]
         public bool active => activeInHierarchy;
 
         public void SetActive(bool value)

@@ -22,7 +22,7 @@ namespace UnityEngine
 
         /// <summary>max is exclusive.</summary>
         public static int Range(int minInclusive, int maxExclusive) => minInclusive >= maxExclusive ? minInclusive : _random.Next(minInclusive, maxExclusive);
-        [Obsolete("Use Random.Range instead")]
+        [Obsolete]
         public static int RandomRange(int min, int max) => Range(min, max);
     }
 
