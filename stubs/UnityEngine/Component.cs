@@ -22,21 +22,21 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] private bool m_Enabled = true;
+        [SerializeField] private bool _enabled = true;
 
         /// <summary>Changing it sends OnEnable/OnDisable to an awakened component of an active object.</summary>
         public bool enabled
         {
-            get => m_Enabled;
+            get => _enabled;
             set
             {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
+                if (_enabled == value) return;
+                _enabled = value;
                 Runtime.Sync(this);
             }
         }
 
-        public bool isActiveAndEnabled => m_Enabled && go.activeInHierarchy;
+        public bool isActiveAndEnabled => _enabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

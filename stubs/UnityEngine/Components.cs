@@ -7,8 +7,8 @@ namespace UnityEngine
 {
     public class SpriteMask : Component
     {
-        [SerializeField] private Sprite m_Sprite;
-        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        [SerializeField] private Sprite _sprite;
+        public Sprite sprite { get => _sprite; set => _sprite = value; }
     }
 
     /// <summary>No state machine: it keeps the last played state and the parameters (triggers read as bools).</summary>
@@ -34,23 +34,23 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [SerializeField] private MinMaxGradient m_StartColor = new MinMaxGradient(Color.white, Color.white);
-        [SerializeField] private bool m_Emission = true;
+        [SerializeField] private MinMaxGradient _startColor = new MinMaxGradient(Color.white, Color.white);
+        [SerializeField] private bool _emission = true;
 
         public MainModule main => new MainModule(this);
 
         [Obsolete]
-        public bool enableEmission { get => m_Emission; set => m_Emission = value; }
+        public bool enableEmission { get => _emission; set => _emission = value; }
 
         [Obsolete]
-        public Color startColor { get => m_StartColor.colorMin; set => m_StartColor = new MinMaxGradient(value, value); }
+        public Color startColor { get => _startColor.colorMin; set => _startColor = new MinMaxGradient(value, value); }
 
         /// <summary>A handle: writing through a copy changes the system.</summary>
         public struct MainModule
         {
             private readonly ParticleSystem _system;
             internal MainModule(ParticleSystem system) { _system = system; }
-            public MinMaxGradient startColor { get => _system.m_StartColor; set => _system.m_StartColor = value; }
+            public MinMaxGradient startColor { get => _system._startColor; set => _system._startColor = value; }
         }
 
         public struct MinMaxGradient
@@ -63,27 +63,27 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private float m_Volume = 1;
-        [SerializeField] private bool m_Loop;
+        [SerializeField] private AudioClip _clip;
+        [SerializeField] private float _volume = 1;
+        [SerializeField] private bool _loop;
         private double _playedAt = double.NaN;
 
-        public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-        public bool loop { get => m_Loop; set => m_Loop = value; }
+        public AudioClip clip { get => _clip; set => _clip = value; }
+        public float volume { get => _volume; set => _volume = Mathf.Clamp01(value); }
+        public bool loop { get => _loop; set => _loop = value; }
 
-        public void Play() => _playedAt = m_Clip != null ? Time.unscaledNow : double.NaN;
+        public void Play() => _playedAt = _clip != null ? Time.unscaledNow : double.NaN;
         public void Stop() => _playedAt = double.NaN;
 
         /// <summary>Until Stop, or until the clip's length has passed (in unscaled time) unless it loops.</summary>
-        public bool isPlaying => !double.IsNaN(_playedAt) && m_Clip != null && isActiveAndEnabled
-            && (m_Loop || Time.unscaledNow - _playedAt < m_Clip.length);
+        public bool isPlaying => !double.IsNaN(_playedAt) && _clip != null && isActiveAndEnabled
+            && (_loop || Time.unscaledNow - _playedAt < _clip.length);
     }
 
     public class Canvas : Behaviour
     {
-        [SerializeField] private Camera m_Camera;
-        public Camera worldCamera { get => m_Camera; set => m_Camera = value; }
+        [SerializeField] private Camera _camera;
+        public Camera worldCamera { get => _camera; set => _camera = value; }
     }
 
     public class Camera : Behaviour

@@ -106,14 +106,14 @@ namespace UnityEngine
     {
         public enum Axis { Horizontal, Vertical }
 
-        [SerializeField] private Vector2 m_SizeDelta = new Vector2(100, 100);
+        [SerializeField] private Vector2 _sizeDelta = new Vector2(100, 100);
 
         internal RectTransform() { }
 
-        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+        public Vector2 sizeDelta { get => _sizeDelta; set => _sizeDelta = value; }
 
         /// <summary>In local space, around the centred pivot (anchors are taken as centred, so the size is sizeDelta).</summary>
-        public Rect rect => new Rect(-m_SizeDelta.x / 2, -m_SizeDelta.y / 2, m_SizeDelta.x, m_SizeDelta.y);
+        public Rect rect => new Rect(-_sizeDelta.x / 2, -_sizeDelta.y / 2, _sizeDelta.x, _sizeDelta.y);
 
         /// <summary>With centred anchors this is the local x and y.</summary>
         public Vector2 anchoredPosition
@@ -124,8 +124,8 @@ namespace UnityEngine
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
-            if (axis == Axis.Horizontal) m_SizeDelta.x = size;
-            else m_SizeDelta.y = size;
+            if (axis == Axis.Horizontal) _sizeDelta.x = size;
+            else _sizeDelta.y = size;
         }
     }
 }

@@ -5,8 +5,8 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] private Color m_Color = Color.white;
-        public Color color { get => m_Color; set => m_Color = value; }
+        [SerializeField] private Color _color = Color.white;
+        public Color color { get => _color; set => _color = value; }
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
@@ -14,26 +14,26 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private float m_FillAmount = 1;
-        [SerializeField] private bool m_PreserveAspect;
+        [SerializeField] private Sprite _sprite;
+        [SerializeField] private float _fillAmount = 1;
+        [SerializeField] private bool _preserveAspect;
 
-        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public Sprite sprite { get => _sprite; set => _sprite = value; }
         /// <summary>Clamped to 0..1 on set.</summary>
-        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public bool preserveAspect { get => m_PreserveAspect; set => m_PreserveAspect = value; }
+        public float fillAmount { get => _fillAmount; set => _fillAmount = Mathf.Clamp01(value); }
+        public bool preserveAspect { get => _preserveAspect; set => _preserveAspect = value; }
 
         /// <summary>Sizes the rect to the sprite's rect.</summary>
         public void SetNativeSize()
         {
-            if (m_Sprite != null) rectTransform.sizeDelta = m_Sprite.rect.size;
+            if (_sprite != null) rectTransform.sizeDelta = _sprite.rect.size;
         }
     }
 
     public class Text : MaskableGraphic
     {
-        [SerializeField] private string m_Text = "";
+        [SerializeField] private string _text = "";
         /// <summary>Stored verbatim, rich-text tags included.</summary>
-        public string text { get => m_Text; set => m_Text = value; }
+        public string text { get => _text; set => _text = value; }
     }
 }

@@ -8,9 +8,9 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour
     {
-        [SerializeField] private bool m_Interactable = true;
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        internal bool Usable => isActiveAndEnabled && m_Interactable;
+        [SerializeField] private bool _interactable = true;
+        public bool interactable { get => _interactable; set => _interactable = value; }
+        internal bool Usable => isActiveAndEnabled && _interactable;
     }
 
     public struct SpriteState
@@ -23,16 +23,16 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
 
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        [SerializeField] private SpriteState m_SpriteState;
+        [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+        [SerializeField] private SpriteState _spriteState;
 
-        public ButtonClickedEvent onClick => m_OnClick;
-        public SpriteState spriteState { get => m_SpriteState; set => m_SpriteState = value; }
+        public ButtonClickedEvent onClick => _onClick;
+        public SpriteState spriteState { get => _spriteState; set => _spriteState = value; }
 
         /// <summary>Invokes onClick when active and interactable.</summary>
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (Usable) m_OnClick.Invoke();
+            if (Usable) _onClick.Invoke();
         }
     }
 
@@ -40,19 +40,19 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
-        [SerializeField] private bool m_IsOn;
-        [SerializeField] private ToggleGroup m_Group;
-        [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
+        [SerializeField] private bool _isOn;
+        [SerializeField] private ToggleGroup _group;
+        [SerializeField] private ToggleEvent _onValueChanged = new ToggleEvent();
 
-        public ToggleEvent onValueChanged => m_OnValueChanged;
+        public ToggleEvent onValueChanged => _onValueChanged;
 
         public ToggleGroup group
         {
-            get => m_Group;
+            get => _group;
             set
             {
-                m_Group = value;
-                if (m_IsOn && value != null) value.SwitchOthersOff(this);
+                _group = value;
+                if (_isOn && value != null) value.SwitchOthersOff(this);
             }
         }
 
@@ -60,14 +60,14 @@ namespace UnityEngine.UI
         /// in a group stays on.</summary>
         public bool isOn
         {
-            get => m_IsOn;
+            get => _isOn;
             set
             {
-                if (m_IsOn == value) return;
-                if (!value && m_Group != null && !m_Group.AnyOtherOn(this)) return;
-                m_IsOn = value;
-                if (value) m_Group?.SwitchOthersOff(this);
-                m_OnValueChanged.Invoke(value);
+                if (_isOn == value) return;
+                if (!value && _group != null && !_group.AnyOtherOn(this)) return;
+                _isOn = value;
+                if (value) _group?.SwitchOthersOff(this);
+                _onValueChanged.Invoke(value);
             }
         }
 
@@ -113,21 +113,21 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] private float m_Value;
-        [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
+        [SerializeField] private float _value;
+        [SerializeField] private SliderEvent _onValueChanged = new SliderEvent();
 
-        public SliderEvent onValueChanged => m_OnValueChanged;
+        public SliderEvent onValueChanged => _onValueChanged;
 
         /// <summary>Clamped to 0..1; a change raises onValueChanged.</summary>
         public float value
         {
-            get => m_Value;
+            get => _value;
             set
             {
                 float v = Mathf.Clamp01(value);
-                if (v == m_Value) return;
-                m_Value = v;
-                m_OnValueChanged.Invoke(v);
+                if (v == _value) return;
+                _value = v;
+                _onValueChanged.Invoke(v);
             }
         }
     }
@@ -136,51 +136,51 @@ namespace UnityEngine.UI
     {
         public class OnChangeEvent : UnityEvent<string> { }
 
-        [SerializeField] private string m_Text = "";
-        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        [SerializeField] private string _text = "";
+        [SerializeField] private OnChangeEvent _onValueChanged = new OnChangeEvent();
 
-        public OnChangeEvent onValueChanged => m_OnValueChanged;
+        public OnChangeEvent onValueChanged => _onValueChanged;
 
         /// <summary>A change raises onValueChanged.</summary>
         public string text
         {
-            get => m_Text;
+            get => _text;
             set
             {
                 value = value ?? "";
-                if (value == m_Text) return;
-                m_Text = value;
-                m_OnValueChanged.Invoke(value);
+                if (value == _text) return;
+                _text = value;
+                _onValueChanged.Invoke(value);
             }
         }
     }
 
     public class ScrollRect : UIBehaviour
     {
-        [SerializeField] private float m_VerticalNormalizedPosition = 1;
+        [SerializeField] private float _verticalNormalizedPosition = 1;
         /// <summary>Clamped to 0..1.</summary>
-        public float verticalNormalizedPosition { get => m_VerticalNormalizedPosition; set => m_VerticalNormalizedPosition = Mathf.Clamp01(value); }
+        public float verticalNormalizedPosition { get => _verticalNormalizedPosition; set => _verticalNormalizedPosition = Mathf.Clamp01(value); }
     }
 
     public class Scrollbar : Selectable
     {
         public class ScrollEvent : UnityEvent<float> { }
 
-        [SerializeField] private float m_Value;
-        [SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
+        [SerializeField] private float _value;
+        [SerializeField] private ScrollEvent _onValueChanged = new ScrollEvent();
 
-        public ScrollEvent onValueChanged => m_OnValueChanged;
+        public ScrollEvent onValueChanged => _onValueChanged;
 
         /// <summary>Clamped to 0..1; a change raises onValueChanged.</summary>
         public float value
         {
-            get => m_Value;
+            get => _value;
             set
             {
                 float v = Mathf.Clamp01(value);
-                if (v == m_Value) return;
-                m_Value = v;
-                m_OnValueChanged.Invoke(v);
+                if (v == _value) return;
+                _value = v;
+                _onValueChanged.Invoke(v);
             }
         }
     }
