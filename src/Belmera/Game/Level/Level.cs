@@ -153,9 +153,17 @@ namespace Belmera.Game.Level
         /// </summary>
         private void OnMouseDown()
         {
+            DispatchMouseEvent(LevelMouseEventType.MouseLeftButton, this);
+        }
+
+        /// <summary>
+        /// Sends a mouse event on target unless the level ignores the mouse.
+        /// </summary>
+        internal void DispatchMouseEvent(LevelMouseEventType levelMouseEventType, MonoBehaviour target)
+        {
             if (!IgnoreMouse)
             {
-                SceneSingleton<EventManager>.Instance.DispatchEvent(new LevelMouseEvent(LevelMouseEventType.MouseLeftButton, this));
+                SceneSingleton<EventManager>.Instance.DispatchEvent(new LevelMouseEvent(levelMouseEventType, target));
             }
         }
 

@@ -90,10 +90,7 @@ namespace Belmera.Game.LevelObject
 
         private void DispatchMouseEvent(LevelMouseEventType levelMouseEventType)
         {
-            if (!Level.Level.Instance.IgnoreMouse)
-            {
-                SceneSingleton<EventManager>.Instance.DispatchEvent(new LevelMouseEvent(levelMouseEventType, this));
-            }
+            Level.Level.Instance.DispatchMouseEvent(levelMouseEventType, this);
         }
     }
 }
