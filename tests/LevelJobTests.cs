@@ -99,7 +99,10 @@ namespace Tests
         public void J25_TooltipColoursCostsByAvailabilityAndTellsWhatObjectsGive()
         {
             Play();
+            Host.MouseEnter(Host.Find("Radio"));
+            Assert.Contains("<color=#FFFFFFFF>6</color>", Get<Text>("TooltipBody").text);
             Down("Radio");
+            Assert.Contains("<color=#FF0000FF>6</color>", Get<Text>("TooltipBody").text);
             Host.MouseEnter(Host.Find("FarmSite"));
             Assert.Equal("Farm site", Get<Text>("TooltipHeader").text);
             Assert.Contains("<color=#FF0000FF>5</color>♥", Get<Text>("TooltipBody").text);
@@ -132,6 +135,9 @@ namespace Tests
             Assert.True(Shows("GreenSelector(Clone)"));
             Host.MouseExit(farm);
             Assert.False(Shows("GreenSelector(Clone)"));
+            Down("Radio");
+            Host.MouseEnter(farm);
+            Assert.True(Shows("RedSelector(Clone)"));
         }
 
         [Fact]

@@ -45,6 +45,8 @@ namespace Tests
         public void J19_ShopSellsUpgradesForTheStarsLeft()
         {
             Start(Scenes.Map);
+            Host.Hover(Host.Find("Shop/Pantry"));
+            Assert.Throws<System.InvalidOperationException>(() => Host.Find("ShopTooltip"));
             Profile.GetLevelResult(Scenes.Level).Complete = true;
             Profile.GetLevelResult(Scenes.Level).StarsCount = 3;
             Profile.GetLevelResult("FakeLevel").StarsCount = 7;
@@ -56,11 +58,11 @@ namespace Tests
             Assert.True(Host.Find("Woolly1").activeSelf);
             Assert.Throws<System.InvalidOperationException>(() => Host.Find("Woolly0"));
             Assert.True(Host.Find("ShopTutorial2").activeSelf);
-            Assert.Equal("First Purchase", Get<Text>("NewAchievementTitle").text);
             Click("Shop/Woolly/BuyButton(Clone)");
             Assert.Equal("2", Get<Text>("ShopStars").text);
             Assert.Throws<System.InvalidOperationException>(() => Host.Find("Shop/Woolly/BuyButton(Clone)"));
-            Assert.Equal("Woolly Upgrade", Get<Text>("NewAchievementTitle").text);
+            Host.Wait(2.5f);
+            Assert.Equal("First Purchase", Get<Text>("NewAchievementTitle").text);
 
             Click("Shop/Feast/BuyButton(Clone)");
             Assert.Equal("0", Get<Text>("ShopStars").text);

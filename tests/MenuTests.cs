@@ -256,9 +256,12 @@ namespace Tests
             Assert.Equal("First Steps", Get<Text>("NewAchievementTitle").text);
             Assert.True(Get<Animator>("NewAchievement").GetCurrentAnimatorStateInfo(0).IsName("Show"));
             Assert.True(Profile.IsAchievementComplete("achievement_1_name"));
-            Host.Wait(2);
+            NewAchievement.Instance.ShowInQueue("achievement_8");
+            Assert.Equal("First Steps", Get<Text>("NewAchievementTitle").text);
+            Host.Wait(3);
+            Assert.Equal("First Purchase", Get<Text>("NewAchievementTitle").text);
             Assert.False(Profile.IsAchievementComplete("achievement_11_name"));
-            Host.Wait(1);
+            Host.Wait(2.5f);
             Assert.Equal("Gear Collector", Get<Text>("NewAchievementTitle").text);
             Host.Wait(3);
             Assert.False(Profile.IsAchievementComplete("achievement_12_name"));

@@ -72,9 +72,8 @@ namespace Zenritix.UI
 
 		public void ShowInQueue(string achievementDescriptionKey)
 		{
-			// An empty queue also holds while a pop-up is on screen, so a second call during that
-			// time shows at once instead of queueing.
-			if (_achievementsQueue.Count == 0)
+			// Shows at once only while no pop-up is on screen; otherwise it waits in the queue.
+			if (_showCoroutine == null)
 			{
 				Show(achievementDescriptionKey);
 			}
@@ -101,6 +100,7 @@ namespace Zenritix.UI
 		{
 			yield return new WaitForSeconds(2.5f);
 
+			_showCoroutine = null;
 			if (_achievementsQueue.Count > 0)
 			{
 				Show(_achievementsQueue.Dequeue());

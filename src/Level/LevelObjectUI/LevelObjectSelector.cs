@@ -111,12 +111,13 @@ namespace Zenritix.Level.LevelObjectUI
             // method is called.
             var greenWaypoint = _activeLevelObject.GetComponent<WorkWaypointComponent>();
 
-            // Every task must exist and at least one must be available, and the work waypoint must
-            // not be blocked. Otherwise the red list is used.
+            // Every task must exist and at least one that the level config does not restrict must be
+            // available, and the work waypoint must not be blocked. Otherwise the red list is used.
+            var restrictedTasks = ((ZenritixLevelConfig) SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig).RestrictedTasks;
             var canExecuteTask = _activeLevelObject != null
                                  && _activeLevelObject.CurrentState != null
                                  && _activeLevelObject.CurrentState.Tasks.Count > 0
-                                 && _activeLevelObject.CurrentState.Tasks.Any(task => task.IsTaskAvailable(_activeLevelObject))
+                                 && _activeLevelObject.CurrentState.Tasks.Any(task => !restrictedTasks.Contains(task) && task.IsTaskAvailable(_activeLevelObject))
                                  && !greenWaypoint.Blocked;
             
             var greenOrRedSelectors = canExecuteTask ? _greenSelectors : _redSelectors;

@@ -561,12 +561,12 @@ namespace Zenritix.Level.LevelObjectUI {
 		}
 
 		private void ShowTooltipOnActiveObject() {
-			if(_tooltipComponent != null && _tooltipComponent.GetCurrentState() != null) {
-				// Removing before adding keeps a single ResourceValueEvent subscription, since
-				// this runs again on every hover and every resource change.
-				EventManager.Instance?.RemoveEventListener<ResourceValueEvent>(OnResourceValueEvent);
-				EventManager.Instance.AddEventListener<ResourceValueEvent>(OnResourceValueEvent);
+			// Removing before adding keeps a single ResourceValueEvent subscription, since
+			// this runs again on every hover and every resource change.
+			EventManager.Instance?.RemoveEventListener<ResourceValueEvent>(OnResourceValueEvent);
+			EventManager.Instance.AddEventListener<ResourceValueEvent>(OnResourceValueEvent);
 
+			if(_tooltipComponent != null && _tooltipComponent.GetCurrentState() != null) {
 				// Tags decide the layout, and they are checked in order: task, produce, give,
 				// description. A state with none of these tags shows nothing new.
 				if(_tooltipComponent.GetCurrentState().Tags.Contains("task".Yield())) {

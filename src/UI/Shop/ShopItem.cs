@@ -187,7 +187,10 @@ namespace Zenritix.UI.Shop
         public void OnPointerEnter( PointerEventData eventData )
         {
             _pointerOver = true;
-            SceneSingleton<ShopTooltip>.Instance.Show( transform.position, _currentShopItem.Title, _currentShopItem.Description, _currentShopItem.Cost );
+            if ( _currentShopItem != null )
+            {
+                SceneSingleton<ShopTooltip>.Instance.Show( transform.position, _currentShopItem.Title, _currentShopItem.Description, _currentShopItem.Cost );
+            }
         }
 
         public void OnPointerExit( PointerEventData eventData )
