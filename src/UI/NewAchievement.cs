@@ -72,12 +72,12 @@ namespace Zenritix.UI
 
 		public void ShowInQueue(string achievementDescriptionKey)
 		{
-			// Shows at once only while no pop-up is on screen; otherwise it waits in the queue.
+			// Shows at once only while no pop-up is on screen; otherwise it waits in the queue, once.
 			if (_showCoroutine == null)
 			{
 				Show(achievementDescriptionKey);
 			}
-			else
+			else if (!_achievementsQueue.Contains(achievementDescriptionKey))
 			{
 				_achievementsQueue.Enqueue(achievementDescriptionKey);
 			}
