@@ -16,7 +16,8 @@ namespace Example
     {
         private const string Help =
             "commands: click|hover|leave <object>, enter|exit|down <level object> (mouse), type <field> <text>,\n" +
-            "          gui <label>, trigger|untrigger <object> <other object>, wait <seconds>, show, quit";
+            "          slide <slider or scrollbar> <0..1>, gui <label>, trigger|untrigger <object> <other object>,\n" +
+            "          wait <seconds>, show, quit";
 
         public static void Main(string[] args)
         {
@@ -77,6 +78,7 @@ namespace Example
                 case "exit": Host.MouseExit(Host.Find(what)); break;
                 case "down": Host.MouseDown(Host.Find(what)); break;
                 case "type": Host.Type(Host.Find(what), words.Length > 2 ? words[2] : string.Empty); break;
+                case "slide": Host.Slide(Host.Find(what), float.Parse(words[2], CultureInfo.InvariantCulture)); break;
                 case "gui": Host.PressGuiButton(string.Join(" ", words, 1, words.Length - 1)); break;
                 case "trigger": Host.TriggerEnter(Host.Find(what), Host.Find(words[2]).GetComponent<Collider>()); break;
                 case "untrigger": Host.TriggerExit(Host.Find(what), Host.Find(words[2]).GetComponent<Collider>()); break;

@@ -21,7 +21,9 @@ namespace Example
             Host.RegisterScene(Main, MainScene.Build);
             Host.RegisterScene(Map, MapScene.Build);
             Host.RegisterScene(Casket, CasketScene.Build);
-            Host.RegisterScene(Level, LevelScene.Build);
+            Host.RegisterScene(Level, () => LevelScene.Build("1"));
+            Host.RegisterScene(MapScene.Level2, () => LevelScene.Build("2"));
+            Host.RegisterScene(MapScene.Bonus, () => LevelScene.Build("3"));
             Host.RegisterScene(Basics, SamplesScene.BuildBasics);
             Host.RegisterScene(Sequences, SamplesScene.BuildSequences);
         }

@@ -34,9 +34,12 @@ namespace Tests
             Click("BonusButton");
             Assert.Equal(Host.Find("Level2Button").transform.position, Host.Find("SelectedLevel").transform.position);
             Click("Level1Button");
+            Assert.Equal(Host.Find("Level1Button").transform.position, Host.Find("SelectedLevel").transform.position);
+            Click("Level2Button");
             Click("PlayLevelButton");
             Host.Wait(0.5f);
-            Assert.Equal(Scenes.Level, SceneManager.GetActiveScene().name);
+            Assert.Equal(MapScene.Level2, SceneManager.GetActiveScene().name);
+            Assert.Equal("2", Get<Text>("LevelNum").text);
             Load(Scenes.Map);
             Assert.Throws<System.InvalidOperationException>(() => Host.Find("ShopTutorial"));
         }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Belmera.Common.Profiles;
 using Belmera.Utils.Singleton;
 using Example;
@@ -82,6 +83,13 @@ namespace Tests
             Assert.False(Get<Button>("DeletePlayerButton").interactable);
             Click("DeletePlayerButton");
             Assert.Equal(new[] { "Dee" }, ProfileManager.Instance.GetProfileNames());
+            Click("AddPlayerButton");
+            Host.Wait(0.2f);
+            Host.Type(Host.Find("NameInput"), "Eve");
+            Click("OkButton");
+            Click("ApplyButton");
+            Assert.Equal("Eve", Get<Text>("Player2Label").text);
+            Assert.Equal(new[] { "Player2" }, Get<ToggleGroup>("PlayersWindow").ActiveToggles().Select(t => t.name));
         }
 
         [Fact]
@@ -256,6 +264,7 @@ namespace Tests
             Assert.Equal("First Steps", Get<Text>("NewAchievementTitle").text);
             Assert.True(Get<Animator>("NewAchievement").GetCurrentAnimatorStateInfo(0).IsName("Show"));
             Assert.True(Profile.IsAchievementComplete("achievement_1_name"));
+            NewAchievement.Instance.ShowInQueue("achievement_8");
             NewAchievement.Instance.ShowInQueue("achievement_8");
             Assert.Equal("First Steps", Get<Text>("NewAchievementTitle").text);
             Host.Wait(3);

@@ -28,6 +28,7 @@ namespace Example
     /// <summary>
     /// Level 1: build the cheese farm (Hero) and let the Dragonfly gather 10 corn, without making 10 noise
     /// (the Radio); then both heroes go to the evacuation point. The level UI is a prefab (LevelSceneUI.cs).
+    /// Level 2 and the bonus level are the same level under their own scene names and numbers.
     /// </summary>
     public static partial class LevelScene
     {
@@ -44,12 +45,12 @@ namespace Example
 
         private static readonly ResourceValueTrigger NoiseLimit = Reaches(Noise, 10);
 
-        public static void Build()
+        public static void Build(string number)
         {
             BuildPrefabs();
             Kit.Add<Camera>(Kit.Obj("MainCamera"));
             GameObject level = Kit.Obj("Level");
-            Kit.Add<ZenritixLevel>(level, "_levelConfig", Config());
+            Kit.Add<ZenritixLevel>(level, "_levelConfig", Config(number));
             level.AddComponent<TaskManager>();
             level.AddComponent<PrefabsCache>();
             Kit.Add<Road>(level, "_waypoints", new[] { Point(8, 0, "Evacuation"), Point(-5, 2, "Storage") });
@@ -93,15 +94,15 @@ namespace Example
             Kit.Add<LevelUILoader>(Kit.Obj("LevelUILoader"), "_prefabForUi", BuildUi());
         }
 
-        private static ZenritixLevelConfig Config()
+        private static ZenritixLevelConfig Config(string number)
         {
-            return Kit.Asset<ZenritixLevelConfig>("Level1Config",
+            return Kit.Asset<ZenritixLevelConfig>("Level" + number + "Config",
                 "_onLevelResources", new[]
                 {
                     Has(Food, 10), Has(Garbage, 0), Has(Thread, 0), Has(Cheese, 0), Has(Corn, 0), Has(Noise, 0), Has(Hero, 1), Has(Dragonfly, 1)
                 },
                 "_restrictedTasks", new[] { BuildMill },
-                "_levelPrefixKey", "level_prefix", "_levelNum", "1", "_levelNameKey", "level_1_name", "_levelBriefingKey", "level_1_briefing",
+                "_levelPrefixKey", "level_prefix", "_levelNum", number, "_levelNameKey", "level_1_name", "_levelBriefingKey", "level_1_briefing",
                 "_heroDustColors", Kit.Asset<HeroDustColors>("Level1Dust", "_cloudsColor1", Color.white, "_cloudsColor2", new Color(0.8f, 0.8f, 0.8f),
                     "_sandsColor1", new Color(0.9f, 0.8f, 0.5f), "_sandsColor2", new Color(0.7f, 0.6f, 0.3f)),
                 "_threeStarsTime", 60, "_twoStarsTime", 90, "_oneStarTime", 120,

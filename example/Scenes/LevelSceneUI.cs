@@ -41,6 +41,7 @@ namespace Example
             canvas.AddComponent<Canvas>();
             Image dim = Kit.Image("BlackRect", canvas.transform);
             dim.rectTransform.sizeDelta = new Vector2(1920, 1080);
+            dim.color = Color.clear;
             Wire(dim.gameObject, dim.gameObject.AddComponent<BlackRect>().Click);
             GameObject extras;
             LooseBar noise = BuildHud(canvas.transform, out extras);

@@ -36,7 +36,9 @@ namespace Example
         public static void Build()
         {
             Transform canvas = Kit.Ui("MainCanvas", null, 800, 600).transform;
-            Kit.Add<BlackRect>(Kit.Image("BlackRect", canvas).gameObject);
+            Image dim = Kit.Image("BlackRect", canvas);
+            dim.color = Color.clear;
+            Kit.Add<BlackRect>(dim.gameObject);
             Kit.Add<PlayerName>(Kit.Text("PlayerName", canvas).gameObject, "_helloTextKey", "player_greeting");
             Transform menu = Kit.Ui("Menu", canvas).transform;
             MainMenu mainMenu = Kit.Add<MainMenu>(menu.gameObject);
@@ -56,8 +58,9 @@ namespace Example
             NewPlayerWindow newPlayer = Kit.Window<NewPlayerWindow>("NewPlayer", canvas, out panel);
             InputField input = Kit.Add<InputField>(Kit.Ui("NameInput", panel));
             Host.AddPersistentListener(input.onValueChanged, text => newPlayer.OnInputChange());
+            Button ok = Button("OkButton", panel, newPlayer.CreatePlayer);
             Kit.Set(newPlayer, "_inputField", input, "_difficultWIndow", difficulty,
-                "_cancelButton", Button("CancelButton", panel, newPlayer.Close), "_okButton", Button("OkButton", panel, newPlayer.CreatePlayer));
+                "_cancelButton", Button("CancelButton", panel, newPlayer.Close), "_okButton", ok);
 
             Profiles profiles = Kit.Window<Profiles>("Players", canvas, out panel);
             ToggleGroup rows = Kit.Add<ToggleGroup>(panel.gameObject);
@@ -70,6 +73,9 @@ namespace Example
                 "_addPlayer", Button("AddPlayerButton", panel, newPlayer.Show),
                 "_deletePlayer", Button("DeletePlayerButton", panel, profiles.DeleteSelectedPlayer),
                 "_changePlayer", Button("ChangePlayerButton", panel, profiles.ChangeSelectedPlayer));
+            // A player added from Players is listed when Players comes back (its rows are found only while it shows).
+            GameObject list = panel.gameObject;
+            Host.AddPersistentListener(ok.onClick, () => { if (list.activeInHierarchy) profiles.UpdateUI(); });
             Button("PlayersCloseButton", panel, profiles.Close);
             Button("PlayersButton", menu, profiles.Show);
 

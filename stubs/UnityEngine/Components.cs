@@ -17,6 +17,8 @@ namespace UnityEngine
         private readonly Dictionary<string, bool> _params = new Dictionary<string, bool>();
         private string _state = "";
 
+        internal string State => _state;
+
         public void Play(string stateName) => _state = stateName;
         public void SetBool(string name, bool value) => _params[name] = value;
         public bool GetBool(string name) => _params.TryGetValue(name, out bool v) && v;

@@ -170,6 +170,16 @@ namespace UnityEngine.Hosting
             if (field.Usable) field.text = text;
         }
 
+        /// <summary>Moves the Slider's or Scrollbar's handle to value, as a drag would (onValueChanged).</summary>
+        public static void Slide(GameObject go, float value)
+        {
+            Selectable control = (Selectable)go.GetComponent<Slider>() ?? go.GetComponent<Scrollbar>()
+                ?? throw new InvalidOperationException("'" + go.name + "' has no Slider or Scrollbar.");
+            if (!control.Usable) return;
+            if (control is Slider slider) slider.value = value;
+            else ((Scrollbar)control).value = value;
+        }
+
         /// <summary>During the next OnGUI pass, GUILayout.Button(label) returns true once.</summary>
         public static void PressGuiButton(string label) => Runtime.guiNext.Add(label);
 
@@ -244,6 +254,10 @@ namespace UnityEngine.Hosting
                     return "input \"" + f.text + "\"" + off;
                 case Slider sl:
                     return "slider " + Num(sl.value) + off;
+                case Scrollbar sb:
+                    return "scrollbar " + Num(sb.value) + off;
+                case Animator an:
+                    return an.State == "" ? null : "animation " + an.State;
                 case Collider _:
                     Vector3 p = c.transform.position;
                     return "at (" + Num(p.x) + ", " + Num(p.y) + ", " + Num(p.z) + ")";
