@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Belmera.Common.Events;
@@ -23,6 +24,8 @@ namespace Tests
         [Fact]
         public void J1_SplashShowsEachLogoInTurnThenTheMainMenu()
         {
+            // The config's 1.5 s reads the same where a comma is the decimal separator.
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
             Load(Scenes.Splash);
             Image logo = Get<Image>("Logo");
             Host.Wait(1);

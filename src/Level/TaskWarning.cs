@@ -53,10 +53,10 @@ namespace Zenritix.Level
             {
                 foreach (Task task in levelObject.CurrentState.Tasks)
                 {
-                    // Every level object is assumed to have a WorkWaypointComponent, and the level
-                    // config is assumed to be a ZenritixLevelConfig. Tasks are skipped when they are
-                    // restricted either by the level config or by this component's own list.
-                    if (!task.IsTaskAvailable(levelObject) || levelObject.GetComponent<WorkWaypointComponent>().Blocked || ((ZenritixLevelConfig)SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig).RestrictedTasks.Contains(task) || _restrictedTasks.Contains(task))
+                    // The level config is assumed to be a ZenritixLevelConfig. Tasks are skipped on objects
+                    // without an unblocked WorkWaypointComponent, and when they are restricted either by
+                    // the level config or by this component's own list.
+                    if (!task.IsTaskAvailable(levelObject) || levelObject.GetComponent<WorkWaypointComponent>() == null || levelObject.GetComponent<WorkWaypointComponent>().Blocked || ((ZenritixLevelConfig)SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig).RestrictedTasks.Contains(task) || _restrictedTasks.Contains(task))
                     {
                         continue;
                     }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using Zenritix.UI;
 using Belmera.Common.Audio;
 using Belmera.Common.Events;
@@ -63,6 +64,8 @@ namespace Zenritix.Level
         /// </summary>
         private int _heroesCount;
 
+        private readonly HashSet<LevelObject> _arrivedHeroes = new HashSet<LevelObject>();
+
         private void Awake()
         {
             SceneSingleton<EventManager>.Instance.AddEventListener<LevelEvent>(OnLevelEvent);
@@ -113,13 +116,15 @@ namespace Zenritix.Level
                 }
 
                 // This is subscribed only after counting, so trigger events that came before the
-                // level ended are never counted.
-                SceneSingleton<EventManager>.Instance.AddEventListener<LevelObjectEvent>(OnLevelObjectEvent);
+                // level ended are never counted. With no hero in the level there is no one to wait for.
+                if (_heroesCount > 0)
+                {
+                    SceneSingleton<EventManager>.Instance.AddEventListener<LevelObjectEvent>(OnLevelObjectEvent);
+                    return;
+                }
             }
-            else
-            {
-                StartCoroutine(WaitForShow());
-            }
+
+            StartCoroutine(WaitForShow());
         }
 
         private void OnLevelObjectEvent(LevelObjectEvent levelObjectEvent)
@@ -140,8 +145,12 @@ namespace Zenritix.Level
                 return;
             }
 
-            // A hero that enters a trigger twice lowers the count twice. With no heroes counted,
-            // the first arrival takes the count to -1, so it never reaches 0.
+            // A hero that enters a trigger again is not counted again.
+            if (!_arrivedHeroes.Add(levelObjectEvent.Target))
+            {
+                return;
+            }
+
             _heroesCount--;
 
             if (_heroesCount != 0)

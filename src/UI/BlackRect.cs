@@ -15,6 +15,7 @@ namespace Zenritix.UI {
         public event Action OnClick = () => { };
 
         private Coroutine _hideCoroutine;
+        private Sequence _hideSequence;
 
         protected override void Init() {
             _image = GetComponent<Image>();
@@ -22,12 +23,13 @@ namespace Zenritix.UI {
         }
 
         public void Show() {
-            // A pending delayed hide would switch the image off after this fade-in, so it is
-            // stopped first.
+            // A pending delayed hide, or its running fade-out, would switch the image off after
+            // this fade-in, so it is stopped first.
             if(_hideCoroutine != null) {
                 StopCoroutine(_hideCoroutine);
                 _hideCoroutine = null;
             }
+            _hideSequence?.Kill();
             _image.enabled = true;
 
             Sequence sequence = DOTween.Sequence();
@@ -56,14 +58,14 @@ namespace Zenritix.UI {
         private IEnumerator DelayedHide() {
             // During this 0.1 second wait a Show call can still cancel the hide.
             yield return new WaitForSeconds(0.1f);
-            Sequence sequence = DOTween.Sequence();
+            Sequence sequence = _hideSequence = DOTween.Sequence();
             sequence.Append(_image.DOColor(new Color(0f, 0f, 0f, 0f), 0.5f));
             // The image is disabled only after the fade ends, so it keeps catching clicks while
             // fading.
             sequence.AppendCallback(() => { _image.enabled = false; });
             sequence.Play();
 
-            // Cleared right after the fade starts, so a Show during the fade does not stop it.
+            // Cleared right after the fade starts; a Show during the fade kills the fade instead.
             _hideCoroutine = null;
         }
     }

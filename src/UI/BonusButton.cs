@@ -90,8 +90,8 @@ namespace Zenritix.UI {
             if(_button.interactable || SceneSingleton<Belmera.Game.Level.Level>.Instance.Paused || !SceneSingleton<Belmera.Game.Level.Level>.Instance.Started) {
                 return;
             }
-            // Scaled by timeScale, so slow motion slows the cooldown as well.
-            _currentCooldown += Time.deltaTime * Time.timeScale;
+            // deltaTime is scaled by timeScale, so slow motion slows the cooldown as well.
+            _currentCooldown += Time.deltaTime;
             if(_bonusActive) {
                 // Example: Duration 5 and 2.5 seconds passed gives a fill of 0.5; a zero Duration
                 // gives infinity and ends the bonus on the next frame.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -62,7 +63,7 @@ namespace Zenritix.UI
                 var splash = new SplashImage()
                 {
                     ImageName = lines[0],
-                    Duration = Single.Parse( lines[1] ),
+                    Duration = Single.Parse( lines[1], CultureInfo.InvariantCulture ),
                     Stretch = Boolean.Parse( lines[2] )
                 };
                 _splashes.Enqueue( splash );

@@ -17,6 +17,8 @@ namespace Zenritix.UI
         private static Stack<Window> _windowsStack;
         private static Window _currentWindow;
 
+        private Sequence _hideSequence;
+
         public virtual void Show()
         {
             if ( _currentWindow != null )
@@ -66,6 +68,8 @@ namespace Zenritix.UI
 
         private void AnimatedShow()
         {
+            // A hide still running would deactivate the window once it has shrunk, so it is stopped.
+            _hideSequence?.Kill();
             _window.SetActive( true );
             var sequence = DOTween.Sequence();
             // The scale is reset so each opening grows from zero to full size in 0.1 s.
@@ -76,7 +80,7 @@ namespace Zenritix.UI
 
         private void AnimatedHide()
         {
-            var sequence = DOTween.Sequence();
+            var sequence = _hideSequence = DOTween.Sequence();
             sequence.Append( _window.transform.DOScale( 0, 0.1f ) );
             // The window is deactivated only after shrinking to zero, so the hide stays visible.
             sequence.AppendCallback( () => _window.SetActive( false ) );

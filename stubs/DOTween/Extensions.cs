@@ -19,6 +19,9 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>Stops the tween where it is: it renders no more and its callbacks do not fire.</summary>
+        public static void Kill(this Tween t) => t.killed = true;
+
         /// <summary>-1 loops forever; Yoyo goes back on every other loop.</summary>
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {

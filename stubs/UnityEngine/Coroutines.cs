@@ -81,7 +81,7 @@ namespace UnityEngine
 
     /// <summary>Reads file:// URLs at once; a PNG's IHDR header gives the texture size (anything else: 8x8).</summary>
     [Obsolete]
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private readonly int _width = 8, _height = 8;
         private readonly string _name;
@@ -101,6 +101,9 @@ namespace UnityEngine
 
         public override bool keepWaiting => false;
         public Texture2D texture => _texture ?? (_texture = new Texture2D(_width, _height) { name = _name });
+
+        /// <summary>Nothing is held: the file was read at once.</summary>
+        public void Dispose() { }
 
         public void LoadImageIntoTexture(Texture2D texture)
         {

@@ -112,13 +112,14 @@ namespace Zenritix.Level.LevelObjectUI
             var greenWaypoint = _activeLevelObject.GetComponent<WorkWaypointComponent>();
 
             // Every task must exist and at least one that the level config does not restrict must be
-            // available, and the work waypoint must not be blocked. Otherwise the red list is used.
+            // available, and there must be a work waypoint that is not blocked (the ring ignores clicks
+            // on objects without one). Otherwise the red list is used.
             var restrictedTasks = ((ZenritixLevelConfig) SceneSingleton<Belmera.Game.Level.Level>.Instance.LevelConfig).RestrictedTasks;
             var canExecuteTask = _activeLevelObject != null
                                  && _activeLevelObject.CurrentState != null
                                  && _activeLevelObject.CurrentState.Tasks.Count > 0
                                  && _activeLevelObject.CurrentState.Tasks.Any(task => !restrictedTasks.Contains(task) && task.IsTaskAvailable(_activeLevelObject))
-                                 && !greenWaypoint.Blocked;
+                                 && greenWaypoint != null && !greenWaypoint.Blocked;
             
             var greenOrRedSelectors = canExecuteTask ? _greenSelectors : _redSelectors;
             var selectorPosition = GetPosition(_activeLevelObject, greenOrRedSelectors);

@@ -393,19 +393,19 @@ namespace Zenritix.Level.LevelObjectUI {
 			foreach(ResourceValue rv in resourceValues) {
 				_body.text += string.Format("<color=#{0}>{1}</color>", ColorUtility.ToHtmlStringRGBA(_normalColor), rv.Count);
 
+				bool hasResourceChar = false;
 				foreach(ResourceChar rc in _resourcesChars) {
 					if(rc.Resource != rv.Resource) {
 						continue;
 					}
 
 					_body.text += (char)rc.CharCode;
-					isResourceChar = true;
+					isResourceChar = hasResourceChar = true;
 					break;
 				}
 
-				// isResourceChar is never reset inside the loop, so once one icon resource has
-				// been written, every later value gets only its number and no name.
-				if(isResourceChar) {
+				// A value written with its icon glyph gets no name; isResourceChar remembers that any did.
+				if(hasResourceChar) {
 					continue;
 				}
 
@@ -570,7 +570,7 @@ namespace Zenritix.Level.LevelObjectUI {
 				// Tags decide the layout, and they are checked in order: task, produce, give,
 				// description. A state with none of these tags shows nothing new.
 				if(_tooltipComponent.GetCurrentState().Tags.Contains("task".Yield())) {
-					if(_levelObject?.CurrentState?.Tasks != null) {
+					if(_levelObject?.CurrentState?.Tasks?.Count > 0) {
 						// Tasks restricted by the level config get no cost tooltip, and the
 						// tooltip keeps its previous content.
 						if(!((ZenritixLevelConfig)Belmera.Game.Level.Level.Instance.LevelConfig).RestrictedTasks.Contains(_levelObject.CurrentState.Tasks[0])) {
@@ -580,7 +580,9 @@ namespace Zenritix.Level.LevelObjectUI {
 				} else if(_tooltipComponent.GetCurrentState().Tags.Contains("produce".Yield())) {
 					ShowProduces(_levelObject, _tooltipComponent.GetCurrentState().TooltipText);
 				} else if(_tooltipComponent.GetCurrentState().Tags.Contains("give".Yield())) {
-					ShowGives(_levelObject, _levelObject.CurrentState.Tasks[0], _tooltipComponent.GetCurrentState().TooltipText);
+					if(_levelObject.CurrentState.Tasks.Count > 0) {
+						ShowGives(_levelObject, _levelObject.CurrentState.Tasks[0], _tooltipComponent.GetCurrentState().TooltipText);
+					}
 				} else if(_tooltipComponent.GetCurrentState().Tags.Contains("description".Yield())) {
 					ShowDescription(_levelObject, _tooltipComponent.GetCurrentState().TooltipText);
 				}

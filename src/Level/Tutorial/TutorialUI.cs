@@ -116,6 +116,8 @@ namespace Zenritix.Level.Tutorial
 
             _currentTutorial = tutorial;
 
+            // Arrows of a hint still shown are put back first.
+            HideContent();
             _back.SetActive(true);
             _window.gameObject.SetActive(true);
             Vector3 windowPosition = Vector3.zero;

@@ -61,6 +61,7 @@ namespace Zenritix.UI.Main
                 var sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), Vector2.zero);
 
                 _wallpapers[i] = sprite;
+                localFile.Dispose();
                 
                 EventManager.Instance.DispatchEvent(
                     new LocalizationEvent(LocalizationEventType.LocalizationComplete));

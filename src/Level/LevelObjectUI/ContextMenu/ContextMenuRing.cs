@@ -64,7 +64,7 @@ namespace Zenritix.Level.LevelObjectUI.ContextMenu
             // angle is doubled and the steps are reversed. A single button is turned 180 degrees.
             if (transform.GetComponent<RectTransform>().anchoredPosition.y > transform.parent.GetComponent<RectTransform>().rect.height / 2 - 240f)
             {
-                if (tasks.Count > 1)
+                if (visibleTasks > 1)
                 {
                     angle *= 2;
                     direction = -1f;
@@ -84,7 +84,7 @@ namespace Zenritix.Level.LevelObjectUI.ContextMenu
                 // right edge it is also widened and reversed when there are several tasks.
                 if (transform.GetComponent<RectTransform>().anchoredPosition.x > transform.parent.GetComponent<RectTransform>().rect.width / 2 - 200)
                 {
-                    if (tasks.Count > 1)
+                    if (visibleTasks > 1)
                     {
                         angle *= 2;
                         direction = -1f;
