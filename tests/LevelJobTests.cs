@@ -2,6 +2,7 @@ using System.Linq;
 using Belmera.Common.Localization;
 using Belmera.Game.LevelObject;
 using Belmera.Game.LevelObject.Components.Work;
+using Belmera.Game.LevelObject.Components.Work.Waypoint;
 using Example;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -137,6 +138,12 @@ namespace Tests
             Assert.False(Shows("GreenSelector(Clone)"));
             Down("Radio");
             Host.MouseEnter(farm);
+            Assert.True(Shows("RedSelector(Clone)"));
+            Host.MouseExit(farm);
+            // Without a work waypoint the ring ignores clicks, so the idle Dragonfly's task is not runnable here.
+            UnityEngine.Object.Destroy(Get<WorkWaypointComponent>("CornField"));
+            Host.Wait(11);
+            Host.MouseEnter(Host.Find("CornField"));
             Assert.True(Shows("RedSelector(Clone)"));
         }
 

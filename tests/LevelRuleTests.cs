@@ -67,6 +67,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheWinWindowWaitsForNoHeroWhenNoneIsInTheLevel()
+        {
+            Play();
+            Host.Find("Hero").SetActive(false);
+            Host.Find("Mouse").SetActive(false);
+            Cheat("Cheese");
+            Cheat("Corn");
+            Host.Wait(0.3f);
+            Click("BlackRect");
+            Host.Wait(0.3f);
+            Assert.True(Shows("WinWindow"));
+        }
+
+        [Fact]
         public void TheCacheHandsBackTheFreedRingAndButtons()
         {
             Play();

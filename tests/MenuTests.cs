@@ -327,6 +327,13 @@ namespace Tests
             Host.Wait(1);
             Assert.False(Open("Options"));
             Assert.False(dim.enabled);
+            Click("OptionsButton");
+            Click("OptionsOkButton");
+            Host.Wait(0.2f);
+            Click("OptionsButton");
+            Host.Wait(1);
+            Assert.True(dim.enabled);
+            Assert.Equal(0.6f, dim.color.a, 3);
         }
     }
 }
