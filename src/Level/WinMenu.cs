@@ -60,7 +60,7 @@ namespace Zenritix.Level
 
         /// <summary>
         /// The number of heroes still to reach a trigger. It is counted once at level end, and each
-        /// qualifying trigger entry lowers it by one.
+        /// hero's first qualifying trigger entry lowers it by one.
         /// </summary>
         private int _heroesCount;
 
