@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Belmera.Common.Profiles;
 using Belmera.Utils.Singleton;
@@ -20,6 +21,7 @@ namespace Tests
     public abstract class GameTest : IDisposable
     {
         protected readonly string Home = Path.Combine(Path.GetTempPath(), "zenritix-tests", Guid.NewGuid().ToString("N"));
+        private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
 
         protected GameTest()
         {
@@ -70,6 +72,7 @@ namespace Tests
         public void Dispose()
         {
             Host.Reset();
+            CultureInfo.CurrentCulture = _culture;
             if (Directory.Exists(Home))
             {
                 Directory.Delete(Home, true);
