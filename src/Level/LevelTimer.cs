@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Belmera.Common.Audio;
-using Belmera.Game.LevelObject.Components.AudioComponent;
 using Belmera.Utils.Cache;
 using Belmera.Utils.Singleton;
 using UnityEngine;
@@ -106,24 +105,24 @@ namespace Zenritix.Level
                 if (_levelStars.Count == 3 && levelTime > levelConfig.ThreeStarsTime)
                 {
                     _levelStars.Dequeue().Play("Disappear");
-                    SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, _starOffSound);
+                    SceneSingleton<AudioManager>.Instance.PlaySound(null, _starOffSound);
                 }
                 else if (_levelStars.Count == 2 && levelTime > levelConfig.TwoStarsTime)
                 {
                     _levelStars.Dequeue().Play("Disappear");
-                    SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, _starOffSound);
+                    SceneSingleton<AudioManager>.Instance.PlaySound(null, _starOffSound);
                 }
                 else if (_levelStars.Count == 1 && levelTime > levelConfig.OneStarTime)
                 {
                     _levelStars.Dequeue().Play("Disappear");
-                    SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, _starOffSound);
+                    SceneSingleton<AudioManager>.Instance.PlaySound(null, _starOffSound);
                 }
 
                 // The warning sound starts during the last 30 s before OneStarTime. Once
                 // OneStarTime passes, it is stopped.
                 if (_soundSource == null && levelTime > levelConfig.OneStarTime - 30)
                 {
-                    _soundSource = SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, _timeIsUpSound);
+                    _soundSource = SceneSingleton<AudioManager>.Instance.PlaySound(null, _timeIsUpSound);
                 }
                 else if (_soundSource != null && levelTime > levelConfig.OneStarTime)
                 {

@@ -71,8 +71,8 @@ namespace Zenritix.Level
                 for (var index = 0; index < _configurations.Count; index++)
                 {
                     LooseBarConfiguration configuration = _configurations[index];
-                    // Only resource-value triggers carry a resource. A matching trigger of any
-                    // other type would make this null, and reading its fields would throw.
+                    // Only resource-value triggers carry a resource. For any other type this is
+                    // null and matches no configured trigger, so the condition is skipped.
                     var conditionTrigger = condition.Trigger as ResourceValueTrigger;
                     var found = false;
 

@@ -4,7 +4,6 @@ using Belmera.Common.Events;
 using Belmera.Common.Localization;
 using Belmera.Game.Level;
 using Belmera.Game.LevelObject;
-using Belmera.Game.LevelObject.Components.AudioComponent;
 using Belmera.Game.Resources;
 using Belmera.Utils;
 using Belmera.Utils.Singleton;
@@ -50,7 +49,7 @@ namespace Zenritix.Level
 
         private void Awake()
         {
-            SceneSingleton<EventManager>.Instance.AddEventListener<LevelEvent>((System.Action<LevelEvent>) this.OnLevelEvent);
+            SceneSingleton<EventManager>.Instance.AddEventListener<LevelEvent>(OnLevelEvent);
         }
 
         private void OnDestroy()
@@ -60,7 +59,7 @@ namespace Zenritix.Level
             EventManager instance = SceneSingleton<EventManager>.Instance;
             if (instance == null)
                 return;
-            instance.RemoveEventListener<LevelEvent>((System.Action<LevelEvent>) this.OnLevelEvent);
+            instance.RemoveEventListener<LevelEvent>(OnLevelEvent);
         }
 
         private void OnLevelEvent(LevelEvent levelEvent)
@@ -69,18 +68,18 @@ namespace Zenritix.Level
                 return;
             // Unsubscribes on the first Loosed event so the menu is shown and the loss sound
             // played only once, even if further Loosed events arrive.
-            SceneSingleton<EventManager>.Instance.RemoveEventListener<LevelEvent>((System.Action<LevelEvent>) this.OnLevelEvent);
-            this.Show();
+            SceneSingleton<EventManager>.Instance.RemoveEventListener<LevelEvent>(OnLevelEvent);
+            Show();
         }
 
         public override void Show()
         {
             base.Show();
             // Passes a null AudioComponent, so the sound is not tied to any level object.
-            SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, this._looseSound);
-            this._header.text = SceneSingleton<LocalizationManager>.Instance.GetString(this._headers[this._looseBar.CurrentConfigurationIndex]);
-            this._description.text = SceneSingleton<LocalizationManager>.Instance.GetString(this._descriptions[this._looseBar.CurrentConfigurationIndex]);
-            this._image.sprite = this._sprites[this._looseBar.CurrentConfigurationIndex];
+            SceneSingleton<AudioManager>.Instance.PlaySound(null, _looseSound);
+            _header.text = SceneSingleton<LocalizationManager>.Instance.GetString(_headers[_looseBar.CurrentConfigurationIndex]);
+            _description.text = SceneSingleton<LocalizationManager>.Instance.GetString(_descriptions[_looseBar.CurrentConfigurationIndex]);
+            _image.sprite = _sprites[_looseBar.CurrentConfigurationIndex];
             // Pausing comes after the texts and sprite are set, so the screen is filled in before
             // the level stops.
             SceneSingleton<Belmera.Game.Level.Level>.Instance.Paused = true;

@@ -48,8 +48,8 @@ namespace Zenritix.Level
 
         private void UpdateResources()
         {
-            var currHp = SceneSingleton<Belmera.Game.Level.Level>.Instance.GetResourceCount(_resource);
-            _text.text = currHp.ToString();
+            var resourceCount = SceneSingleton<Belmera.Game.Level.Level>.Instance.GetResourceCount(_resource);
+            _text.text = resourceCount.ToString();
         }
     }
 }

@@ -86,12 +86,12 @@ namespace Zenritix.Level
             
             UIElementPosition warningPositionInformation = null;
 
-            var levelObjectEffectComponent = levelObject.GetComponent<UIElementsPositionsComponent>();
+            var uiElementsPositions = levelObject.GetComponent<UIElementsPositionsComponent>();
             var targetTransform = levelObject.transform;
 
-            if (levelObjectEffectComponent != null)
+            if (uiElementsPositions != null)
             {
-                warningPositionInformation = levelObjectEffectComponent.GetUIElementPositionFor(_warningPrefab);
+                warningPositionInformation = uiElementsPositions.GetUIElementPositionFor(_warningPrefab);
             }
 
             if (warningPositionInformation == null)

@@ -34,19 +34,19 @@ namespace Zenritix.UI {
             float damage = _healthComponent.ClickDamage;
             // Example: health 25 with click damage 10 gives 2 bars; zero click damage gives
             // infinity or NaN.
-            float countToHide = Mathf.Floor(health / damage);
+            float hitsLeft = Mathf.Floor(health / damage);
             
             for(int i = 0; i < _healthBars.Length; i++) {
                 GameObject healthBar = _healthBars[i];
                 // Bars beyond the remaining hit count are hidden, from the end of the array.
-                healthBar.SetActive(i < countToHide);
+                healthBar.SetActive(i < hitsLeft);
             }
 
             if(_audioComponent == null) {
                 return;
             }
             // The death sound plays once fewer than one full hit of health is left.
-            SceneSingleton<AudioManager>.Instance.PlaySound(_audioComponent, countToHide > 0f ? _kickSound : _deathSound);
+            SceneSingleton<AudioManager>.Instance.PlaySound(_audioComponent, hitsLeft > 0f ? _kickSound : _deathSound);
 
         }
 

@@ -15,7 +15,7 @@ namespace Zenritix.UI {
         [SerializeField] private Text _righText;
 
         private int _comicsFrameIndex;
-        private Action _actionOnCLose;
+        private Action _actionOnClose;
         private ComicsFrame[] _comicsFrames;
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Zenritix.UI {
             _comicsFrameIndex = 0;
             _comicsFrames = comicsFrames;
             gameObject.SetActive(true);
-            _actionOnCLose = actionOnClose;
+            _actionOnClose = actionOnClose;
             ShowCurrentComicsFrame();
         }
 
@@ -70,7 +70,7 @@ namespace Zenritix.UI {
             // can show other UI.
             if(_comicsFrameIndex >= _comicsFrames.Length) {
                 gameObject.SetActive(false);
-                _actionOnCLose.Invoke();
+                _actionOnClose.Invoke();
             } else {
                 ShowCurrentComicsFrame();
             }

@@ -93,10 +93,10 @@ namespace Zenritix.UI
 			
 			_animator.Play("Show");
 
-			_showCoroutine = StartCoroutine(ShowCoroutene());
+			_showCoroutine = StartCoroutine(ShowCoroutine());
 		}
 
-		private IEnumerator ShowCoroutene()
+		private IEnumerator ShowCoroutine()
 		{
 			yield return new WaitForSeconds(2.5f);
 
@@ -165,10 +165,10 @@ namespace Zenritix.UI
 			{
 				var complete = true;
 				
-				foreach (var allLevelsScene in _allLevelsScenes)
+				foreach (var levelScene in _allLevelsScenes)
 				{
 					if (!ProfileManager.Instance
-						.GetActiveProfile<ZenritixPlayerProfile>().GetLevelResult(allLevelsScene.SceneName).Complete)
+						.GetActiveProfile<ZenritixPlayerProfile>().GetLevelResult(levelScene.SceneName).Complete)
 					{
 						complete = false;
 
@@ -184,15 +184,15 @@ namespace Zenritix.UI
 				}
 			}
 
-			// Needs every level at 3 or more stars, and only in game mode 2.
-			if (!playerProfile.IsAchievementComplete("achievement_7_name") && playerProfile.GameMode == 2)
+			// Needs every level at 3 or more stars, and only on Hard.
+			if (!playerProfile.IsAchievementComplete("achievement_7_name") && playerProfile.GameMode == (int)ZenritixGameMode.Hard)
 			{
 				var complete = true;
 				
-				foreach (var allLevelsScene in _allLevelsScenes)
+				foreach (var levelScene in _allLevelsScenes)
 				{
 					if (ProfileManager.Instance
-						    .GetActiveProfile<ZenritixPlayerProfile>().GetLevelResult(allLevelsScene.SceneName).StarsCount < 3)
+						    .GetActiveProfile<ZenritixPlayerProfile>().GetLevelResult(levelScene.SceneName).StarsCount < 3)
 					{
 						complete = false;
 

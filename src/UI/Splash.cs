@@ -59,12 +59,12 @@ namespace Zenritix.UI
                 {
                     continue;
                 }
-                var lines = line.Split( new[] { ';' } );
+                var fields = line.Split( new[] { ';' } );
                 var splash = new SplashImage()
                 {
-                    ImageName = lines[0],
-                    Duration = Single.Parse( lines[1], CultureInfo.InvariantCulture ),
-                    Stretch = Boolean.Parse( lines[2] )
+                    ImageName = fields[0],
+                    Duration = Single.Parse( fields[1], CultureInfo.InvariantCulture ),
+                    Stretch = Boolean.Parse( fields[2] )
                 };
                 _splashes.Enqueue( splash );
             }
@@ -81,7 +81,7 @@ namespace Zenritix.UI
                 WWW localFile = new WWW( path );
                 yield return localFile;
                 var texture = localFile.texture;
-                splash.Image = Sprite.Create( texture as Texture2D, new Rect( 0, 0, texture.width, texture.height ), Vector2.zero );
+                splash.Image = Sprite.Create( texture, new Rect( 0, 0, texture.width, texture.height ), Vector2.zero );
             }
             StartCoroutine( ShowNextSplash() );
         }

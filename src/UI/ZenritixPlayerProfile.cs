@@ -53,7 +53,7 @@ namespace Zenritix.UI
 
         public ZenritixPlayerProfile()
         {
-            _gameMode = 1;
+            _gameMode = (int)ZenritixGameMode.Normal;
             
             _starsConsumed = new int[3];
             

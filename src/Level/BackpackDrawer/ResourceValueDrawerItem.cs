@@ -22,13 +22,13 @@ namespace Zenritix.Level.BackpackDrawer
             transform.localScale = Vector3.one;
             
             // When no entry matches the resource, the text keeps whatever it showed last time.
-            foreach (var resource in SceneSingleton<LevelObjectTooltip>.Instance.ResourcesChars)
+            foreach (var resourceChar in SceneSingleton<LevelObjectTooltip>.Instance.ResourcesChars)
             {
-                if (resource.Resource != resourceValue.Resource)
+                if (resourceChar.Resource != resourceValue.Resource)
                 {
                     continue;
                 }
-                _text.text = $"{resourceValue.Count}{(char) resource.CharCode}";
+                _text.text = $"{resourceValue.Count}{(char) resourceChar.CharCode}";
                 break;
             }
 

@@ -26,7 +26,7 @@ namespace Zenritix.Level.Dialogs
         private List<Text> _dialogTexts;
         [SerializeField]
         private GameObject _window;
-        private Dictionary<string, int> _dialogsIndexes;
+        private Dictionary<string, int> _characterSlots;
         private Dialog _currentDialog;
         private List<LevelCondition> _dialogsShown;
 
@@ -42,7 +42,7 @@ namespace Zenritix.Level.Dialogs
         private void Awake()
         {
             _dialogsShown = new List<LevelCondition>();
-            _dialogsIndexes = new Dictionary<string, int>();
+            _characterSlots = new Dictionary<string, int>();
             _window.SetActive(false);
             SceneSingleton<EventManager>.Instance.AddEventListener<LevelConditionEvent>(OnLevelConditionEvent);
             int imageIndex = 0;
@@ -50,13 +50,13 @@ namespace Zenritix.Level.Dialogs
             {
                 // Sprites "a_1" and "a_2" map to the same character "a", so they share one slot.
                 string character = dialog.Image.name.Split('_')[0];
-                if (!_dialogsIndexes.ContainsKey(character))
+                if (!_characterSlots.ContainsKey(character))
                 {
                     // Slots are handed out in first-appearance order, so the serialized lists need
                     // at least as many entries as there are distinct characters.
-                    _dialogsIndexes.Add(character, imageIndex);
-                    _dialogImages[_dialogsIndexes[character]].gameObject.SetActive(false);
-                    _dialogPapers[_dialogsIndexes[character]].gameObject.SetActive(false);
+                    _characterSlots.Add(character, imageIndex);
+                    _dialogImages[_characterSlots[character]].gameObject.SetActive(false);
+                    _dialogPapers[_characterSlots[character]].gameObject.SetActive(false);
                     imageIndex++;
                 }
                 // Each dialog raises a LevelConditionEvent on itself once its condition fires,
@@ -100,8 +100,8 @@ namespace Zenritix.Level.Dialogs
             Dialog dialog = _currentDialog;
             _currentDialog = null;
             string character = dialog.Image.name.Split('_')[0];
-            _dialogImages[_dialogsIndexes[character]].gameObject.SetActive(false);
-            _dialogPapers[_dialogsIndexes[character]].gameObject.SetActive(false);
+            _dialogImages[_characterSlots[character]].gameObject.SetActive(false);
+            _dialogPapers[_characterSlots[character]].gameObject.SetActive(false);
             // Position of the dialog in the config list, used as the event target; for a dialog
             // absent from the list it ends at the last index.
             int dialogIndex = -1;
@@ -130,10 +130,10 @@ namespace Zenritix.Level.Dialogs
             SceneSingleton<Belmera.Game.Level.Level>.Instance.Paused = true;
             _currentDialog = dialog;
             string character = dialog.Image.name.Split('_')[0];
-            _dialogImages[_dialogsIndexes[character]].sprite = dialog.Image;
-            _dialogImages[_dialogsIndexes[character]].gameObject.SetActive(true);
-            _dialogPapers[_dialogsIndexes[character]].gameObject.SetActive(true);
-            _dialogTexts[_dialogsIndexes[character]].text = SceneSingleton<LocalizationManager>.Instance.GetString(dialog.Text);
+            _dialogImages[_characterSlots[character]].sprite = dialog.Image;
+            _dialogImages[_characterSlots[character]].gameObject.SetActive(true);
+            _dialogPapers[_characterSlots[character]].gameObject.SetActive(true);
+            _dialogTexts[_characterSlots[character]].text = SceneSingleton<LocalizationManager>.Instance.GetString(dialog.Text);
             _window.SetActive(true);
             SceneSingleton<BlackRect>.Instance.Show();
             int dialogIndex = -1;

@@ -109,7 +109,7 @@ namespace Zenritix.Level.LevelObjectUI
 
             // Read before the null check below, so _activeLevelObject must be non-null when this
             // method is called.
-            var greenWaypoint = _activeLevelObject.GetComponent<WorkWaypointComponent>();
+            var workWaypoint = _activeLevelObject.GetComponent<WorkWaypointComponent>();
 
             // Every task must exist and at least one that the level config does not restrict must be
             // available, and there must be a work waypoint that is not blocked (the ring ignores clicks
@@ -119,7 +119,7 @@ namespace Zenritix.Level.LevelObjectUI
                                  && _activeLevelObject.CurrentState != null
                                  && _activeLevelObject.CurrentState.Tasks.Count > 0
                                  && _activeLevelObject.CurrentState.Tasks.Any(task => !restrictedTasks.Contains(task) && task.IsTaskAvailable(_activeLevelObject))
-                                 && greenWaypoint != null && !greenWaypoint.Blocked;
+                                 && workWaypoint != null && !workWaypoint.Blocked;
             
             var greenOrRedSelectors = canExecuteTask ? _greenSelectors : _redSelectors;
             var selectorPosition = GetPosition(_activeLevelObject, greenOrRedSelectors);
@@ -149,7 +149,7 @@ namespace Zenritix.Level.LevelObjectUI
         public Tuple<Vector3, Vector3, GameObject> GetPosition(LevelObject levelObject,
             List<GameObject> greenOrRedSelectors = null)
         {
-            GameObject instanceOfSelectorPrefab = null;
+            GameObject matchedSelectorPrefab = null;
             Vector3 position = Vector3.zero;
             Vector3 scale = Vector3.one;
 
@@ -170,7 +170,7 @@ namespace Zenritix.Level.LevelObjectUI
                         continue;
                     }
 
-                    instanceOfSelectorPrefab = selectorPrefab;
+                    matchedSelectorPrefab = selectorPrefab;
 
                     break;
                 }
@@ -192,7 +192,7 @@ namespace Zenritix.Level.LevelObjectUI
                 scale = uiSelectorPosition.ElementScale;
             }
 
-            return new Tuple<Vector3, Vector3, GameObject>(position, scale, instanceOfSelectorPrefab);
+            return new Tuple<Vector3, Vector3, GameObject>(position, scale, matchedSelectorPrefab);
         }
 
         private void HideSelector()

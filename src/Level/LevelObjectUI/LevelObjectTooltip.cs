@@ -195,7 +195,7 @@ namespace Zenritix.Level.LevelObjectUI {
 			// under the "requires" caption.
 			string[] split = headerText.Split(';');
 			_header.text = LocalizationManager.Instance.GetString(split[0]);
-			if((split.Length) == 1) {
+			if(split.Length == 1) {
 				_body.text = string.Format("          <color=#{0}>{1}</color>          ", ColorUtility.ToHtmlStringRGBA(_normalColor), LocalizationManager.Instance.GetString(_requiresStringLocaleKey));
 			}
 
@@ -320,7 +320,7 @@ namespace Zenritix.Level.LevelObjectUI {
 
 			_background.sprite = _infoBackground;
 
-			string resourcesCharText = string.Empty;
+			string resourcesNameText = string.Empty;
 
 			bool isResourceChar = false;
 			foreach(TaskCost taskCost in task.GetCurrentCosts(levelObject)) {
@@ -343,28 +343,28 @@ namespace Zenritix.Level.LevelObjectUI {
 				if(isResourceChar) {
 					continue;
 				} else {
-					if (!string.IsNullOrEmpty(resourcesCharText)) {
-						resourcesCharText += string.Format(@"<color=#{0}>,</color> ", ColorUtility.ToHtmlStringRGBA(_normalColor));
+					if (!string.IsNullOrEmpty(resourcesNameText)) {
+						resourcesNameText += string.Format(@"<color=#{0}>,</color> ", ColorUtility.ToHtmlStringRGBA(_normalColor));
 					}
-					resourcesCharText += string.Format("<color=#{0}>", ColorUtility.ToHtmlStringRGBA(taskCost.IsAvailable() ? _normalColor : _alertColor));
-					resourcesCharText += taskCost.ResourceCount;
-					resourcesCharText += "</color> ";
+					resourcesNameText += string.Format("<color=#{0}>", ColorUtility.ToHtmlStringRGBA(taskCost.IsAvailable() ? _normalColor : _alertColor));
+					resourcesNameText += taskCost.ResourceCount;
+					resourcesNameText += "</color> ";
 					foreach (ResourceLocalizedName rn in _resourcesNames) {
 						if (rn.Resource != taskCost.Resource) {
 							continue;
 						}
 
-						resourcesCharText += string.Format("<color=#{0}>", ColorUtility.ToHtmlStringRGBA(taskCost.IsAvailable() ? _normalColor : _alertColor));
-					    resourcesCharText += LocalizationManager.Instance.GetString(rn.LocaleKey);
-					    resourcesCharText += "</color> ";
+						resourcesNameText += string.Format("<color=#{0}>", ColorUtility.ToHtmlStringRGBA(taskCost.IsAvailable() ? _normalColor : _alertColor));
+					    resourcesNameText += LocalizationManager.Instance.GetString(rn.LocaleKey);
+					    resourcesNameText += "</color> ";
 						break;
 					}
 				}
 			}
 
-			if (!string.IsNullOrEmpty(resourcesCharText)) {
+			if (!string.IsNullOrEmpty(resourcesNameText)) {
 				_body.text = string.Format("          <color=#{0}>{1}</color>          ", ColorUtility.ToHtmlStringRGBA(_normalColor), LocalizationManager.Instance.GetString(_requiresStringLocaleKey));
-				_body.text = string.Format(@"{0}\n{1}\n", _body.text, resourcesCharText);
+				_body.text = string.Format(@"{0}\n{1}\n", _body.text, resourcesNameText);
 			} else {
 				_body.text = string.Empty;
 			}

@@ -53,12 +53,12 @@ namespace Zenritix.Level.LevelObjectUI
 
                     UIElementPosition checkIconPositionInformation = null;
 
-                    var levelObjectEffectComponent = taskManagerEvent.Target.Initiator.GetComponent<UIElementsPositionsComponent>();
+                    var uiElementsPositions = taskManagerEvent.Target.Initiator.GetComponent<UIElementsPositionsComponent>();
                     var targetTransform = taskManagerEvent.Target.Initiator.transform;
 
-                    if (levelObjectEffectComponent != null)
+                    if (uiElementsPositions != null)
                     {
-                        checkIconPositionInformation = levelObjectEffectComponent.GetUIElementPositionFor(_checkIcon);
+                        checkIconPositionInformation = uiElementsPositions.GetUIElementPositionFor(_checkIcon);
                     }
 
                     // With no position entry for this prefab, the mark sits at the object's pivot

@@ -1,6 +1,5 @@
 using System.Collections;
 using Belmera.Common.Audio;
-using Belmera.Game.LevelObject.Components.AudioComponent;
 using Belmera.Utils.Cache;
 using Belmera.Utils.Singleton;
 using UnityEngine;
@@ -21,7 +20,7 @@ namespace Zenritix.Level.LevelObjectUI
         
         public void Show()
         {
-            SceneSingleton<AudioManager>.Instance.PlaySound((AudioComponent)null, _sound);
+            SceneSingleton<AudioManager>.Instance.PlaySound(null, _sound);
             
             _particleSystem.enableEmission = true;
 

@@ -142,11 +142,11 @@ namespace Zenritix.Level.Tutorial
             }
             else if (tutorial.TagCollection.Contains("BuildFarm".Yield()))
             {
-                ContextMenuButton[] menus = FindObjectsOfType<ContextMenuButton>();
+                ContextMenuButton[] contextMenuButtons = FindObjectsOfType<ContextMenuButton>();
 
                 // If no BuildFarm button is found the arrow points near the world origin.
                 Vector3 pos = Vector3.zero;
-                foreach (var contextMenuButton in menus)
+                foreach (var contextMenuButton in contextMenuButtons)
                 {
                     if (contextMenuButton.Task.name != "BuildFarm")
                         continue;

@@ -31,8 +31,8 @@ namespace Zenritix.UI.Main
         {
             // When more than 9 distinct gear resources have been collected, credits are replaced
             // by the casket scene. Each resource counts once, however large its count is.
-            int founded = _gearResources.Count(gearResource => SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().GetPersistentResourceCount(gearResource.name) > 0);
-            if (founded > 9)
+            int foundCount = _gearResources.Count(gearResource => SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().GetPersistentResourceCount(gearResource.name) > 0);
+            if (foundCount > 9)
             {
                 SceneSingleton<SceneSwitcher>.Instance.SwitchScene(_casket);
             }

@@ -28,10 +28,10 @@ namespace Zenritix.UI.Main
 
         public void UpdatePlayerName()
         {
-            string name = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().PlayerName;
+            string playerName = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().PlayerName;
             // The % in the localized greeting is replaced by the player name. An empty name clears
             // the label.
-            _text.text = string.IsNullOrEmpty(name) ? string.Empty : _helloText.Replace("%", name);
+            _text.text = string.IsNullOrEmpty(playerName) ? string.Empty : _helloText.Replace("%", playerName);
         }
     }
 }

@@ -39,20 +39,20 @@ namespace Zenritix.UI.Main
             
             for (int i = 0; i < _playerStrings.Length; i++)
             {
-                GameObject text = _playerStrings[i];
+                GameObject playerString = _playerStrings[i];
                 
                 if (i < names.Count)
                 {
-                    text.SetActive(true);
-                    text.GetComponentInChildren<Text>().text = names[i];
-                    text.GetComponent<Toggle>().isOn = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().PlayerName == names[i];
+                    playerString.SetActive(true);
+                    playerString.GetComponentInChildren<Text>().text = names[i];
+                    playerString.GetComponent<Toggle>().isOn = SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().PlayerName == names[i];
                 }
                 else
                 {
                     // Hidden rows are also switched off, so a stale selection cannot be deleted or
                     // activated.
-                    text.GetComponent<Toggle>().isOn = false;
-                    text.SetActive(false);
+                    playerString.GetComponent<Toggle>().isOn = false;
+                    playerString.SetActive(false);
                 }
             }
         }

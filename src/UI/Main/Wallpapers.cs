@@ -49,8 +49,8 @@ namespace Zenritix.UI.Main
         {
             for (var i = 0; i < _wallpapersNames.Length; ++i)
             {
-                var imageName = _wallpapersNames[i];
-                var localFile = new WWW("file://" + imageName);
+                var imagePath = _wallpapersNames[i];
+                var localFile = new WWW("file://" + imagePath);
 
                 yield return localFile;
 
@@ -97,24 +97,24 @@ namespace Zenritix.UI.Main
 
         public void SaveWallpaper()
         {
-            var desctopPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            var destFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
             if (Application.platform == RuntimePlatform.OSXPlayer
                 || Application.platform == RuntimePlatform.OSXEditor)
             {
                 // On macOS MyDocuments resolves to the home folder, so "Documents" is appended.
-                desctopPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Documents");
+                destFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Documents");
             }
 
-            desctopPath = Path.Combine(desctopPath, Application.productName);
+            destFolder = Path.Combine(destFolder, Application.productName);
             
-            if (!Directory.Exists(desctopPath))
+            if (!Directory.Exists(destFolder))
             {
-                Directory.CreateDirectory(desctopPath);
+                Directory.CreateDirectory(destFolder);
             }
             
             // Overwrites any file of the same name already saved there.
-            File.Copy(_wallpapersNames[_currentIndex], Path.Combine(desctopPath, Path.GetFileName(_wallpapersNames[_currentIndex])), true);
+            File.Copy(_wallpapersNames[_currentIndex], Path.Combine(destFolder, Path.GetFileName(_wallpapersNames[_currentIndex])), true);
 
             _confirmationWindow.Show();
         }

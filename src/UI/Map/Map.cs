@@ -20,7 +20,7 @@ namespace Zenritix.UI.Map
         private List<LevelButton> _levelButtons;
 
 		[SerializeField]
-		private UnityEngine.UI.Image _selectedLevelImage;
+		private Image _selectedLevelImage;
 		
 		[SerializeField]
 	    private GameObject _shopTutorial;
@@ -43,7 +43,7 @@ namespace Zenritix.UI.Map
             // Re-applies the active profile by its own player name before any button reads it.
             ProfileManager.Instance.SetActiveProfile<ZenritixPlayerProfile>(ProfileManager.Instance.GetActiveProfile<ZenritixPlayerProfile>().PlayerName);
             
-            var firstLevelButton = _levelButtons[0];
+            var lastUnlockedButton = _levelButtons[0];
             
             foreach (var levelButton in _levelButtons)
             {
@@ -56,14 +56,14 @@ namespace Zenritix.UI.Map
                 // from first to last level.
                 if (levelButton.IsActive() && !levelButton.name.Contains("Bonus"))
                 {
-                    firstLevelButton = levelButton;
+                    lastUnlockedButton = levelButton;
                 }
             }
 
-            OnLevelSelected(firstLevelButton);
+            OnLevelSelected(lastUnlockedButton);
 
             // Still on the first level means no progress yet, so the intro comic plays.
-            if (firstLevelButton == _levelButtons[0])
+            if (lastUnlockedButton == _levelButtons[0])
             {
                 _comics.Show(_startComicsFrames, () => { });
             }

@@ -8,7 +8,6 @@ using Belmera.Common.Audio;
 using Belmera.Common.Events;
 using Belmera.Common.Localization;
 using Belmera.Common.Profiles;
-using Belmera.Game.LevelObject.Components.AudioComponent;
 using Belmera.Game.Resources;
 using Belmera.Utils;
 using Belmera.Utils.Cache;
@@ -97,7 +96,7 @@ namespace Zenritix.UI.Shop
 
         #region Private members
         private Button _buyButton;
-        private ShopItemDescription _currentShopItem;
+        private ShopItemDescription _currentDescription;
         private bool _pointerOver;
         #endregion
 
@@ -160,20 +159,20 @@ namespace Zenritix.UI.Shop
             _buyButton.gameObject.SetActive( Mathf.FloorToInt( count ) < _descriptions.Count );
             if ( _buyButton.gameObject.activeInHierarchy )
             {
-                _currentShopItem = _descriptions[Mathf.FloorToInt( count )];
+                _currentDescription = _descriptions[Mathf.FloorToInt( count )];
                 // Spendable stars are total minus consumed. Total 12, consumed 5 and cost 8 gives
                 // 8 <= 7, so the button is not interactable.
-                _buyButton.interactable = _currentShopItem.Cost <=
+                _buyButton.interactable = _currentDescription.Cost <=
                     SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().TotalStarsCount -
                     SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().StarsConsumed;
             }
             // An open tooltip is refreshed after a purchase. Once the last level is bought,
-            // _currentShopItem still points at the last description.
+            // _currentDescription still points at the last description.
             if ( _pointerOver )
             {
-                if ( _currentShopItem != null )
+                if ( _currentDescription != null )
                 {
-                    SceneSingleton<ShopTooltip>.Instance.Show( transform.position, _currentShopItem.Title, _currentShopItem.Description, _currentShopItem.Cost );
+                    SceneSingleton<ShopTooltip>.Instance.Show( transform.position, _currentDescription.Title, _currentDescription.Description, _currentDescription.Cost );
                 }
                 else
                 {
@@ -187,9 +186,9 @@ namespace Zenritix.UI.Shop
         public void OnPointerEnter( PointerEventData eventData )
         {
             _pointerOver = true;
-            if ( _currentShopItem != null )
+            if ( _currentDescription != null )
             {
-                SceneSingleton<ShopTooltip>.Instance.Show( transform.position, _currentShopItem.Title, _currentShopItem.Description, _currentShopItem.Cost );
+                SceneSingleton<ShopTooltip>.Instance.Show( transform.position, _currentDescription.Title, _currentDescription.Description, _currentDescription.Cost );
             }
         }
 
@@ -208,10 +207,10 @@ namespace Zenritix.UI.Shop
             {
                 return;
             }
-            SceneSingleton<AudioManager>.Instance.PlaySound( (AudioComponent)null, _sound );
+            SceneSingleton<AudioManager>.Instance.PlaySound( null, _sound );
             // Stars are consumed and the count raised before the event, so every listener's
             // UpdateItem sees the new level and balance.
-            SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().ConsumeStars( _currentShopItem.Cost );
+            SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().ConsumeStars( _currentDescription.Cost );
             SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().SavePersistentResourceCount( _itemResource.name, SceneSingleton<ProfileManager>.Instance.GetActiveProfile<ZenritixPlayerProfile>().GetPersistentResourceCount( _itemResource.name ) + 1f );
             SceneSingleton<EventManager>.Instance.DispatchEvent( new ShopEvent( ShopEventType.UpgradeBought ) );
             var effect = SceneSingleton<PrefabsCache>.Instance.GetCachedInstanceForPrefab( _effectPrefab.GetComponent<CachablePrefab>(), transform ).GetComponent<Animator>();

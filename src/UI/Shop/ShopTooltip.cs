@@ -37,13 +37,13 @@ namespace Zenritix.UI.Shop
             // The world position is offset first and then clamped in the parent's local space.
             gameObject.transform.position = position + Vector3.one;
             var thisRectTransform = transform as RectTransform;
-            var parentRectTransform = transform.parent.transform as RectTransform;
+            var parentRectTransform = transform.parent as RectTransform;
             var localPosition = thisRectTransform.localPosition;
             // These are the local-position limits that keep the tooltip rect inside its parent.
             // Parent min (-400,-300) and tooltip min (-50,-20) give (-350,-280), and the 100-unit
             // margin then makes x at least -250.
-            var minLocalPosition = ( Vector3 )( parentRectTransform.rect.min - thisRectTransform.rect.min );
-            var maxLocalPosition = ( Vector3 )( parentRectTransform.rect.max - thisRectTransform.rect.max );
+            var minLocalPosition = parentRectTransform.rect.min - thisRectTransform.rect.min;
+            var maxLocalPosition = parentRectTransform.rect.max - thisRectTransform.rect.max;
             localPosition.x = Mathf.Clamp( thisRectTransform.localPosition.x, minLocalPosition.x + 100, maxLocalPosition.x - 100 );
             localPosition.y = Mathf.Clamp( thisRectTransform.localPosition.y, minLocalPosition.y + 100, maxLocalPosition.y - 100 );
             thisRectTransform.localPosition = localPosition;

@@ -55,7 +55,7 @@ namespace Zenritix.Level.LevelObjectUI.ContextMenu
             
             // Centres the fan. With 3 visible tasks, angle = 60*(3-1)/2 = 60, so buttons sit at
             // 60, 0 and -60.
-            var angle = 60 * 1f*(visibleTasks - 1) / 2; //Центрируем угол в многоугольнике из черепашек
+            var angle = 60f * (visibleTasks - 1) / 2; //Центрируем угол в многоугольнике из черепашек
             
             //Располагаем кнопки
             var direction = 1f;

@@ -67,12 +67,12 @@ namespace Zenritix.Level.LevelObjectUI.WorkProgressDrawer
 
             UIElementPosition progressPositionInformation = null;
 
-            UIElementsPositionsComponent levelObjectEffectComponent = workComponentEvent.Target.LevelObject.GetComponent<UIElementsPositionsComponent>();
+            UIElementsPositionsComponent uiElementsPositions = workComponentEvent.Target.LevelObject.GetComponent<UIElementsPositionsComponent>();
             Transform targetTransform = workComponentEvent.Target.LevelObject.transform;
 
-            if (levelObjectEffectComponent != null)
+            if (uiElementsPositions != null)
             {
-                progressPositionInformation = levelObjectEffectComponent.GetUIElementPositionFor(_workProgressPrefab);
+                progressPositionInformation = uiElementsPositions.GetUIElementPositionFor(_workProgressPrefab);
             }
 
             if (progressPositionInformation == null)
