@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules the level jobs rest on: the task lifecycle, the level's end, pooling.
+    /// The rules the level features rest on: the task lifecycle, the level's end, pooling.
     /// </summary>
     public class LevelRuleTests : LevelTest
     {

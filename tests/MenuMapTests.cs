@@ -13,7 +13,7 @@ namespace Tests
     public class MenuMapTests : GameTest
     {
         [Fact]
-        public void J18_MapUnlocksLevelsInTurnAndPlaysTheSelectedOne()
+        public void MapUnlocksLevelsInTurnAndPlaysTheSelectedOne()
         {
             Start(Scenes.Map);
             Assert.True(Get<Button>("Level1Button").interactable);
@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_ShopSellsUpgradesForTheStarsLeft()
+        public void ShopSellsUpgradesForTheStarsLeft()
         {
             Start(Scenes.Map);
             Host.Hover(Host.Find("Shop/Pantry"));
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_ComicsShowFrameByFrameThenClose()
+        public void ComicsShowFrameByFrameThenClose()
         {
             Start(Scenes.Map);
             Assert.Equal("Intro1", Get<Image>("Comics").sprite.name);

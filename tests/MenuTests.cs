@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_NewPlayerNamesTheUnnamedProfileThenAsksTheDifficulty()
+        public void NewPlayerNamesTheUnnamedProfileThenAsksTheDifficulty()
         {
             Start(Scenes.Main, "");
             Button ok = Get<Button>("OkButton");
@@ -59,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_PlayersSwitchesAndDeletesTheCheckedOneButNeverTheLast()
+        public void PlayersSwitchesAndDeletesTheCheckedOneButNeverTheLast()
         {
             Start(Scenes.Main, "Bob");
             foreach (string name in new[] { "Cy", "Dee", "Ann" })
@@ -93,26 +93,26 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_DifficultyStoresTheCheckedModeAndStarTimesFollowIt()
+        public void DifficultyStoresTheCheckedModeAndStarTimesFollowIt()
         {
             Start(Scenes.Main);
-            Profile.GameMode = 2;
+            Profile.GameMode = (int)ZenritixGameMode.Hard;
             Click("DifficultyButton");
             Assert.True(Get<Toggle>("HardToggle").isOn);
             Click("EasyToggle");
             Assert.False(Get<Toggle>("HardToggle").isOn);
             Click("ApplyButton");
-            Assert.Equal(0, Profile.GameMode);
+            Assert.Equal((int)ZenritixGameMode.Easy, Profile.GameMode);
             var config = Kit.Asset<ZenritixLevelConfig>("Config", "_threeStarsTime", 100, "_oneStarTime", 200);
             Assert.Equal(160, config.ThreeStarsTime);
-            Profile.GameMode = 1;
+            Profile.GameMode = (int)ZenritixGameMode.Normal;
             Assert.Equal(130, config.ThreeStarsTime);
-            Profile.GameMode = 2;
+            Profile.GameMode = (int)ZenritixGameMode.Hard;
             Assert.Equal(200, config.OneStarTime);
         }
 
         [Fact]
-        public void J6_OptionsApplyLiveAndDiscardRestoresThem()
+        public void OptionsApplyLiveAndDiscardRestoresThem()
         {
             Start(Scenes.Main);
             Click("OptionsButton");
@@ -140,7 +140,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_CreditsShowTwoColumnsOrTheCasketOnceTenGearsAreFound()
+        public void CreditsShowTwoColumnsOrTheCasketOnceTenGearsAreFound()
         {
             Start(Scenes.Main);
             for (int i = 0; i < 9; i++)
@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_PersonalDataScrollsAroundBothEnds()
+        public void PersonalDataScrollsAroundBothEnds()
         {
             Start(Scenes.Main);
             Click("PersonalDataButton");
@@ -176,7 +176,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_SoundtracksPlayPauseAndSaveATrack()
+        public void SoundtracksPlayPauseAndSaveATrack()
         {
             Start(Scenes.Main);
             Click("SoundtracksButton");
@@ -200,7 +200,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_WallpapersScrollAroundAndSaveTheShownOne()
+        public void WallpapersScrollAroundAndSaveTheShownOne()
         {
             Start(Scenes.Main);
             Click("WallpapersButton");
@@ -219,7 +219,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_WalkthroughSelectsTheLastUnlockedLevel()
+        public void WalkthroughSelectsTheLastUnlockedLevel()
         {
             Start(Scenes.Main);
             Click("WalkthroughButton");
@@ -239,7 +239,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_AchievementsShowCompleteOrIncomplete()
+        public void AchievementsShowCompleteOrIncomplete()
         {
             Start(Scenes.Main);
             Profile.CompleteAchievement("achievement_2_name");
@@ -252,7 +252,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_AchievementPopUpsShowOneAtATime()
+        public void AchievementPopUpsShowOneAtATime()
         {
             Start(Scenes.Main);
             Profile.GetLevelResult(Scenes.Level).Complete = true;
@@ -277,7 +277,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_ScrollButtonsAndScrollbarMoveTheList()
+        public void ScrollButtonsAndScrollbarMoveTheList()
         {
             Start(Scenes.Main);
             Click("AchievementsButton");
@@ -292,7 +292,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_QuitAsksTheApplicationToQuit()
+        public void QuitAsksTheApplicationToQuit()
         {
             Start(Scenes.Main);
             Click("QuitButton");
@@ -300,7 +300,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_ButtonsPlayTheClickSound()
+        public void ButtonsPlayTheClickSound()
         {
             Start(Scenes.Main);
             Click("OptionsButton");
@@ -308,7 +308,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_WindowsStackOverTheDimBackground()
+        public void WindowsStackOverTheDimBackground()
         {
             Start(Scenes.Main);
             Image dim = Get<Image>("BlackRect");

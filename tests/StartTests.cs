@@ -22,7 +22,7 @@ namespace Tests
     public class StartTests : GameTest
     {
         [Fact]
-        public void J1_SplashShowsEachLogoInTurnThenTheMainMenu()
+        public void SplashShowsEachLogoInTurnThenTheMainMenu()
         {
             // The config's 1.5 s reads the same where a comma is the decimal separator.
             CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_LoadingScreenShowsAnInsectAndAGrowingBarUntilTheSceneIsIn()
+        public void LoadingScreenShowsAnInsectAndAGrowingBarUntilTheSceneIsIn()
         {
             Start(Scenes.Main);
             var events = new List<SceneSwitcherEventType>();
@@ -68,25 +68,25 @@ namespace Tests
         }
 
         [Fact]
-        public void J40_ProfileKeepsEachGameModesDataAcrossARestart()
+        public void ProfileKeepsEachGameModesDataAcrossARestart()
         {
             Start(Scenes.Main, "Ann");
-            Profile.GameMode = 0;
+            Profile.GameMode = (int)ZenritixGameMode.Easy;
             Profile.GetLevelResult(Scenes.Level).StarsCount = 3;
             Profile.ConsumeStars(2);
             Profile.SavePersistentResourceCount("Gear1", 1);
             Profile.CompleteAchievement("achievement_1_name");
-            Profile.GameMode = 2;
+            Profile.GameMode = (int)ZenritixGameMode.Hard;
             Profile.GetLevelResult(Scenes.Level).StarsCount = 1;
 
             Host.Reset();
             Start(Scenes.Main, "Ann");
-            Assert.Equal(2, Profile.GameMode);
+            Assert.Equal((int)ZenritixGameMode.Hard, Profile.GameMode);
             Assert.Equal(1, Profile.TotalStarsCount);
             Assert.Equal(0, Profile.StarsConsumed);
             Assert.Equal(0, Profile.GetPersistentResourceCount("Gear1"));
             Assert.False(Profile.IsAchievementComplete("achievement_1_name"));
-            Profile.GameMode = 0;
+            Profile.GameMode = (int)ZenritixGameMode.Easy;
             Assert.Equal(3, Profile.TotalStarsCount);
             Assert.Equal(2, Profile.StarsConsumed);
             Assert.Equal(1, Profile.GetPersistentResourceCount("Gear1"));
@@ -130,7 +130,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J41_DotweenSamplesMoveTheirTargets()
+        public void DOTweenSamplesMoveTheirTargets()
         {
             Load(Scenes.Basics);
             Transform cubeA = Host.Find("CubeA").transform;
@@ -160,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J42_SplashSettingsAreCreatedOnceAtTheirPath()
+        public void SplashSettingsAreCreatedOnceAtTheirPath()
         {
             SplashSettings settings = SplashSettings.GetData();
             Assert.Same(settings, SplashSettings.GetData());

@@ -136,24 +136,24 @@ namespace Example
             Kit.Add<TaskWarning>(Kit.Ui("TaskWarning", ui), "_warningPrefab", warning, "_restrictedTasks", new[] { PlayRadio });
 
             GameObject tooltip = Kit.Ui("Tooltip", ui, 300, 150);
-            Type tip = typeof(LevelObjectTooltip);
+            Type tooltipType = typeof(LevelObjectTooltip);
             Kit.Add<LevelObjectTooltip>(tooltip, "_background", tooltip.AddComponent<Image>(), "_infoBackground", Kit.Sprite("tooltip_info"),
                 "_alertBackground", Kit.Sprite("tooltip_alert"), "_header", Kit.Text("TooltipHeader", tooltip.transform),
                 "_body", Kit.Text("TooltipBody", tooltip.transform), "_normalColor", Color.white, "_alertColor", new Color(1, 0, 0),
                 "_workerImages", new[] { Kit.Image("WorkerImage", Kit.Ui("WorkerSlot", tooltip.transform).transform) },
                 "_workerResourceSprites", new[]
                 {
-                    Kit.Private(tip, "WorkerResourceSprite", "_resource", Hero, "_sprite", Kit.Sprite("worker_hero")),
-                    Kit.Private(tip, "WorkerResourceSprite", "_resource", Dragonfly, "_sprite", Kit.Sprite("worker_dragonfly"))
+                    Kit.Private(tooltipType, "WorkerResourceSprite", "_resource", Hero, "_sprite", Kit.Sprite("worker_hero")),
+                    Kit.Private(tooltipType, "WorkerResourceSprite", "_resource", Dragonfly, "_sprite", Kit.Sprite("worker_dragonfly"))
                 },
                 "_resourcesChars", new[] { Glyph(Food, '♥'), Glyph(Corn, '♦'), Glyph(Cheese, '♠') },
-                "_resourcesNames", new[] { Kit.Private(tip, "ResourceLocalizedName", "_resource", Thread, "_localeKey", "resource_thread") },
+                "_resourcesNames", new[] { Kit.Private(tooltipType, "ResourceLocalizedName", "_resource", Thread, "_localeKey", "resource_thread") },
                 "_taskNames", new[]
                 {
-                    Kit.Private(tip, "TaskName", "_task", BuildFarm, "_nameKey", "task_farm"),
-                    Kit.Private(tip, "TaskName", "_task", BuildFence, "_nameKey", "task_fence"),
-                    Kit.Private(tip, "TaskName", "_task", GatherCorn, "_nameKey", "task_corn"),
-                    Kit.Private(tip, "TaskName", "_task", PlayRadio, "_nameKey", "task_radio")
+                    Kit.Private(tooltipType, "TaskName", "_task", BuildFarm, "_nameKey", "task_farm"),
+                    Kit.Private(tooltipType, "TaskName", "_task", BuildFence, "_nameKey", "task_fence"),
+                    Kit.Private(tooltipType, "TaskName", "_task", GatherCorn, "_nameKey", "task_corn"),
+                    Kit.Private(tooltipType, "TaskName", "_task", PlayRadio, "_nameKey", "task_radio")
                 },
                 "_givesStringLocaleKey", "tooltip_gives", "_produceStringLocaleKey", "tooltip_produces",
                 "_requiresStringLocaleKey", "tooltip_requires", "_blockedStringLocaleKey", "tooltip_blocked");

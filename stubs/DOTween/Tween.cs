@@ -122,7 +122,7 @@ namespace DG.Tweening
     {
         private readonly List<(float at, Tween tween, TweenCallback callback)> _items = new List<(float, Tween, TweenCallback)>();
         private readonly List<float> _rendered = new List<float>();
-        private float _lastAt, _last = -1;
+        private float _lastAt, _lastTime = -1;
 
         internal Sequence() { }
 
@@ -152,9 +152,9 @@ namespace DG.Tweening
         /// a nested tween reads its start values when first reached.</summary>
         internal override void Render(float time)
         {
-            bool back = time < _last;
-            float prev = _last;
-            _last = time;
+            bool back = time < _lastTime;
+            float prev = _lastTime;
+            _lastTime = time;
             for (int n = 0; n < _items.Count; n++)
             {
                 int i = back ? _items.Count - 1 - n : n;

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> comps = new List<Component>();
         internal Transform tr;
-        internal bool self = true;
+        internal bool isActiveSelf = true;
         internal int scene;
 
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
@@ -30,15 +30,15 @@ namespace UnityEngine
         }
 
         public Transform transform => tr;
-        public bool activeSelf => self;
-        public bool activeInHierarchy => !destroyed && self && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
+        public bool activeSelf => isActiveSelf;
+        public bool activeInHierarchy => !destroyed && isActiveSelf && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
         [Obsolete]
         public bool active => activeInHierarchy;
 
         public void SetActive(bool value)
         {
-            if (self == value) return;
-            self = value;
+            if (isActiveSelf == value) return;
+            isActiveSelf = value;
             Runtime.Refresh(this);
         }
 

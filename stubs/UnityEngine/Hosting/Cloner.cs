@@ -35,7 +35,7 @@ namespace UnityEngine.Hosting
         {
             foreach (GameObject g in Runtime.Subtree(original))
             {
-                var copy = new GameObject(g.name, g.tr is RectTransform ? _rect : Type.EmptyTypes) { self = g.self };
+                var copy = new GameObject(g.name, g.tr is RectTransform ? _rect : Type.EmptyTypes) { isActiveSelf = g.isActiveSelf };
                 map[g] = copy;
                 map[g.tr] = copy.tr;
                 if (g != original)

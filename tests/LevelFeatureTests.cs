@@ -13,16 +13,17 @@ using Zenritix.Level;
 using Zenritix.Level.Dialogs;
 using Zenritix.Level.LevelObjectUI.ContextMenu;
 using Zenritix.Level.Tutorial;
+using Zenritix.UI;
 
 namespace Tests
 {
     /// <summary>
-    /// The level jobs J21-J39, one test each, played through level 1.
+    /// The level's features, one test each, played through level 1.
     /// </summary>
-    public class LevelJobTests : LevelTest
+    public class LevelFeatureTests : LevelTest
     {
         [Fact]
-        public void J21_BriefingAfterTheComicHoldsTheMouseUntilClosed()
+        public void BriefingAfterTheComicHoldsTheMouseUntilClosed()
         {
             Start(Scenes.Level);
             Assert.Equal("Winter is coming to the yard...", Get<Text>("ComicsWideText").text);
@@ -42,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_GoalRowsAreMarkedWhileTheirConditionsHold()
+        public void GoalRowsAreMarkedWhileTheirConditionsHold()
         {
             Play();
             Animator[] rows = Host.Find("Goals").GetComponentsInChildren<Animator>();
@@ -56,7 +57,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_CountersFollowResourcesAndExtraOnesShowAboveZero()
+        public void CountersFollowResourcesAndExtraOnesShowAboveZero()
         {
             Play();
             Text food = Host.Find("ResourcePanel").GetComponentInChildren<ResourceIndicator>().GetComponent<Text>();
@@ -73,7 +74,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_RingOffersTheStatesTasksAndTheDragonflyMustBeIdle()
+        public void RingOffersTheStatesTasksAndTheDragonflyMustBeIdle()
         {
             Play();
             int shown = 0;
@@ -97,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_TooltipColoursCostsByAvailabilityAndTellsWhatObjectsGive()
+        public void TooltipColoursCostsByAvailabilityAndTellsWhatObjectsGive()
         {
             Play();
             Host.MouseEnter(Host.Find("Radio"));
@@ -121,7 +122,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_SelectorIsGreenOverARunnableTaskAndRedWhileBlocked()
+        public void SelectorIsGreenOverARunnableTaskAndRedWhileBlocked()
         {
             Play();
             GameObject farm = Host.Find("FarmSite");
@@ -148,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J27_TaskShowsMarkDustProgressStarsAndTheCarriedValue()
+        public void TaskShowsMarkDustProgressStarsAndTheCarriedValue()
         {
             Play();
             Down("FarmSite");
@@ -168,7 +169,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_CursorFollowsTasksAndButtonsUnlessTheSystemOneIsAsked()
+        public void CursorFollowsTasksAndButtonsUnlessTheSystemOneIsAsked()
         {
             Play();
             string normal = Cursor();
@@ -187,7 +188,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J29_WarningComesOverARunnableTaskOnceStarted()
+        public void WarningComesOverARunnableTaskOnceStarted()
         {
             Play();
             Host.Wait(1f);
@@ -204,10 +205,10 @@ namespace Tests
         }
 
         [Fact]
-        public void J30_TimerDropsStarsAtTheirTimesAndWarnsAtTheEnd()
+        public void TimerDropsStarsAtTheirTimesAndWarnsAtTheEnd()
         {
             Play();
-            Profile.GameMode = 2;
+            Profile.GameMode = (int)ZenritixGameMode.Hard;
             Down("FarmSite");
             Click("BuildFarmButton(Clone)");
             Animator[] stars = Host.Find("TimerBar").GetComponentsInChildren<Animator>();
@@ -223,7 +224,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J31_WinWaitsForBothHeroesThenSavesStarsAndGoesToTheMap()
+        public void WinWaitsForBothHeroesThenSavesStarsAndGoesToTheMap()
         {
             Play();
             Cheat("Cheese");
@@ -247,7 +248,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J32_NoiseBarFillsAndTheLossPausesTheLevel()
+        public void NoiseBarFillsAndTheLossPausesTheLevel()
         {
             Play();
             Down("Radio");
@@ -263,7 +264,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J33_LevelMenuPausesOpensOptionsAndRestarts()
+        public void LevelMenuPausesOpensOptionsAndRestarts()
         {
             Play();
             Click("MenuButton");
@@ -285,7 +286,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J34_DialogPausesTheLevelUntilTheBackgroundIsClicked()
+        public void DialogPausesTheLevelUntilTheBackgroundIsClicked()
         {
             Start(Scenes.Level);
             int events = 0;
@@ -304,7 +305,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J35_HintsPointByTagsWhenTheProfileWantsThem()
+        public void HintsPointByTagsWhenTheProfileWantsThem()
         {
             Play();
             Assert.False(Shows("TutorialWindow"));
@@ -324,7 +325,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J36_BoughtBonusesSwitchOnOrGetACooldownButton()
+        public void BoughtBonusesSwitchOnOrGetACooldownButton()
         {
             Start(Scenes.Level);
             Profile.SavePersistentResourceCount("FeastUpgrade", 1);
@@ -346,7 +347,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J37_CockroachLosesABarPerHitThenDies()
+        public void CockroachLosesABarPerHitThenDies()
         {
             Play();
             AudioSource sound = Get<AudioSource>("Cockroach");
@@ -362,7 +363,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J38_HeroDustTakesTheLevelsColours()
+        public void HeroDustTakesTheLevelsColours()
         {
             Start(Scenes.Level);
             ParticleSystem.MinMaxGradient sands = Get<ParticleSystem>("Sands").main.startColor;
@@ -372,7 +373,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J39_PickupFliesToTheStorageWaypointGrowing()
+        public void PickupFliesToTheStorageWaypointGrowing()
         {
             Start(Scenes.Level);
             Transform pickup = Host.Find("Pickup").transform;
