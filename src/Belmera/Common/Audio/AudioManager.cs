@@ -65,8 +65,8 @@ namespace Belmera.Common.Audio
         }
 
         /// <summary>
-        /// Replaces the music with the clip, which fades in over time seconds; the clip already
-        /// playing goes on undisturbed.
+        /// Replaces the music with the clip, which fades in over time seconds; when that clip is
+        /// already playing, nothing changes.
         /// </summary>
         public void PlayMusic(AudioClip clip, MusicSwitchType switchType, float time)
         {

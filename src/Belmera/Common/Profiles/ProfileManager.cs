@@ -43,7 +43,7 @@ namespace Belmera.Common.Profiles
 
         /// <summary>
         /// Makes the player's profile active and applies its sound, music and fullscreen settings: the
-        /// active profile when it has that name, else the saved one, else a new one. An empty name
+        /// saved one, else a new one; when it is already active, it is only saved. An empty name
         /// means the player saved last (the last active one), or a new unnamed profile when none is.
         /// </summary>
         public void SetActiveProfile<T>(string playerName) where T : PlayerProfile, new()

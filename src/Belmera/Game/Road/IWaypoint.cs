@@ -1,4 +1,3 @@
-using Belmera.Utils.Tags;
 using UnityEngine;
 
 namespace Belmera.Game.Road
@@ -6,7 +5,5 @@ namespace Belmera.Game.Road
     public interface IWaypoint
     {
         Vector3 Position { get; }
-
-        TagCollection Tags { get; }
     }
 }
